@@ -1,6 +1,7 @@
 using Prime31.ZestKit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using UnityEngine;
+using TABS.Databases.Stickers;
 using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;

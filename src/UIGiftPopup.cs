@@ -1,4 +1,5 @@
 using UnityEngine;
+using TABS.Databases.Stickers;
 using Prime31.ZestKit;
 
 public class UIGiftPopup : MonoBehaviour {

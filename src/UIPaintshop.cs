@@ -1,4 +1,5 @@
 using UnityEngine;
+using TABS.Databases.Stickers;
 
 /// <summary>
 /// Paint shop screen; edits a cloned CosmeticData and only writes it back to player settings in

@@ -69,7 +69,7 @@ public class UIRaceLoading : MonoBehaviour
             action();
     }
 
-    public void Close(float delay, System.Action action)
+    public void Close(float delay, System.Action action = null)
     {
         panel.alpha = 1f;
         gameObject.SetActive(true);

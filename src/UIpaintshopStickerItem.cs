@@ -1,4 +1,5 @@
 using UnityEngine;
+using TABS.Databases.Stickers;
 
 
 public class UIpaintshopStickerItem : MonoBehaviour

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using TABS.Databases.Stickers;
 
 public class VehicleController : MonoBehaviour {
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using TABS.Databases.Stickers;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class preferencesManager : MonoBehaviour
@@ -535,7 +536,7 @@ public class preferencesManager : MonoBehaviour
 
         for(int i = 0; i < GameManager.Instance.bots.Count; i ++)
         {
-          PlayerPrefs.SetInt("botPoints2015"+i.ToString(),          GameManager.Instance.bots[i].points2015);
+          ObscuredPrefs.SetInt("botPoints2015"+i.ToString(),          GameManager.Instance.bots[i].points2015);
           PlayerPrefs.SetInt("83ABC"+i.ToString(),                  GameManager.Instance.bots[i].mpWinsTrack1);
           PlayerPrefs.SetInt("E9EEE"+i.ToString(),                  GameManager.Instance.bots[i].mpWinsTrack2);
           PlayerPrefs.SetInt("11AAA"+i.ToString(),                  GameManager.Instance.bots[i].mpWinsTrack3);

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Catch-up help for the player: the further back the car runs, the more torque it gets, up to
+/// maxTorqueBonus when last. Takes the car's power after its upgrades as the base.
+/// </summary>
+public class Rubberbanding : MonoBehaviour {
+
+    public float maxTorqueBonus;
+
+    float baseEnginePower;
+    float baseTorque;
+    bool hasBase;
+
+    Drivetrain drivetrain;
+    VehicleController vc;
+
+    public void SetBaseEnginePower(float power) {
+        baseEnginePower = power;
+    }
+
+    public void SetBaseTorquePower(float torque) {
+        baseTorque = torque;
+        hasBase = true;
+    }
+
+    void Update() {
+        if (!hasBase) {
+            return;
+        }
+        if (drivetrain == null) {
+            drivetrain = GetComponent<Drivetrain>();
+            vc = GetComponent<VehicleController>();
+        }
+        if (drivetrain == null || vc == null || RaceManager.Instance == null) {
+            return;
+        }
+
+        int racers = RaceManager.Instance.RegisteredRacers.Count;
+        float behind = racers > 1 ? Mathf.Clamp01((vc.racer.standing - 1) / (float)(racers - 1)) : 0f;
+        drivetrain.maxTorque = baseTorque + maxTorqueBonus * behind;
+    }
+}

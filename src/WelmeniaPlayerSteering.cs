@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Speed-sensitive steering for the player: the front wheels' steering lock goes from
+/// SlowMaxSteering when still to FastMaxSteering at fastSpeed MPH and above.
+/// </summary>
+public class WelmeniaPlayerSteering : MonoBehaviour {
+
+    public float FastMaxSteering = 10f;
+    public float SlowMaxSteering = 40f;
+    public float fastSpeed = 100f;
+
+    VehicleController vc;
+    Axles axles;
+
+    void Update() {
+        if (vc == null) {
+            vc = GetComponent<VehicleController>();
+            axles = GetComponent<Axles>();
+        }
+        if (vc == null || axles == null) {
+            return;
+        }
+
+        float lockAngle = Mathf.Lerp(SlowMaxSteering, FastMaxSteering, vc.MPH / fastSpeed);
+        if (axles.frontAxle.leftWheel != null) {
+            axles.frontAxle.leftWheel.maxSteeringAngle = lockAngle;
+        }
+        if (axles.frontAxle.rightWheel != null) {
+            axles.frontAxle.rightWheel.maxSteeringAngle = lockAngle;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredInt, written for this project: holds the plain value (no obscuring) and converts to and from int.
+using System;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	[Serializable]
+	public struct ObscuredInt : IEquatable<ObscuredInt>
+	{
+		int value;
+
+		ObscuredInt(int value)
+		{
+			this.value = value;
+		}
+
+		public static implicit operator ObscuredInt(int value)
+		{
+			return new ObscuredInt(value);
+		}
+
+		public static implicit operator int(ObscuredInt value)
+		{
+			return value.value;
+		}
+
+		public static ObscuredInt operator ++(ObscuredInt input)
+		{
+			return new ObscuredInt(input.value + 1);
+		}
+
+		public static ObscuredInt operator --(ObscuredInt input)
+		{
+			return new ObscuredInt(input.value - 1);
+		}
+
+		public bool Equals(ObscuredInt obj)
+		{
+			return value == obj.value;
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is ObscuredInt && Equals((ObscuredInt)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return value.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return value.ToString();
+		}
+
+		public string ToString(string format)
+		{
+			return value.ToString(format);
+		}
+	}
+}

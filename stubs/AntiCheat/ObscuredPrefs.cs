@@ -1,0 +1,58 @@
+// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredPrefs, written for this project: stores plainly through UnityEngine.PlayerPrefs under the same key (no encryption; bools as int 0/1).
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	public static class ObscuredPrefs
+	{
+		public static bool HasKey(string key)
+		{
+			return PlayerPrefs.HasKey(key);
+		}
+
+		public static int GetInt(string key)
+		{
+			return GetInt(key, 0);
+		}
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+
+		public static float GetFloat(string key)
+		{
+			return GetFloat(key, 0f);
+		}
+
+		public static float GetFloat(string key, float defaultValue)
+		{
+			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetFloat(key) : defaultValue;
+		}
+
+		public static void SetFloat(string key, float value)
+		{
+			PlayerPrefs.SetFloat(key, value);
+		}
+
+		public static bool GetBool(string key)
+		{
+			return GetBool(key, false);
+		}
+
+		public static bool GetBool(string key, bool defaultValue)
+		{
+			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) == 1 : defaultValue;
+		}
+
+		public static void SetBool(string key, bool value)
+		{
+			PlayerPrefs.SetInt(key, value ? 1 : 0);
+		}
+	}
+}

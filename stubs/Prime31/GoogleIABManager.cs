@@ -1,0 +1,57 @@
+// Stand-in for Prime31's Google billing GoogleIABManager (global namespace), written for this project: the plug-in's static events, raised by the GoogleIAB stand-in on a later frame.
+using System;
+using System.Collections.Generic;
+
+public static class GoogleIABManager
+{
+	public static event Action billingSupportedEvent;
+	public static event Action<string> billingNotSupportedEvent;
+	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+	public static event Action<string> queryInventoryFailedEvent;
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	public static event Action<string, int> purchaseFailedEvent;
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+	public static event Action<string> consumePurchaseFailedEvent;
+
+	internal static void OnBillingSupported()
+	{
+		if (billingSupportedEvent != null)
+			billingSupportedEvent();
+	}
+
+	internal static void OnQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
+	{
+		if (queryInventorySucceededEvent != null)
+			queryInventorySucceededEvent(purchases, skus);
+	}
+
+	internal static void OnQueryInventoryFailed(string error)
+	{
+		if (queryInventoryFailedEvent != null)
+			queryInventoryFailedEvent(error);
+	}
+
+	internal static void OnPurchaseSucceeded(GooglePurchase purchase)
+	{
+		if (purchaseSucceededEvent != null)
+			purchaseSucceededEvent(purchase);
+	}
+
+	internal static void OnPurchaseFailed(string error, int response)
+	{
+		if (purchaseFailedEvent != null)
+			purchaseFailedEvent(error, response);
+	}
+
+	internal static void OnConsumePurchaseSucceeded(GooglePurchase purchase)
+	{
+		if (consumePurchaseSucceededEvent != null)
+			consumePurchaseSucceededEvent(purchase);
+	}
+
+	internal static void OnConsumePurchaseFailed(string error)
+	{
+		if (consumePurchaseFailedEvent != null)
+			consumePurchaseFailedEvent(error);
+	}
+}

@@ -1,0 +1,20 @@
+// Stand-in for Prime31's Google billing GooglePurchase and GooglePurchaseState (global namespace), written for this project: one owned, unconsumed purchase.
+public enum GooglePurchaseState
+{
+	Purchased,
+	Canceled,
+	Refunded
+}
+
+public class GooglePurchase
+{
+	public string productId;
+	public string orderId;
+	public string purchaseToken;
+	public GooglePurchaseState purchaseState;
+
+	public override string ToString()
+	{
+		return "<GooglePurchase> productId: " + productId + ", orderId: " + orderId + ", state: " + purchaseState;
+	}
+}

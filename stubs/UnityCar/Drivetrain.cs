@@ -1,0 +1,13 @@
+// Stand-in for UnityCar's Drivetrain, written for this project: holds the engine and gearbox settings the game sets; no simulation.
+using UnityEngine;
+
+public class Drivetrain : MonoBehaviour
+{
+	public float maxPower;
+	public float maxTorque;
+	public float drivetrainInertia;
+	public float engineFrictionFactor;
+	public float[] gearRatios;
+	public int gear;
+	public bool automatic = true;
+}
