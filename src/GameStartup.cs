@@ -167,6 +167,11 @@ public static class GameStartup
         UIRepairShop repairshop = Child<UIRepairShop>(root, "repairshop");
         repairshop.damageMeter = Child<UIDamageMeter>(repairshop.gameObject, "damageMeter");
 
+        // the repair button with its title and price, hidden when there is nothing to repair
+        repairshop.repairButton = Point(repairshop.gameObject, "repairButton", Vector3.zero);
+        repairshop.buttonTitleLabel = Child<UILabel>(repairshop.repairButton.gameObject, "buttonTitleLabel");
+        repairshop.priceLabel = Child<UILabel>(repairshop.repairButton.gameObject, "priceLabel");
+
         string[,] names = { { "FRONT", "BODY" }, { "LEFT", "SIDE" }, { "RIGHT", "SIDE" }, { "REAR", "BODY" } };
         repairshop.items = new UIRepairshopItem[names.GetLength(0)];
         for (int i = 0; i < repairshop.items.Length; i++)

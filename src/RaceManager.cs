@@ -125,7 +125,7 @@ public class RaceManager : MonoBehaviour {
 		spawnPoints = new Transform[count];
 
 		for (int i = 0; i < count; i++) {
-			GameObject slot = new GameObject("grid " + (i + 1));
+			GameObject slot = new GameObject("grid" + (i + 1));
 			slot.transform.parent = transform;
 			slot.transform.position = gridPositions[i];
 			slot.transform.rotation = Quaternion.Euler(0f, ClosestDP(gridPositions[i]).angle, 0f);

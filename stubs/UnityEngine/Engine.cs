@@ -118,6 +118,13 @@ namespace UnityEngine
         {
             if (HasQuit) return;
             inFrame = true;
+            try { RunFrame(); }
+            finally { inFrame = false; }
+            if (quitRequested) Quit();
+        }
+
+        static void RunFrame()
+        {
             Time.frameCount++;
             Time.engUnscaledDelta = FrameStep;
             Time.engUnscaledTime += FrameStep;
@@ -141,8 +148,6 @@ namespace UnityEngine
                 if (t.Key <= Time.engTime + 1e-6) { timedDestroys.Remove(t); destroyQueue.Add(t.Value); }
             ProcessDestroys();
             if (pendingLoad != null) { string name = pendingLoad; pendingLoad = null; LoadNow(name, true); }
-            inFrame = false;
-            if (quitRequested) Quit();
         }
 
         static bool Running(MonoBehaviour mb) { return mb.engOnEnabled && !mb.engDestroyed; }

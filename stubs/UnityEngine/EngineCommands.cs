@@ -27,7 +27,7 @@ namespace UnityEngine
         public static void Command(string line)
         {
             SetCulture();
-            string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] words = Words(line);
             if (words.Length == 0) return;
             try
             {
@@ -44,6 +44,19 @@ namespace UnityEngine
                 CommandError("unknown command '" + words[0] + "' (tap, key, wait, screen, trigger, collide, focus)");
             }
             catch (CommandException e) { CommandError(e.Message); }
+        }
+
+        // The command's words, split at blanks; a "quoted name" stays one word (the game names a car "player vehicle").
+        static string[] Words(string line)
+        {
+            List<string> words = new List<string>();
+            string[] parts = line.Trim().Split('"');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (i % 2 == 1) words.Add(parts[i]);
+                else words.AddRange(parts[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+            }
+            return words.ToArray();
         }
 
         class CommandException : Exception { public CommandException(string message) : base(message) { } }
@@ -118,10 +131,11 @@ namespace UnityEngine
         // A component type by name (or full name) in the game or the stand-ins.
         static Type FindType(string name)
         {
+            List<Assembly> assemblies = new List<Assembly>();
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                if (asm.GetName().Name == "Game") assemblies.Insert(0, asm); else if (asm.GetName().Name == "Stubs") assemblies.Add(asm);
+            foreach (Assembly asm in assemblies)
             {
-                string n = asm.GetName().Name;
-                if (n != "Game" && n != "Stubs") continue;
                 Type[] types;
                 try { types = asm.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { types = e.Types; }
@@ -175,6 +189,16 @@ namespace UnityEngine
         }
 
         // Every non-empty UILabel text in an active hierarchy, with its object's path.
+        // A widget a player can't see: its own alpha or a panel's above it is 0.
+        static bool Invisible(Component widget)
+        {
+            Type panel = FindType("UIPanel");
+            for (Transform t = widget.transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.engComponents)
+                    if ((c == widget || (panel != null && panel.IsInstanceOfType(c))) && Convert.ToSingle(c.GetType().GetProperty("alpha").GetValue(c)) <= 0f) return true;
+            return false;
+        }
+
         static void Screen()
         {
             Type label = FindType("UILabel");
@@ -184,7 +208,7 @@ namespace UnityEngine
             foreach (GameObject go in LiveObjects())
                 foreach (Component c in go.engComponents.ToArray())
                 {
-                    if (!label.IsInstanceOfType(c) || c.engDestroyed || !((Behaviour)c).enabled) continue;
+                    if (!label.IsInstanceOfType(c) || c.engDestroyed || !((Behaviour)c).enabled || Invisible(c)) continue;
                     string text = (string)(textProp != null ? textProp.GetValue(c) : textField != null ? textField.GetValue(c) : null);
                     if (!string.IsNullOrEmpty(text)) Print(PathOf(go) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
                 }
