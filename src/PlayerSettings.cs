@@ -79,17 +79,10 @@ public class PlayerSettings : DriverInfo
     }
 
     /// <summary>
-    /// Selects the player's car; its cached look becomes the current one. An id that names no car
-    /// leaves the selection as it is.
+    /// Selects the player's car; its cached look becomes the current one.
     /// </summary>
     public void SetVehicleById(int id)
     {
-        if (id < 0 || id >= VehicleDatabase.Instance.vehicles.Count)
-        {
-            Debug.LogWarning("SetVehicleById ignored: no vehicle " + id);
-            return;
-        }
-
         vehicleId = id;
         cosmeticInfo = cachedCosmetics[id];
     }
