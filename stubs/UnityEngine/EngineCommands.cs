@@ -54,7 +54,14 @@ namespace UnityEngine
             for (int i = 0; i < parts.Length; i++)
             {
                 if (i % 2 == 1) words.Add(parts[i]);
-                else words.AddRange(parts[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+                else
+                {
+                    // "bot vehicle"#2: an index right after a quoted name belongs to it
+                    string rest = parts[i];
+                    int end = rest.IndexOfAny(new[] { ' ', '\t' });
+                    if (i > 0 && rest.StartsWith("#")) { words[words.Count - 1] += end < 0 ? rest : rest.Substring(0, end); rest = end < 0 ? "" : rest.Substring(end); }
+                    words.AddRange(rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+                }
             }
             return words.ToArray();
         }
