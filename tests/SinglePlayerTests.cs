@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class SinglePlayerTests
@@ -31,6 +32,7 @@ public class SinglePlayerTests
         string grid = game.Screen();
         Assert.Contains("spStartMenu/headingLabel: LADDER RACE", grid);
         Assert.Contains("playerItems[7]/nameLabel: ROOKIE", grid);
+        Assert.Equal(8, GameManager.Instance.singlePlayer.racers.Distinct().Count());
 
         // Escape on the grid: back to the mode menu, no race, nothing paid
         game.Do("key Escape", "wait 2");
