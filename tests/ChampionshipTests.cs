@@ -51,8 +51,11 @@ public class ChampionshipTests
         Assert.Contains("slots[7]/pointsLabel: +19", results);
         Leave(game);
         Assert.Contains("modeMenu/headingLabel: CHAMPIONSHIP SEASON 1", game.Screen());
+        // the grid of the next round is the finishing order
+        Assert.Same(GameManager.Instance.playerSettings, GameManager.Instance.championship.racers[1]);
 
         game.Relaunch();
+        Assert.Same(GameManager.Instance.playerSettings, GameManager.Instance.championship.racers[1]);
         string after = game.Screen();
         Assert.Contains("roundLabel: ROUND 2", after);
         Assert.Contains("header/pointsLabel: 38 PTS", after);
