@@ -76,6 +76,11 @@ public static class GameStartup
         gm.widgets = gm.HUD.widgets;
         gm.buyCash = BuildBuyCash(root);
 
+        // the lobby's network error, with its Try Again button
+        gm.networkErrorPopup = Point(root, "networkErrorPopup", Vector3.zero).gameObject;
+        Child<UILabel>(gm.networkErrorPopup, "label").text = "NETWORK ERROR";
+        Child<UILabel>(Point(gm.networkErrorPopup, "tryAgainButton", Vector3.zero).gameObject, "label").text = "TRY AGAIN";
+
         // the loading screen and the single-player results fade their own panel
         gm.raceLoading = Child<UIRaceLoading>(root, "raceLoading");
         gm.raceLoading.gameObject.AddComponent<UIPanel>();

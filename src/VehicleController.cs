@@ -268,6 +268,10 @@ public class VehicleController : MonoBehaviour {
             racer.RacerFinished = true;
         }
 
+        // One standing is recorded each time CompleteLap runs, including after the racer has
+        // finished.
+        racer.lapStandings.Add(racer.standing);
+
         if(racer.driver.mode == VehicleMode.player) {
             float lastTime = racer.GetLastLaptime();
             RaceManager.Instance.TimePlayerLast = lastTime;
@@ -292,10 +296,6 @@ public class VehicleController : MonoBehaviour {
         } else {
             GameManager.Instance.header.OnOpponentCompletedLap(racer);
         }
-
-        // One standing is recorded each time CompleteLap runs, including after the racer has
-        // finished.
-        racer.lapStandings.Add(racer.standing);
 
         // hasRegisteredFinish makes sure the finish events fire only once per racer.
         if(IsRacerFinished && !hasRegisteredFinish) {
