@@ -53,8 +53,12 @@ namespace UnityEngine
             string[] parts = line.Trim().Split('"');
             for (int i = 0; i < parts.Length; i++)
             {
-                if (i % 2 == 1) words.Add(parts[i]);
-                else words.AddRange(parts[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+                if (i % 2 == 1) { words.Add(parts[i]); continue; }
+                string[] split = parts[i].Split(new[] { ' ', '\t' });
+                // an index right after a quoted name belongs to it ("bot vehicle"#2)
+                if (i > 0 && split[0].StartsWith("#")) words[words.Count - 1] += split[0];
+                else if (split[0].Length > 0) words.Add(split[0]);
+                for (int j = 1; j < split.Length; j++) if (split[j].Length > 0) words.Add(split[j]);
             }
             return words.ToArray();
         }
