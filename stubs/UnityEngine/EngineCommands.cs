@@ -53,15 +53,12 @@ namespace UnityEngine
             string[] parts = line.Trim().Split('"');
             for (int i = 0; i < parts.Length; i++)
             {
-                if (i % 2 == 1) words.Add(parts[i]);
-                else
-                {
-                    // "bot vehicle"#2: an index right after a quoted name belongs to it
-                    string rest = parts[i];
-                    int end = rest.IndexOfAny(new[] { ' ', '\t' });
-                    if (i > 0 && rest.StartsWith("#")) { words[words.Count - 1] += end < 0 ? rest : rest.Substring(0, end); rest = end < 0 ? "" : rest.Substring(end); }
-                    words.AddRange(rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
-                }
+                if (i % 2 == 1) { words.Add(parts[i]); continue; }
+                string[] split = parts[i].Split(new[] { ' ', '\t' });
+                // an index right after a quoted name belongs to it ("bot vehicle"#2)
+                if (i > 0 && split[0].StartsWith("#")) words[words.Count - 1] += split[0];
+                else if (split[0].Length > 0) words.Add(split[0]);
+                for (int j = 1; j < split.Length; j++) if (split[j].Length > 0) words.Add(split[j]);
             }
             return words.ToArray();
         }
