@@ -136,7 +136,8 @@ namespace UnityEngine
 
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Running(mb) && !mb.engStarted) { mb.engStarted = true; Send(mb, "Start", null); }
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            // A behaviour enabled during this Update pass gets its first Update next frame, as in Unity.
+            foreach (MonoBehaviour mb in behaviours.FindAll(Running))
                 if (Running(mb) && mb.engStarted) Send(mb, "Update", null);
             RunInvokes();
             RunCoroutines();
