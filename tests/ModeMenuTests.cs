@@ -83,6 +83,7 @@ public class ModeMenuTests
         Assert.Contains("header/credits: $5,000", screen);
         Assert.DoesNotContain("buyBtnLabel", screen);
         Assert.True(menu.RaceBtn.gameObject.activeSelf);
+        Assert.True(UnityEngine.GameObject.Find("2 - COPPER CREEK").GetComponent<UIModeMenuTrackItem>().purchasedTick.activeSelf);
 
         game.Relaunch();
         Assert.True(GameManager.Instance.tracks[1].purchased);
