@@ -28,6 +28,9 @@ public class RepairTuningTests
         Assert.DoesNotContain("item 1/speedLabel", screen);
         Assert.Equal(Color.white, GameManager.Instance.repairshop.items[1].tickSprite.color);
         Assert.Equal(Color.clear, GameManager.Instance.repairshop.items[0].tickSprite.color);
+        UIDamageMeter meter = GameManager.Instance.repairshop.damageMeter;
+        Assert.Equal(Color.Lerp(meter.wreckedColor, meter.healthyColor, 0.25f), meter.panels[0].color);
+        Assert.Equal(meter.healthyColor, meter.panels[1].color);
         Assert.Contains("buttonTitleLabel: REPAIR ALL", screen);
         Assert.Contains("priceLabel: $610", screen);
 
