@@ -256,6 +256,11 @@ public static class GameStartup
             item.btn = item.gameObject.AddComponent<UIButton>();
             buyCash.items[i] = item;
         }
+
+        // the watch-video item's label as drawn; Update switches it while no video is ready
+        buyCash.watchVideoItem = Child<UIIAPitem>(buyCash.gameObject, "watchVideoItem");
+        buyCash.watchVideoItem.priceLabel = Child<UILabel>(buyCash.watchVideoItem.gameObject, "priceLabel");
+        buyCash.watchVideoItem.priceLabel.text = "WATCH VIDEO";
         return buyCash;
     }
 

@@ -136,7 +136,8 @@ namespace UnityEngine
 
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (Running(mb) && !mb.engStarted) { mb.engStarted = true; Send(mb, "Start", null); }
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            // as Unity, a behaviour enabled during this pass gets its first Update next frame
+            foreach (MonoBehaviour mb in behaviours.FindAll(Running))
                 if (Running(mb) && mb.engStarted) Send(mb, "Update", null);
             RunInvokes();
             RunCoroutines();
