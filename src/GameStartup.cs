@@ -79,6 +79,11 @@ public static class GameStartup
         // the loading screen and the single-player results fade their own panel
         gm.raceLoading = Child<UIRaceLoading>(root, "raceLoading");
         gm.raceLoading.gameObject.AddComponent<UIPanel>();
+        // the race details and a random tip, hidden for a blackout
+        GameObject content = gm.raceLoading.content = Child<UIRandomTip>(gm.raceLoading.gameObject, "content").gameObject;
+        gm.raceLoading.headingLabel = Child<UILabel>(content, "headingLabel");
+        gm.raceLoading.subheadingLabel = Child<UILabel>(content, "subheadingLabel");
+        gm.raceLoading.statusLabel = Child<UILabel>(content, "statusLabel");
         gm.spResults = Child<UIspResults>(root, "spResults");
         gm.spResults.gameObject.AddComponent<UIPanel>();
 
@@ -90,6 +95,7 @@ public static class GameStartup
         gm.multiplayerResults.watchAdBanner = WatchVideoBanner(gm.multiplayerResults.gameObject);
         gm.arenaResults = Child<UIArenaResults>(root, "arenaResults");
         gm.arenaResults.watchAdsBanner = WatchVideoBanner(gm.arenaResults.gameObject);
+        gm.header = BuildHeader(root);
     }
 
     /// <summary>
@@ -240,6 +246,28 @@ public static class GameStartup
         widgets.arenaStandings.iconPrefab = Prefab("UI/arena standing icon");
         hud.widgets = widgets;
         return hud;
+    }
+
+    /// <summary>
+    /// The header's racing rows sit under its racing object, which shows only in races.
+    /// </summary>
+    static UIheader BuildHeader(GameObject root)
+    {
+        UIheader header = Child<UIheader>(root, "header");
+        GameObject racing = header.racing = Point(header.gameObject, "racing", Vector3.zero).gameObject;
+        header.laps = Child<UILabel>(racing, "laps");
+        header.laptime_current = Child<UILabel>(racing, "laptime_current");
+        header.laptime_previous_title = Child<UILabel>(racing, "laptime_previous_title");
+        header.laptime_previous = Child<UILabel>(racing, "laptime_previous");
+        header.laptime_best_title = Child<UILabel>(racing, "laptime_best_title");
+        header.laptime_best = Child<UILabel>(racing, "laptime_best");
+        header.standing_title = Child<UILabel>(racing, "standing_title");
+        header.standing = Child<UILabel>(racing, "standing");
+        for (int i = 0; i < header.standings.Length; i++)
+        {
+            header.standings[i] = Child<UIstandings>(racing, "standings[" + i + "]");
+        }
+        return header;
     }
 
     /// <summary>
