@@ -56,7 +56,6 @@ public class RaceTests
         Assert.InRange(best, 1f, 20f);
         Assert.StartsWith("-", gm.HUD.widgets.hotLap.gapLabel.text);
 
-        game.Do("tap UIHUD.onPauseButton", "tap UIPauseMenu.onExitButton", "wait 5");
         game.Relaunch();
         Assert.Equal(best, gm.tracks[0].hotLapBestTime);
         game.Do("tap UImainMenu.OnRaceBtn", "tap UIModeMenuTrackItem#2.OnBtn", "tap UIModeMenu.OnHotLapBtn");
@@ -118,8 +117,12 @@ public class RaceTests
 
         // hot lap on track 0: multiplier 0.5, at most a quarter of the panel's health a hit
         StartSolo(game, 2, "OnHotLapBtn");
-        game.Do("wait 10", "collide \"player vehicle\" RaceManager 40");
-        Assert.Equal(25f, gm.playerSettings.vehicle.damageSettings.Sum(d => d.maxHealth - d.cachedHealth));
+        game.Do("wait 10", "collide \"player vehicle\" RaceManager 12");
+        Assert.Equal(10f, gm.playerSettings.vehicle.damageSettings.Sum(d => d.maxHealth - d.cachedHealth));
+        game.Do("collide \"player vehicle\" RaceManager 40");
+        Assert.Equal(35f, gm.playerSettings.vehicle.damageSettings.Sum(d => d.maxHealth - d.cachedHealth));
+        UIDamageMeter meter = gm.HUD.damageMeter;
+        Assert.Equal(3, meter.panels.Count(p => p.color == meter.healthyColor));
         game.Do("tap UIHUD.onPauseButton", "tap UIPauseMenu.onExitButton", "wait 5", "tap UIModeMenu.OnHomeBtn", "tap UImainMenu.OnRepairsBtn");
         Assert.Contains("buttonTitleLabel: REPAIR ALL", game.Screen());
     }
