@@ -38,7 +38,7 @@ public class ChampionshipTests
         OpenChampionship(game);
         game.Do("tap UIModeMenu.OnRaceBtn", "wait 10");
         string race = game.Screen();
-        Assert.Contains("header/laps: LAP 1/5", race);
+        Assert.Contains("header/racing/laps: LAP 1/5", race);
         Assert.Equal("track0", Application.loadedLevelName);
         Assert.Equal(8, GameManager.Instance.championship.racers.Distinct().Count());
         Assert.Same(GameManager.Instance.playerSettings, GameManager.Instance.championship.racers[0]);
