@@ -88,12 +88,6 @@ public class PurchaseManager : MonoBehaviour
 
     public void RequestInAppPurchase(int index)
     {
-        if (index < 0 || index >= items.Count)
-        {
-            Debug.LogWarning("no store product " + index);
-            return;
-        }
-
         gm.processingPurchasePopup.Open();
         GoogleIAB.purchaseProduct(items[index].productId);
     }

@@ -8,6 +8,7 @@ public class Drivetrain : MonoBehaviour
 	public float drivetrainInertia;
 	public float engineFrictionFactor;
 	public float[] gearRatios;
-	public int gear;
+	// gear index into gearRatios: 0 reverse, 1 neutral (a car at rest), 2 first...
+	public int gear = 1;
 	public bool automatic = true;
 }
