@@ -51,24 +51,21 @@ public class CarDamage : MonoBehaviour {
 
         TakeDamage(speed, collision);
 
-        if (vc != null && collision.contacts != null && collision.contacts.Length > 0) {
-            vc.EmitSparks(speed, collision);
-        }
+        vc.EmitSparks(speed, collision);
     }
 
     void TakeDamage(float speed, Collision collision) {
-        if (!isActive || mode != VehicleMode.player || vehicle == null || vehicle.damageSettings.Count == 0) {
+        if (!isActive) {
             return;
         }
 
         float multiplier = GameManager.Instance.getTrackDamageMultiplier();
         float maxDamage = GameManager.Instance.getTrackMaxDamage();
-        if (speed <= minImpactSpeed || multiplier <= 0f || maxDamage <= 0f) {
+        if (speed <= minImpactSpeed) {
             return;
         }
 
-        Vector3 point = collision.contacts != null && collision.contacts.Length > 0 ? collision.contacts[0].point : collision.gameObject.transform.position;
-        int panel = NearestPanel(point);
+        int panel = NearestPanel(collision.contacts[0].point);
 
         VehicleData.DamageInfo info = vehicle.damageSettings[panel];
         float damage = (speed - minImpactSpeed) * damagePerSpeed * multiplier;
@@ -79,21 +76,13 @@ public class CarDamage : MonoBehaviour {
     }
 
     /// <summary>
-    /// The panel whose trigger is nearest the point; the first one when the model gives no triggers.
+    /// The panel whose trigger is nearest the point.
     /// </summary>
     int NearestPanel(Vector3 point) {
         int nearest = 0;
-        if (vc == null || vc.model == null || vc.model.damagePanels == null) {
-            return nearest;
-        }
-
         float best = Mathf.Infinity;
-        int count = Mathf.Min(vc.model.damagePanels.Count, vehicle.damageSettings.Count);
-        for (int i = 0; i < count; i++) {
+        for (int i = 0; i < vc.model.damagePanels.Count; i++) {
             Collider trigger = vc.model.damagePanels[i].trigger;
-            if (trigger == null) {
-                continue;
-            }
             float d = (trigger.transform.position - point).sqrMagnitude;
             if (d < best) {
                 best = d;
@@ -110,17 +99,14 @@ public class CarDamage : MonoBehaviour {
         VehicleData.DamageInfo info = vehicle.damageSettings[index];
         bool damaged = info.cachedHealth < info.maxHealth * damagedPartBelow;
 
-        if (vc != null && vc.model != null && vc.model.damagePanels != null && index < vc.model.damagePanels.Count) {
+        // The menu car's damage controller is a child object without a VehicleController.
+        if (vc != null) {
             VehicleModel.DamagePanel part = vc.model.damagePanels[index];
-            if (part.normalPart != null) {
-                part.normalPart.SetActive(!damaged);
-            }
-            if (part.damagedPart != null) {
-                part.damagedPart.SetActive(damaged);
-            }
+            part.normalPart.SetActive(!damaged);
+            part.damagedPart.SetActive(damaged);
         }
 
-        if (mode == VehicleMode.player && GameManager.Instance != null) {
+        if (mode == VehicleMode.player) {
             GameManager.Instance.HUD.damageMeter.SetPanel(index, info.cachedHealth, info.maxHealth);
         }
     }

@@ -34,11 +34,11 @@ public class ColorSwatchDatabase : MonoBehaviour
     }
 
     /// <summary>
-    /// The colour of a swatch id; ids outside the list are clamped to it.
+    /// The colour of a swatch id.
     /// </summary>
     public Color GetColorFromId(int id)
     {
-        return swatches[Mathf.Clamp(id, 0, swatches.Length - 1)];
+        return swatches[id];
     }
 
     public int GetRandomDefaultId()

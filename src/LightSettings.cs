@@ -24,9 +24,6 @@ public class LightSettings : MonoBehaviour {
 	public void Refresh() {
 		int level = QualitySettings.GetQualityLevel();
 		Light lightComponent = GetComponent<Light>();
-		if (lightComponent == null || perQualityLevel == null || level < 0 || level >= perQualityLevel.Length) {
-			return;
-		}
 
 		lightComponent.intensity = perQualityLevel[level].intensity;
 		lightComponent.shadows = perQualityLevel[level].shadows ? LightShadows.Soft : LightShadows.None;

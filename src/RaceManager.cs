@@ -76,9 +76,7 @@ public class RaceManager : MonoBehaviour {
 	void Awake() {
 		Instance = this;
 
-		if (GameManager.Instance != null && GameManager.Instance.tracks != null && GameManager.Instance.trackId < GameManager.Instance.tracks.Count) {
-			laps = GameManager.Instance.track.laps;
-		}
+		laps = GameManager.Instance.track.laps;
 
 		BuildDataPoints();
 		BuildGrid();
@@ -100,7 +98,7 @@ public class RaceManager : MonoBehaviour {
 	}
 
 	void BuildDataPoints() {
-		int count = racingLine == null ? 0 : racingLine.Length;
+		int count = racingLine.Length;
 		DPs = new DPdata[count];
 		totalDistance = 0f;
 
@@ -121,7 +119,7 @@ public class RaceManager : MonoBehaviour {
 	}
 
 	void BuildGrid() {
-		int count = gridPositions == null ? 0 : gridPositions.Length;
+		int count = gridPositions.Length;
 		spawnPoints = new Transform[count];
 
 		for (int i = 0; i < count; i++) {
@@ -138,18 +136,12 @@ public class RaceManager : MonoBehaviour {
 	/// third and at half of the lap.
 	/// </summary>
 	void PlaceTriggers() {
-		if (DPs.Length == 0) {
-			return;
-		}
 		PlaceAt(FinishPoint, DPs[0]);
 		PlaceAt(onethridpoint, DPAtDistance(totalDistance / 3f));
 		PlaceAt(Midpoint, DPAtDistance(totalDistance / 2f));
 	}
 
 	void PlaceAt(Collider trigger, DPdata dp) {
-		if (trigger == null) {
-			return;
-		}
 		trigger.transform.position = dp.pos;
 		trigger.transform.rotation = Quaternion.Euler(0f, dp.angle, 0f);
 	}
@@ -189,17 +181,10 @@ public class RaceManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The spawn point of a 1-based grid slot; slots outside the grid get the nearest one.
+	/// The spawn point of a 1-based grid slot.
 	/// </summary>
 	public Transform GetSpawnPoint(int gridId) {
-		if (spawnPoints.Length == 0) {
-			Debug.LogWarning("RaceManager has no grid positions");
-			return transform;
-		}
-		if (gridId < 1 || gridId > spawnPoints.Length) {
-			Debug.LogWarning("grid slot " + gridId + " is outside the grid of " + spawnPoints.Length);
-		}
-		return spawnPoints[Mathf.Clamp(gridId, 1, spawnPoints.Length) - 1];
+		return spawnPoints[gridId - 1];
 	}
 
 	/// <summary>
@@ -211,10 +196,8 @@ public class RaceManager : MonoBehaviour {
 	}
 
 	public void RegisterToGame(RacerInfo racer) {
-		if (!RegisteredRacers.Contains(racer)) {
-			RegisteredRacers.Add(racer);
-		}
-		if (racer.driver != null && racer.driver.mode == VehicleMode.player) {
+		RegisteredRacers.Add(racer);
+		if (racer.driver.mode == VehicleMode.player) {
 			cachedPlayerInfo = racer;
 		}
 		UpdateStandings();
@@ -226,9 +209,6 @@ public class RaceManager : MonoBehaviour {
 	/// records is already right.
 	/// </summary>
 	public void OnRacerCompletedLap(RacerInfo racer) {
-		if (!RegisteredRacers.Contains(racer) || racer.vehicle == null || DPs.Length == 0) {
-			return;
-		}
 		// The new lap starts at the line: what was left of the old lap is replaced by the distance
 		// back to the line, and a full lap is now one lap fewer to go.
 		float toLine = Vector3.Distance(racer.vehicle.transform.position, DPs[0].pos);

@@ -2,13 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// Catch-up help for the player: the further back the car runs, the more torque it gets, up to
-/// maxTorqueBonus when last. Takes the car's power after its upgrades as the base.
+/// maxTorqueBonus when last. Takes the car's torque after its upgrades as the base.
 /// </summary>
 public class Rubberbanding : MonoBehaviour {
 
     public float maxTorqueBonus;
 
-    float baseEnginePower;
     float baseTorque;
     bool hasBase;
 
@@ -16,7 +15,6 @@ public class Rubberbanding : MonoBehaviour {
     VehicleController vc;
 
     public void SetBaseEnginePower(float power) {
-        baseEnginePower = power;
     }
 
     public void SetBaseTorquePower(float torque) {

@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
-/// The track scene's skid marks (wheel sliding is not simulated here, so none are laid). Reset
-/// clears them before the scene changes.
+/// The track scene's skid marks. Wheel sliding is not simulated here, so none are laid and Reset,
+/// called before the scene changes, has none to clear.
 /// </summary>
 public class Skidmarks : MonoBehaviour {
 
@@ -18,14 +17,10 @@ public class Skidmarks : MonoBehaviour {
         }
     }
 
-    [System.NonSerialized]
-    public List<Vector3> marks = new List<Vector3>();
-
     void Awake() {
         instance = this;
     }
 
     public void Reset() {
-        marks.Clear();
     }
 }

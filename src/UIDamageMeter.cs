@@ -28,9 +28,6 @@ public class UIDamageMeter : MonoBehaviour {
 	}
 
 	public void SetPanel(int panelIndex, float health, float maxHealth) {
-		if (panels == null || panelIndex < 0 || panelIndex >= panels.Length || panels[panelIndex] == null) {
-			return;
-		}
 		float fraction = Mathf.InverseLerp(0f, maxHealth, health);
 		panels[panelIndex].color = Color.Lerp(wreckedColor, healthyColor, fraction);
 	}

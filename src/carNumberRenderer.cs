@@ -16,15 +16,8 @@ public class carNumberRenderer : MonoBehaviour {
         text = number.GetText();
 
         VehicleController vc = GetComponent<VehicleController>();
-        if (vc == null || vc.model == null || vc.model.raceNumMesh == null) {
-            return;
-        }
-
         foreach (GameObject numberMesh in vc.model.raceNumMesh) {
-            Renderer r = numberMesh != null ? numberMesh.GetComponent<Renderer>() : null;
-            if (r == null) {
-                continue;
-            }
+            Renderer r = numberMesh.GetComponent<Renderer>();
             r.material.SetFloat("_DigitA", number.aNum);
             r.material.SetFloat("_DigitB", number.bNum);
             r.material.SetFloat("_DigitC", number.cNum);

@@ -9,14 +9,11 @@ public class flightLimiter : MonoBehaviour {
 
     Rigidbody body;
 
-    void Update() {
-        if (body == null) {
-            body = GetComponent<Rigidbody>();
-            if (body == null) {
-                return;
-            }
-        }
+    void Awake() {
+        body = GetComponent<Rigidbody>();
+    }
 
+    void Update() {
         Vector3 velocity = body.velocity;
         if (velocity.y > maxRiseSpeed) {
             velocity.y = maxRiseSpeed;

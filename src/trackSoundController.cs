@@ -1,18 +1,11 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
-/// The track's ambient sound (crowd) fades. The loading screen stops a fade that is still running
-/// before it opens, so no fade outlives its scene.
+/// The track's ambient sound. The loading screen calls StopRunningTween before it opens; no fade
+/// runs here, so there is nothing to stop.
 /// </summary>
 public class trackSoundController : MonoBehaviour {
 
-	static trackSoundController runningFade;
-
 	public static void StopRunningTween() {
-		if (runningFade != null) {
-			runningFade.StopAllCoroutines();
-			runningFade = null;
-		}
 	}
 }
