@@ -18,13 +18,13 @@ public class BotVehicleInput : VehicleInput {
             AI = GetComponent<BotVehicleAI>();
         }
 
-        throttleInput = AI != null ? AI.throttle : 0f;
-        brakeInput = AI != null ? AI.brake : 0f;
-        steerInput = AI != null ? AI.steer * steerFactor : 0f;
+        throttleInput = AI.throttle;
+        brakeInput = AI.brake;
+        steerInput = AI.steer * steerFactor;
 
         handbrakeInput = 0f;
         clutchInput = 0f;
         startEngineInput = false;
-        targetGear = drivetrain != null ? drivetrain.gear : 0;
+        targetGear = drivetrain.gear;
     }
 }

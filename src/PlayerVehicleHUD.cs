@@ -41,9 +41,6 @@ public class PlayerVehicleHUD : MonoBehaviour {
     void Refresh() {
         GameManager gm = GameManager.Instance;
         RaceManager raceManager = RaceManager.Instance;
-        if (gm == null || raceManager == null || vc == null) {
-            return;
-        }
 
         gm.HUD.speed.text = Mathf.RoundToInt(vc.MPH).ToString();
         gm.HUD.gear.text = GearText();
@@ -75,9 +72,6 @@ public class PlayerVehicleHUD : MonoBehaviour {
     /// Gear 0 is reverse and 1 neutral, so gear 2 shows as 1.
     /// </summary>
     string GearText() {
-        if (drivetrain == null) {
-            return "N";
-        }
         if (drivetrain.gear == 0) {
             return "R";
         }

@@ -38,6 +38,6 @@ public class PlayerVehicleInput : VehicleInput {
         handbrakeInput = 0f;
         clutchInput = 0f;
         startEngineInput = false;
-        targetGear = drivetrain != null ? drivetrain.gear : 0;
+        targetGear = drivetrain.gear;
     }
 }

@@ -26,17 +26,10 @@ public class Recoverer : MonoBehaviour {
 
     void Recover() {
         VehicleController vc = GetComponent<VehicleController>();
-        if (vc == null || RaceManager.Instance == null || RaceManager.Instance.DPs.Length == 0) {
-            return;
-        }
-
         RaceManager.DPdata dp = vc.GetClosestDP();
         transform.position = dp.pos + Vector3.up * recoverHeight;
         transform.rotation = Quaternion.Euler(0f, dp.angle, 0f);
 
-        Rigidbody body = GetComponent<Rigidbody>();
-        if (body != null) {
-            body.velocity = Vector3.zero;
-        }
+        GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
 }

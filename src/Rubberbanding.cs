@@ -30,9 +30,6 @@ public class Rubberbanding : MonoBehaviour {
             drivetrain = GetComponent<Drivetrain>();
             vc = GetComponent<VehicleController>();
         }
-        if (drivetrain == null || vc == null || RaceManager.Instance == null) {
-            return;
-        }
 
         int racers = RaceManager.Instance.RegisteredRacers.Count;
         float behind = racers > 1 ? Mathf.Clamp01((vc.racer.standing - 1) / (float)(racers - 1)) : 0f;

@@ -24,11 +24,7 @@ public abstract class VehicleInput : MonoBehaviour {
 
     // the last inputs, 0 to 1 (steering -1 to 1)
     [HideInInspector]
-    public float throttle, brake, steering, handbrake, clutch;
-    [HideInInspector]
-    public bool startEngine;
-    [HideInInspector]
-    public int targetGear;
+    public float throttle, brake, steering;
 
     protected Drivetrain drivetrain;
 
@@ -37,10 +33,6 @@ public abstract class VehicleInput : MonoBehaviour {
     }
 
     protected void Update() {
-        if (drivetrain == null) {
-            drivetrain = GetComponent<Drivetrain>();
-        }
-
         float throttleInput, brakeInput, steerInput, handbrakeInput, clutchInput;
         bool startEngineInput;
         int gear;
@@ -48,10 +40,6 @@ public abstract class VehicleInput : MonoBehaviour {
 
         throttle = Mathf.Clamp01(throttleInput);
         brake = Mathf.Clamp01(brakeInput);
-        handbrake = Mathf.Clamp01(handbrakeInput);
-        clutch = Mathf.Clamp01(clutchInput);
-        startEngine = startEngineInput;
-        targetGear = gear;
 
         steerInput = Mathf.Clamp(steerInput, -1f, 1f);
         if (smoothInput) {
@@ -60,13 +48,11 @@ public abstract class VehicleInput : MonoBehaviour {
             steering = steerInput;
         }
 
-        if (drivetrain != null) {
-            if (!drivetrain.automatic) {
-                drivetrain.gear = targetGear;
-            } else if (throttle > 0f && drivetrain.gear < 2) {
-                // the automatic gearbox pulls away in first gear (0 is reverse, 1 neutral)
-                drivetrain.gear = 2;
-            }
+        if (!drivetrain.automatic) {
+            drivetrain.gear = gear;
+        } else if (throttle > 0f && drivetrain.gear < 2) {
+            // the automatic gearbox pulls away in first gear (0 is reverse, 1 neutral)
+            drivetrain.gear = 2;
         }
     }
 

@@ -18,16 +18,9 @@ public class WelmeniaPlayerSteering : MonoBehaviour {
             vc = GetComponent<VehicleController>();
             axles = GetComponent<Axles>();
         }
-        if (vc == null || axles == null) {
-            return;
-        }
 
         float lockAngle = Mathf.Lerp(SlowMaxSteering, FastMaxSteering, vc.MPH / fastSpeed);
-        if (axles.frontAxle.leftWheel != null) {
-            axles.frontAxle.leftWheel.maxSteeringAngle = lockAngle;
-        }
-        if (axles.frontAxle.rightWheel != null) {
-            axles.frontAxle.rightWheel.maxSteeringAngle = lockAngle;
-        }
+        axles.frontAxle.leftWheel.maxSteeringAngle = lockAngle;
+        axles.frontAxle.rightWheel.maxSteeringAngle = lockAngle;
     }
 }
