@@ -47,14 +47,7 @@ public class BotVehicleAI : MonoBehaviour {
     }
 
     void Update() {
-        RaceManager raceManager = RaceManager.Instance;
-        if (raceManager == null || raceManager.DPs.Length == 0) {
-            throttle = 0f;
-            steer = 0f;
-            return;
-        }
-
-        RaceManager.DPdata[] DPs = raceManager.DPs;
+        RaceManager.DPdata[] DPs = RaceManager.Instance.DPs;
         int closest = 0;
         float best = Mathf.Infinity;
         for (int i = 0; i < DPs.Length; i++) {
@@ -93,9 +86,6 @@ public class BotVehicleAI : MonoBehaviour {
     /// </summary>
     void DetectRacers() {
         avoidSteer = 0f;
-        if (RaceManager.Instance == null) {
-            return;
-        }
 
         float nearest = detectionRange;
         foreach (RacerInfo racer in RaceManager.Instance.RegisteredRacers) {
