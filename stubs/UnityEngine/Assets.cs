@@ -1,4 +1,4 @@
-// Stand-in for Unity's assets (UnityEngine): Material, Shader, Texture, Texture2D, Sprite, Mesh, AudioClip, Font, TextAsset, ScriptableObject; blank objects that hold what is set on them.
+// Stand-in for Unity's assets (UnityEngine): Material, Shader, Texture, Texture2D, Mesh, AudioClip, TextAsset, ScriptableObject; blank objects that hold what is set on them.
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
         public static void WarmupAllShaders() { }
     }
 
@@ -14,25 +13,17 @@ namespace UnityEngine
     {
         Dictionary<string, object> props = new Dictionary<string, object>();
 
-        internal Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { if (source != null) { shader = source.shader; props = new Dictionary<string, object>(source.props); name = source.name; } }
         public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return Get("_MainTex_ST_offset", Vector2.zero); } set { props["_MainTex_ST_offset"] = value; } }
-        public Vector2 mainTextureScale { get { return Get("_MainTex_ST_scale", Vector2.one); } set { props["_MainTex_ST_scale"] = value; } }
 
-        public bool HasProperty(string name) { return true; }
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name, null); }
         public void SetFloat(string name, float value) { props[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
-        public void SetInt(string name, int value) { props[name] = value; }
-        public int GetInt(string name) { return Get(name, 0); }
-        public void SetVector(string name, Vector3 value) { props[name] = value; }
 
         T Get<T>(string key, T fallback) { object v; return props.TryGetValue(key, out v) && v is T ? (T)v : fallback; }
     }
@@ -42,33 +33,19 @@ namespace UnityEngine
         public int width { get; set; } = 1;
         public int height { get; set; } = 1;
     }
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public void Apply() { }
-    }
-    public class RenderTexture : Texture { }
-    public class Sprite : Object { }
+    public class Texture2D : Texture { }
     public class Mesh : Object { }
-    public class Font : Object { }
-    public class AudioClip : Object
-    {
-        public float length { get; set; }
-    }
+    public class AudioClip : Object { }
 
     public class TextAsset : Object
     {
-        public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 }

@@ -208,8 +208,6 @@ namespace UnityEngine
             foreach (GameObject root in roots.ToArray()) SyncTree(root);
         }
 
-        internal static bool Building { get { return batches.Count > 0 && batches[batches.Count - 1].fill; } }
-
         // ---------------------------------------------------------------- objects and components
 
         internal static void NewGameObject(GameObject go)

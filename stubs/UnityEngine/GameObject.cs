@@ -15,10 +15,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) { engName = name; Engine.NewGameObject(this); }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         public Transform transform { get { return engTransform; } }
         public GameObject gameObject { get { return this; } }
@@ -107,12 +103,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.LiveObjects()) if (go.engTag == tag) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects()) if (go.engTag == tag) list.Add(go);
-            return list.ToArray();
         }
     }
 }

@@ -9,14 +9,12 @@ namespace UnityEngine
     public static class JsonUtility
     {
         public static void FromJsonOverwrite(string json, object objectToOverwrite) { Serial.Overwrite(json, objectToOverwrite); }
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
         public static object FromJson(string json, Type type)
         {
             object obj = Serial.Create(type);
             Serial.Overwrite(json, obj);
             return obj;
         }
-        public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint)
         {
             using (MemoryStream ms = new MemoryStream())

@@ -32,19 +32,12 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.engDestroyed; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, null, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Instantiate(original, null, true, position, rotation); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type)
@@ -58,7 +51,6 @@ namespace UnityEngine
             foreach (Object o in Engine.FindLive(typeof(T))) list.Add((T)o);
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindLive(type)).ToArray(); }
     }
 
     public class Component : Object
@@ -69,25 +61,15 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return engGo; } }
         public Transform transform { get { return engGo != null ? engGo.transform : null; } }
-        public string tag { get { return engGo.tag; } set { engGo.tag = value; } }
         public bool CompareTag(string tag) { return engGo.CompareTag(tag); }
 
         public T GetComponent<T>() { return engGo.GetComponent<T>(); }
         public Component GetComponent(Type type) { return engGo.GetComponent(type); }
-        public Component GetComponent(string type) { return engGo.GetComponent(type); }
-        public T[] GetComponents<T>() { return engGo.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return engGo.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return engGo.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return engGo.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return engGo.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return engGo.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { engGo.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { engGo.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { engGo.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { engGo.BroadcastMessage(methodName, value, options); }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 
     public class Behaviour : Component
     {
@@ -110,16 +92,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, methodName, null, false); }
         public Coroutine StartCoroutine(string methodName, object value) { return Engine.StartCoroutine(this, methodName, value, true); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

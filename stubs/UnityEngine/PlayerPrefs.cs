@@ -35,8 +35,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Load(); Remove(key); floats[key] = value; }
         public static void SetString(string key, string value) { Load(); Remove(key); strings[key] = value ?? ""; }
         public static bool HasKey(string key) { Load(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Load(); Remove(key); }
-        public static void DeleteAll() { Load(); ints.Clear(); floats.Clear(); strings.Clear(); }
 
         public static void Save()
         {
@@ -60,9 +58,6 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogWarning("PlayerPrefs could not be saved to " + FilePath + ": " + e.Message); }
             }
         }
-
-        // Forgets what is in memory: the next call reads the file again.
-        internal static void Reset() { ints = null; floats = null; strings = null; }
 
         static void Remove(string key) { ints.Remove(key); floats.Remove(key); strings.Remove(key); }
 

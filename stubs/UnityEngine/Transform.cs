@@ -30,8 +30,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return engParent == null ? localScl : Vector3.Scale(engParent.lossyScale, localScl); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Transform parent { get { return engParent; } set { SetParent(value, true); } }
@@ -39,8 +37,6 @@ namespace UnityEngine
         public int childCount { get { return engChildren.Count; } }
         public Transform GetChild(int index) { return engChildren[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(engChildren).GetEnumerator(); }
-        public int GetSiblingIndex() { return engParent != null ? engParent.engChildren.IndexOf(this) : Engine.roots.IndexOf(engGo); }
-        public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.engParent) if (t == parent) return true; return false; }
 
         // Finds a child by name, or by a path of names separated by '/'.
         public Transform Find(string name)
@@ -55,7 +51,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -79,8 +74,6 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -90,9 +83,7 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir, worldUp);
         }
         public void Translate(Vector3 translation) { position += rotation * translation; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
     }
