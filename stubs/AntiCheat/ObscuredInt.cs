@@ -23,16 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.value;
 		}
 
-		public static ObscuredInt operator ++(ObscuredInt input)
-		{
-			return new ObscuredInt(input.value + 1);
-		}
-
-		public static ObscuredInt operator --(ObscuredInt input)
-		{
-			return new ObscuredInt(input.value - 1);
-		}
-
 		public bool Equals(ObscuredInt obj)
 		{
 			return value == obj.value;

@@ -5,7 +5,6 @@ using UnityEngine;
 public static class AudioController
 {
 	static List<string> playing;
-	static bool playlistPlaying;
 
 	static List<string> Playing
 	{
@@ -30,26 +29,13 @@ public static class AudioController
 		return Playing.Remove(audioID);
 	}
 
-	/// <summary>True from Play(audioID) until Stop(audioID): the stand-in has no clip lengths.</summary>
-	public static bool IsPlaying(string audioID)
-	{
-		return Playing.Contains(audioID);
-	}
-
 	public static void PlayMusicPlaylist()
 	{
 		Debug.Log("AudioController: play music playlist");
-		playlistPlaying = true;
-	}
-
-	public static bool IsPlaylistPlaying()
-	{
-		return playlistPlaying;
 	}
 
 	public static void StopMusic(float fadeOut)
 	{
 		Debug.Log("AudioController: stop music (fade out " + fadeOut + " s)");
-		playlistPlaying = false;
 	}
 }

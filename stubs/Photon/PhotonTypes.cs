@@ -13,7 +13,6 @@ public class RoomOptions
 
 public class TypedLobby
 {
-	public string name = string.Empty;
 }
 
 /// <summary>The client's detailed state (PhotonNetwork.connectionStateDetailed).</summary>

@@ -1,9 +1,7 @@
 // Stand-in for Prime31's Google billing GooglePurchase and GooglePurchaseState (global namespace), written for this project: one owned, unconsumed purchase.
 public enum GooglePurchaseState
 {
-	Purchased,
-	Canceled,
-	Refunded
+	Purchased
 }
 
 public class GooglePurchase

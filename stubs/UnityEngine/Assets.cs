@@ -1,5 +1,4 @@
-// Stand-in for Unity's assets (UnityEngine): Material, Shader, Texture, Texture2D, Mesh, AudioClip, TextAsset, ScriptableObject; blank objects that hold what is set on them.
-using System;
+// Stand-in for Unity's assets (UnityEngine): Material, Shader, Texture, Texture2D, TextAsset; blank objects that hold what is set on them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,30 +21,18 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name, null); }
         public void SetFloat(string name, float value) { props[name] = value; }
 
         T Get<T>(string key, T fallback) { object v; return props.TryGetValue(key, out v) && v is T ? (T)v : fallback; }
     }
 
-    public class Texture : Object
-    {
-        public int width { get; set; } = 1;
-        public int height { get; set; } = 1;
-    }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class Mesh : Object { }
-    public class AudioClip : Object { }
 
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
         public override string ToString() { return text; }
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 }

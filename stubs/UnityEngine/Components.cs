@@ -47,20 +47,14 @@ namespace UnityEngine
     {
         Material shared;
         [NonSerialized] bool ownMaterial;
-        public bool enabled { get; set; } = true;
         // Like Unity, the first use of material gives this renderer its own copy of the shared one.
         public Material material
         {
             get { if (!ownMaterial) { shared = shared == null ? new Material((Shader)null) : new Material(shared); ownMaterial = true; } return shared; }
             set { shared = value; ownMaterial = true; }
         }
-        public Material sharedMaterial { get { if (shared == null) shared = new Material((Shader)null); return shared; } set { shared = value; ownMaterial = false; } }
     }
     public class MeshRenderer : Renderer { }
-    public class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; }
-    }
 
     public class Camera : Behaviour
     {
@@ -77,11 +71,6 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour { }
 
-    public class AudioSource : Behaviour
-    {
-        public bool isPlaying { get; private set; }
-    }
-
     // Holds its settings; Emit only counts particles.
     public class ParticleSystem : Component
     {
@@ -91,7 +80,6 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public float emissionRate { get; set; } = 10f;
         public int particleCount { get; private set; }
-        public bool isPlaying { get; private set; }
         public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color) { particleCount++; }
         public void Clear() { particleCount = 0; }
     }

@@ -85,8 +85,6 @@ namespace UnityEngine
             Frame();
         }
 
-        internal static int SceneCount { get { return sceneNames.Count; } }
-        internal static string SceneName(int index) { return index >= 0 && index < sceneNames.Count ? sceneNames[index] : null; }
         internal static void RequestLoad(string name) { pendingLoad = name; }
         internal static void RequestQuit() { if (inFrame) quitRequested = true; else Quit(); }
 
@@ -179,7 +177,6 @@ namespace UnityEngine
             ProcessDestroys();
             Application.engLevelName = name;
             Application.engLevel = sceneNames.IndexOf(name);
-            Time.engLevelLoadTime = Time.engTime;
             Batch b = PushBatch(true, false);
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -355,21 +352,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static bool SendMessage(GameObject go, string message, object value)
-        {
-            bool any = false;
-            foreach (Component c in go.engComponents.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.engDestroyed) continue;
-                MethodInfo m = FindMethod(mb.GetType(), message, 1) ?? FindMethod(mb.GetType(), message, 0);
-                if (m == null) continue;
-                any = true;
-                Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { ConvertValue(value, m.GetParameters()[0].ParameterType) });
-            }
-            return any;
-        }
-
         static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
         {
             try
@@ -504,12 +486,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             foreach (InvokeEntry e in invokes) if (e.owner == mb && (method == null || e.method == method)) e.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            foreach (InvokeEntry e in invokes) if (!e.cancelled && e.owner == mb && (method == null || e.method == method)) return true;
-            return false;
         }
 
         static void RunInvokes()

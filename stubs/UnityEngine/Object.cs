@@ -61,15 +61,11 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return engGo; } }
         public Transform transform { get { return engGo != null ? engGo.transform : null; } }
-        public bool CompareTag(string tag) { return engGo.CompareTag(tag); }
 
         public T GetComponent<T>() { return engGo.GetComponent<T>(); }
         public Component GetComponent(Type type) { return engGo.GetComponent(type); }
         public T GetComponentInChildren<T>() { return engGo.GetComponentInChildren<T>(); }
-        public T GetComponentInParent<T>() { return engGo.GetComponentInParent<T>(); }
     }
-
-    public enum SendMessageOptions { RequireReceiver }
 
     public class Behaviour : Component
     {

@@ -7,13 +7,12 @@ namespace UnityEngine
     public static class Time
     {
         internal static float engDelta, engUnscaledDelta;
-        internal static double engTime, engUnscaledTime, engLevelLoadTime;
+        internal static double engTime, engUnscaledTime;
         static float scale = 1f;
 
         public static float deltaTime { get { return engDelta; } }
         public static float unscaledDeltaTime { get { return engUnscaledDelta; } }
         public static float time { get { return (float)engTime; } }
-        public static float unscaledTime { get { return (float)engUnscaledTime; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
     }

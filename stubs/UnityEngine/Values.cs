@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mathf, Color, Color32, LayerMask, Rect, Keyframe and AnimationCurve (UnityEngine), written for this project.
+// Stand-in for Unity's Mathf, Color, Color32, LayerMask, Keyframe and AnimationCurve (UnityEngine), written for this project.
 using System;
 using System.Globalization;
 
@@ -10,7 +10,6 @@ namespace UnityEngine
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
@@ -33,7 +32,6 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Asin(float f) { return (float)Math.Asin(f); }
-        public static float Acos(float f) { return (float)Math.Acos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
@@ -79,20 +77,12 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value;
-        public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : -1; }
-    }
-
-    [Serializable]
-    public struct Rect
-    {
-        public float x, y, width, height;
     }
 
     [Serializable]
     public struct Keyframe
     {
         public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     // Evaluated piecewise-linearly between keys (Unity uses tangents).
@@ -100,9 +90,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
-        public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return 0f;

@@ -5,7 +5,6 @@ namespace Prime31.ZestKit
 {
 	public enum EaseType
 	{
-		Linear,
 		QuadIn,
 		QuadOut,
 		QuartIn,
