@@ -125,7 +125,6 @@ public static class GoogleIABTestPurchases
 		GooglePurchase purchase = new GooglePurchase();
 		purchase.productId = sku;
 		purchase.orderId = "GPA.0000-0000-0000-" + orders.ToString("D5");
-		purchase.purchaseToken = "token-" + sku + "-" + orders;
 		purchase.purchaseState = GooglePurchaseState.Purchased;
 		GoogleIAB.Owned[sku] = purchase;
 	}

@@ -8,7 +8,6 @@ public class GooglePurchase
 {
 	public string productId;
 	public string orderId;
-	public string purchaseToken;
 	public GooglePurchaseState purchaseState;
 
 	public override string ToString()

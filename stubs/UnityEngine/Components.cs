@@ -22,8 +22,7 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
+        public Vector3 point;
     }
 
     // What the physics engine reports to OnCollisionEnter (built by the example's `collide` command).
@@ -31,7 +30,6 @@ namespace UnityEngine
     {
         public Vector3 relativeVelocity { get; set; }
         public Collider collider { get; set; }
-        public Rigidbody rigidbody { get; set; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : engOther; } }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
         internal GameObject engOther;

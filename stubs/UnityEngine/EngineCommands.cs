@@ -248,9 +248,8 @@ namespace UnityEngine
             Collision collision = new Collision();
             collision.engOther = other;
             collision.collider = other.GetComponent<Collider>();
-            collision.rigidbody = other.GetComponentInParent<Rigidbody>();
             collision.relativeVelocity = normal * speed;
-            collision.contacts = new[] { new ContactPoint { point = (a + b) * 0.5f, normal = normal, thisCollider = car.GetComponent<Collider>(), otherCollider = collision.collider } };
+            collision.contacts = new[] { new ContactPoint { point = (a + b) * 0.5f } };
             SendAll(car, "OnCollisionEnter", collision);
             Frame();
         }

@@ -71,15 +71,6 @@ namespace UnityEngine
                     foreach (Component c in go.engComponents) if (c is T && !c.engDestroyed) list.Add((T)(object)c);
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = engTransform; t != null; t = t.engParent)
-            {
-                T c = t.engGo.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
