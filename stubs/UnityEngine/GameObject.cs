@@ -15,16 +15,11 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) { engName = name; Engine.NewGameObject(this); }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         public Transform transform { get { return engTransform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get { return engTag; } set { engTag = value; } }
-        public bool CompareTag(string tag) { return engTag == tag; }
         public bool activeSelf { get { return engActive; } }
         public bool activeInHierarchy
         {
@@ -68,7 +63,6 @@ namespace UnityEngine
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -77,29 +71,6 @@ namespace UnityEngine
                     foreach (Component c in go.engComponents) if (c is T && !c.engDestroyed) list.Add((T)(object)c);
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = engTransform; t != null; t = t.engParent)
-            {
-                T c = t.engGo.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Engine.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (GameObject go in Engine.Tree(this)) if (go.activeInHierarchy) any |= Engine.SendMessage(go, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -107,12 +78,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.LiveObjects()) if (go.engTag == tag) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects()) if (go.engTag == tag) list.Add(go);
-            return list.ToArray();
         }
     }
 }
