@@ -19,13 +19,11 @@ public static class BannerAds
 
     public static Type heightType = Type.none;
 
-    static bool initialized;
     // Set by the remove-ads and unlock-everything purchases; no banner shows afterwards.
     static bool deactivated;
 
     public static void Init()
     {
-        initialized = true;
     }
 
     /// <summary>
@@ -33,7 +31,7 @@ public static class BannerAds
     /// </summary>
     public static void ShowBannerAd()
     {
-        if (!initialized || deactivated || heightType != Type.none)
+        if (deactivated || heightType != Type.none)
         {
             return;
         }

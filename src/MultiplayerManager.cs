@@ -57,7 +57,7 @@ public class MultiplayerManager : MonoBehaviour
                 _bots = new List<DriverInfo>(8);
                 for (int i = 0; i < 8; i++)
                 {
-                    _bots.Add(gm.bots[i % gm.bots.Count]);
+                    _bots.Add(gm.bots[i]);
                 }
             }
             return _bots;
@@ -68,13 +68,9 @@ public class MultiplayerManager : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        foreach (DriverInfo bot in bots)
+        foreach (BotInfo bot in bots)
         {
-            BotInfo botInfo = bot as BotInfo;
-            if (botInfo != null)
-            {
-                botInfo.vehicleId = botInfo.defaultVehicleId;
-            }
+            bot.vehicleId = bot.defaultVehicleId;
         }
 
         RaceManager.onRaceSetupComplete += onRaceSetupComplete;
@@ -183,10 +179,6 @@ public class MultiplayerManager : MonoBehaviour
 
         PlayerSettings ps = gm.playerSettings;
         ps.gridId = PhotonNetwork.player.LoadGridId();
-        if (ps.gridId < 1)
-        {
-            ps.gridId = 1;
-        }
         playerCar = Spawn(ps);
         playerSlots.Add(ps.gridId);
 
@@ -320,7 +312,7 @@ public class MultiplayerManager : MonoBehaviour
 
         int gridId = other.LoadGridId();
         VehicleController car;
-        if (cars.TryGetValue(gridId, out car) && car != null)
+        if (cars.TryGetValue(gridId, out car))
         {
             car.racer.DNF = true;
             car.HideCar();

@@ -10,13 +10,6 @@ public class Networking : MonoBehaviour
 
     public void connectToNetwork()
     {
-        // Connecting is only possible from the disconnected state; otherwise a connection is
-        // already there or on its way.
-        if (PhotonNetwork.connectionState != ConnectionState.Disconnected)
-        {
-            return;
-        }
-
         PhotonNetwork.ConnectUsingSettings(gameVersion);
     }
 

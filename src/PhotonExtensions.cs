@@ -79,17 +79,17 @@ public static class PhotonExtensions
         driver.cosmeticInfo.bodyColorId = GetInt(properties, BODY_COLOR);
         driver.cosmeticInfo.hoodStickerId = GetInt(properties, HOOD_STICKER);
 
-        int[] number = GetInts(properties, NUMBER, 3);
+        int[] number = (int[])properties[NUMBER];
         driver.cosmeticInfo.number.aNum = number[0];
         driver.cosmeticInfo.number.bNum = number[1];
         driver.cosmeticInfo.number.cNum = number[2];
 
-        int[] numberColors = GetInts(properties, NUMBER_COLORS, 3);
+        int[] numberColors = (int[])properties[NUMBER_COLORS];
         driver.cosmeticInfo.number.fillId = numberColors[0];
         driver.cosmeticInfo.number.innerId = numberColors[1];
         driver.cosmeticInfo.number.outerId = numberColors[2];
 
-        int[] wins = GetInts(properties, MP_WINS, 6);
+        int[] wins = (int[])properties[MP_WINS];
         driver.mpWinsTrack1 = wins[0];
         driver.mpWinsTrack2 = wins[1];
         driver.mpWinsTrack3 = wins[2];
@@ -122,11 +122,5 @@ public static class PhotonExtensions
     {
         object value = properties[key];
         return (value is int) ? (int)value : 0;
-    }
-
-    static int[] GetInts(Hashtable properties, string key, int count)
-    {
-        int[] values = properties[key] as int[];
-        return (values != null && values.Length == count) ? values : new int[count];
     }
 }

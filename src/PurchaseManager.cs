@@ -116,11 +116,7 @@ public class PurchaseManager : MonoBehaviour
     {
         foreach (GoogleSkuInfo sku in skus)
         {
-            int index = IndexOf(sku.productId);
-            if (index >= 0)
-            {
-                items[index].cachedProduct = sku;
-            }
+            items[IndexOf(sku.productId)].cachedProduct = sku;
         }
 
         gm.buyCash.OnProductDataLoaded();
@@ -132,7 +128,7 @@ public class PurchaseManager : MonoBehaviour
             foreach (GooglePurchase purchase in purchases)
             {
                 int index = IndexOf(purchase.productId);
-                if (index < 0 || purchase.purchaseState != GooglePurchaseState.Purchased)
+                if (purchase.purchaseState != GooglePurchaseState.Purchased)
                 {
                     continue;
                 }
@@ -166,7 +162,7 @@ public class PurchaseManager : MonoBehaviour
     void purchaseSucceededEvent(GooglePurchase purchase)
     {
         int index = IndexOf(purchase.productId);
-        if (index < 0 || purchase.purchaseState != GooglePurchaseState.Purchased)
+        if (purchase.purchaseState != GooglePurchaseState.Purchased)
         {
             gm.processingPurchasePopup.SetAsCancelled();
             return;
@@ -191,13 +187,7 @@ public class PurchaseManager : MonoBehaviour
 
     void consumePurchaseSucceededEvent(GooglePurchase purchase)
     {
-        int index = IndexOf(purchase.productId);
-        if (index < 0)
-        {
-            return;
-        }
-
-        Grant(index);
+        Grant(IndexOf(purchase.productId));
         gm.processingPurchasePopup.Close();
     }
 

@@ -33,9 +33,6 @@ public class SinglePlayerManager : MonoBehaviour {
 		public float botPowerPerLevel;
 
 		public int getPrize(int standing, int level) {
-			if (standing < 1 || standing > prizes.Length) {
-				return 0;
-			}
 			float factor = 1f + prizeIncreasePerLevel * Mathf.Max(0, level - 1);
 			return Mathf.RoundToInt(prizes[standing - 1] * factor);
 		}
@@ -58,9 +55,6 @@ public class SinglePlayerManager : MonoBehaviour {
 		public float botPower = 600;
 
 		public int getPrizeForStanding(int standing) {
-			if (standing < 1 || standing > prizes.Length) {
-				return 0;
-			}
 			return prizes[standing - 1];
 		}
 	}
@@ -230,7 +224,7 @@ public class SinglePlayerManager : MonoBehaviour {
 			case Mode.regulation:
 				return settings.regulation.perDifficultySettings[(int)settings.regulation.Difficulty].getPrizeForStanding(standing);
 			case Mode.classEvents:
-				return category != null ? category.GetPrize(standing) : 0;
+				return category.GetPrize(standing);
 		}
 		return 0;
 	}

@@ -59,12 +59,11 @@ public class UICarsMenu : UIbaseclass
     {
         confirmPopup.Close();
 
-        if (selectedVehicle != null && selectedVehicle != gm.playerSettings.vehicle)
+        if (selectedVehicle != gm.playerSettings.vehicle)
         {
             gm.menuCar.Reload();
         }
 
-        selectedVehicle = null;
         gm.menuCar.Close();
         NGUITools.SetActive(gameObject, false);
     }
@@ -137,10 +136,6 @@ public class UICarsMenu : UIbaseclass
     public void OnPopupConfirmation()
     {
         VehicleData vehicle = selectedVehicle;
-        if (vehicle == null || vehicle.purchased)
-        {
-            return;
-        }
 
         if (vehicle.priceType == VehicleData.PriceType.inAppPurchase)
         {

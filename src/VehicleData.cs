@@ -21,7 +21,6 @@ public class VehicleData
     [System.Serializable]
     public class DamageInfo
     {
-        public string name;
         public float maxHealth = 100;
         public float cachedHealth = 100;
         public float maxMphLost;

@@ -60,7 +60,7 @@ public class VehicleDatabase : MonoBehaviour
 
         for (int i = 0; i < vehicles.Count; i++)
         {
-            if (category != null && vehicles[i].category == category)
+            if (vehicles[i].category == category)
             {
                 ids.Add(i);
             }

@@ -34,7 +34,7 @@ public static class VideoAds
     /// </summary>
     public static void WatchVideoForReward(int cash)
     {
-        if (isPlaying || !Advertisement.IsReady())
+        if (!Advertisement.IsReady())
         {
             return;
         }
