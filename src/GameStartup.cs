@@ -104,13 +104,12 @@ public static class GameStartup
     }
 
     /// <summary>
-    /// The menu scene: the menu track and its camera and light. The demo race replaces it with its
-    /// track scene as soon as it loads.
+    /// The menu scene: the menu track and its light. The demo race replaces it with its track
+    /// scene as soon as it loads.
     /// </summary>
     static void BuildMenuScene()
     {
         new GameObject("menu track").AddComponent<menuTrackInit>();
-        new GameObject("menu camera").AddComponent<Camera>();
         AddLight();
     }
 
@@ -128,7 +127,6 @@ public static class GameStartup
 
         GameObject cam = new GameObject("race camera");
         cam.AddComponent<Camera>();
-        cam.AddComponent<AudioListener>();
         RaceCamera raceCamera = cam.AddComponent<RaceCamera>();
         // The camera follows nothing until the player's car spawns.
         raceCamera.target = MissingTransform();
@@ -286,7 +284,7 @@ public static class GameStartup
         for (int i = 0; i < buyCash.items.Length; i++)
         {
             UIIAPitem item = Child<UIIAPitem>(buyCash.gameObject, "item " + i);
-            item.btn = item.gameObject.AddComponent<UIButton>();
+            item.gameObject.AddComponent<UIButton>();
             buyCash.items[i] = item;
         }
 
@@ -359,7 +357,7 @@ public static class GameStartup
     }
 
     /// <summary>
-    /// The placeholder car model: a body (livery, collider), hood sticker and race number parts,
+    /// The placeholder car model: a body (livery, collider layer), hood sticker and race number parts,
     /// four wheels, four camera look-ats (third person, bonnet, roof, driver), the centre of mass,
     /// the rear-view camera mount, the steering wheel and one damage panel per repair shop panel
     /// (front, left, right, rear).
@@ -370,7 +368,6 @@ public static class GameStartup
         VehicleModel model = go.AddComponent<VehicleModel>();
 
         GameObject body = Part(go, "body", new Vector3(0, 0.6f, 0));
-        body.AddComponent<BoxCollider>();
         model.bodyMesh = body;
         model.liveryParts = new GameObject[] { body };
         model.colliders = new GameObject[] { body };
@@ -440,7 +437,6 @@ public static class GameStartup
     {
         GameObject go = new GameObject(name);
         go.AddComponent<T>();
-        go.AddComponent<BoxCollider>();
         return go;
     }
 
