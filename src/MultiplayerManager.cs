@@ -206,7 +206,7 @@ public class MultiplayerManager : MonoBehaviour
 
         gm.HUD.Setup();
 
-        StartCoroutine("BeginRace");
+        StartCoroutine(playerCar.GetComponent<VehicleController>().playerBeginSequence());
     }
 
     GameObject Spawn(DriverInfo driver)
@@ -217,32 +217,6 @@ public class MultiplayerManager : MonoBehaviour
         car.transform.rotation = spawn.rotation;
         cars[driver.gridId] = car.GetComponent<VehicleController>();
         return car;
-    }
-
-    IEnumerator BeginRace()
-    {
-        // The player's car rolls to the start under AI with collisions off.
-        VehicleController controller = playerCar.GetComponent<VehicleController>();
-        controller.DisableCollisions();
-        controller.SwitchControlToAI();
-
-        yield return Yielders.Get(2F);
-
-        gm.raceLoading.Close(0, null);
-
-        yield return Yielders.Get(2F);
-        AudioController.Play("GREENGREENGREEN");
-
-        gm.HUD.SetFlag(flagType.green);
-        controller.SwitchControlToPlayer();
-
-        raceManager.StartGame();
-
-        yield return new WaitForSeconds(Random.Range(7F, 9F));
-        controller.EnableCollisions();
-
-        yield return Yielders.Get(2F);
-        controller.EnableDamage();
     }
 
     void OnDriverFinished(RacerInfo racer)
@@ -258,7 +232,7 @@ public class MultiplayerManager : MonoBehaviour
             return;
         }
 
-        StopCoroutine("BeginRace");
+        StopAllCoroutines();
 
         // The last lap standing is the finishing place, 1 being first.
         int standing = racer.lapStandings[racer.lapStandings.Count - 1];

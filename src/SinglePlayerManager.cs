@@ -261,39 +261,17 @@ public class SinglePlayerManager : MonoBehaviour {
 
 		gm.HUD.Setup();
 
-		StartCoroutine(BeginRollingStart(bots));
+		BeginRollingStart(bots);
 	}
 
-	IEnumerator BeginRollingStart(List<GameObject> bots) {
+	void BeginRollingStart(List<GameObject> bots) {
 		float power = botPower;
 		foreach (GameObject bot in bots) {
 			VehicleController botController = bot.GetComponent<VehicleController>();
 			StartCoroutine(botController.botBeginSequence(power, power, botMass, botDrag, botSteerFactor));
 		}
 
-		// The player's car rolls to the start under AI with collisions off.
-		VehicleController controller = playerCar.GetComponent<VehicleController>();
-		controller.DisableCollisions();
-		controller.SwitchControlToAI();
-
-		yield return Yielders.Get(2F);
-
-		AudioController.Stop("start and idle");
-		gm.raceLoading.Close(0, null);
-
-		yield return Yielders.Get(2F);
-		AudioController.Play("GREENGREENGREEN");
-
-		gm.HUD.SetFlag(flagType.green);
-		controller.SwitchControlToPlayer();
-
-		raceManager.StartGame();
-
-		yield return new WaitForSeconds(Random.Range(7F, 9F));
-		controller.EnableCollisions();
-
-		yield return Yielders.Get(2F);
-		controller.EnableDamage();
+		StartCoroutine(playerCar.GetComponent<VehicleController>().playerBeginSequence());
 	}
 
 	void OnDriverFinished(RacerInfo racer) {

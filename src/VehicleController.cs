@@ -329,6 +329,35 @@ public class VehicleController : MonoBehaviour {
         drivetrain.maxPower = racePower;
     }
 
+    /// <summary>
+    /// The player's rolling start: the car rolls to the line under AI with collisions off, then the
+    /// green flag hands it to the player and starts the clock; collisions and damage come back a
+    /// few seconds later.
+    /// </summary>
+    public IEnumerator playerBeginSequence() {
+        DisableCollisions();
+        SwitchControlToAI();
+
+        yield return Yielders.Get(2F);
+
+        AudioController.Stop("start and idle");
+        GameManager.Instance.raceLoading.Close(0, null);
+
+        yield return Yielders.Get(2F);
+        AudioController.Play("GREENGREENGREEN");
+
+        GameManager.Instance.HUD.SetFlag(flagType.green);
+        SwitchControlToPlayer();
+
+        RaceManager.Instance.StartGame();
+
+        yield return new WaitForSeconds(Random.Range(7F, 9F));
+        EnableCollisions();
+
+        yield return Yielders.Get(2F);
+        EnableDamage();
+    }
+
     public void ApplyCosmetics(CosmeticData data) {
 
         Color c = data.bodyColor;
