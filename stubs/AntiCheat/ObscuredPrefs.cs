@@ -17,7 +17,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static int GetInt(string key, int defaultValue)
 		{
-			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
+			return PlayerPrefs.GetInt(key, defaultValue);
 		}
 
 		public static void SetInt(string key, int value)
@@ -32,7 +32,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static float GetFloat(string key, float defaultValue)
 		{
-			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetFloat(key) : defaultValue;
+			return PlayerPrefs.GetFloat(key, defaultValue);
 		}
 
 		public static void SetFloat(string key, float value)
@@ -47,7 +47,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static bool GetBool(string key, bool defaultValue)
 		{
-			return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) == 1 : defaultValue;
+			return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
 		}
 
 		public static void SetBool(string key, bool value)
