@@ -192,27 +192,26 @@ namespace UnityEngine
             }
         }
 
-        // Every non-empty UILabel text in an active hierarchy, with its object's path.
         // A widget a player can't see: its own alpha or a panel's above it is 0.
-        static bool Invisible(Component widget)
+        static bool Invisible(Component widget, Type panel)
         {
-            Type panel = FindType("UIPanel");
             for (Transform t = widget.transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.engComponents)
                     if ((c == widget || (panel != null && panel.IsInstanceOfType(c))) && Convert.ToSingle(c.GetType().GetProperty("alpha").GetValue(c)) <= 0f) return true;
             return false;
         }
 
+        // Every non-empty UILabel text in an active hierarchy, with its object's path.
         static void Screen()
         {
-            Type label = FindType("UILabel");
+            Type label = FindType("UILabel"), panel = FindType("UIPanel");
             if (label == null) throw new CommandException("no UILabel type");
             PropertyInfo textProp = label.GetProperty("text");
             FieldInfo textField = textProp == null ? label.GetField("text") : null;
             foreach (GameObject go in LiveObjects())
                 foreach (Component c in go.engComponents.ToArray())
                 {
-                    if (!label.IsInstanceOfType(c) || c.engDestroyed || !((Behaviour)c).enabled || Invisible(c)) continue;
+                    if (!label.IsInstanceOfType(c) || c.engDestroyed || !((Behaviour)c).enabled || Invisible(c, panel)) continue;
                     string text = (string)(textProp != null ? textProp.GetValue(c) : textField != null ? textField.GetValue(c) : null);
                     if (!string.IsNullOrEmpty(text)) Print(PathOf(go) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
                 }
