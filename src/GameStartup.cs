@@ -74,6 +74,8 @@ public static class GameStartup
         gm.modeMenu = BuildModeMenu(root);
         gm.HUD = BuildHUD(root);
         gm.widgets = gm.HUD.widgets;
+        // the main menu before the store: within a frame it sees the store still open on Back
+        gm.mainmenu = Child<UImainMenu>(root, "mainmenu");
         gm.buyCash = BuildBuyCash(root);
 
         // the lobby's network error, with its Try Again button

@@ -16,6 +16,10 @@ public class StartTests
         Assert.Contains("pointsLabel: 0 PTS", screen);
         Assert.DoesNotContain("QUIT", screen);
 
+        // Back from the store over the main menu only closes the store
+        game.Do("tap GameManager.OnBuyDollarsButton", "wait 1", "key Escape", "wait 1");
+        Assert.DoesNotContain("QUIT", game.Screen());
+
         game.Do("key Escape", "wait 1");
         Assert.Contains("DO YOU WANT TO QUIT THE GAME?", game.Screen());
         game.Do("tap UIAndroidQuitPopup.OnCancel");
