@@ -114,4 +114,32 @@ public class StoreTests
         game.Do("tap UIBuyCash.OnRestorePurchasesBtn", "wait 1");
         Assert.Equal(60000, (int)GameManager.credits);
     }
+
+    [Fact]
+    public void LowEndDeviceShowsABannerInTheMenusUntilAdsAreRemoved()
+    {
+        System.Environment.SetEnvironmentVariable("DEVICE_MEMORY_MB", "512");
+        try
+        {
+            GameRun game = new GameRun();
+            Assert.Equal(BannerAds.Type.standard, BannerAds.heightType);
+
+            // a ladder race removes the banner; the menus after it show it again
+            game.Do("tap UImainMenu.OnRaceBtn", "wait 1", "tap UIModeMenu.OnRaceBtn", "wait 1", "tap UIspStartMenu.OnRaceButton", "wait 8");
+            Assert.Equal(BannerAds.Type.none, BannerAds.heightType);
+            game.Do(SinglePlayerTests.Race("p b1 b2 b3 b4 b5 b6 b7", 3));
+            string log = game.Do("tap UIspResults.OnCheckeredFlagButton", "wait 1", "tap UIspResults.OnRaceResultsButton", "wait 3");
+            Assert.Contains("BannerAds: showing banner", log);
+
+            GoogleIABTestPurchases.MarkPaid("remove_ads");
+            game.Do("tap GameManager.OnBuyDollarsButton", "tap UIBuyCash.OnRemoveAdsBtn", "wait 1");
+            Assert.Equal(BannerAds.Type.none, BannerAds.heightType);
+            game.Relaunch();
+            Assert.Equal(BannerAds.Type.none, BannerAds.heightType);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("DEVICE_MEMORY_MB", null);
+        }
+    }
 }

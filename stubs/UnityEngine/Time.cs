@@ -46,7 +46,15 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static int systemMemorySize { get { return 2048; } }
+        // the device's memory: the setting DEVICE_MEMORY_MB, else 2048
+        public static int systemMemorySize
+        {
+            get
+            {
+                int mb;
+                return int.TryParse(Environment.GetEnvironmentVariable("DEVICE_MEMORY_MB"), out mb) ? mb : 2048;
+            }
+        }
     }
 
     public static class Profiler
