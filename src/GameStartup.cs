@@ -64,6 +64,7 @@ public static class GameStartup
         Child<GameServices>(root, "GameServices");
         Child<PurchaseManager>(root, "PurchaseManager");
         Child<UIDebug>(root, "debug");
+        Child<SoundStateListener>(root, "SoundStateListener");
 
         gm.carsMenu = Child<UICarsMenu>(root, "carsMenu");
         gm.carsMenu.itemPrefab = Prefab("UI/car menu item");

@@ -28,6 +28,25 @@ public class SettingsTests
     }
 
     [Fact]
+    public void SoundOffSilencesTheGameUntilItIsSwitchedOn()
+    {
+        GameRun game = new GameRun();
+        game.Do("tap UImainMenu.OnSettingsButton");
+        Assert.Contains("AudioController: global volume 0", game.Do("tap UISettingsMenu.onSoundButton"));
+        game.Do("key Escape", "wait 1");
+
+        // a restart with Sound OFF saved stays silent in a race
+        game.Relaunch();
+        string race = game.Do("tap UImainMenu.OnRaceBtn", "tap UIModeMenuTrackItem#2.OnBtn", "tap UIModeMenu.OnPracticeBtn",
+            "tap UIModeMenu.OnRaceBtn", "wait 10", "tap UIHUD.onPauseButton", "tap UIPauseMenu.onExitButton", "wait 5");
+        Assert.DoesNotContain("AudioController: play", race);
+
+        string on = game.Do("tap UIModeMenu.OnHomeBtn", "tap UImainMenu.OnSettingsButton", "tap UISettingsMenu.onSoundButton");
+        Assert.Contains("AudioController: global volume 1", on);
+        Assert.Contains("AudioController: play music playlist", on);
+    }
+
+    [Fact]
     public void TheGraphicsSliderActsOnlyWhenItLeavesItsBand()
     {
         GameRun game = new GameRun();
