@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -82,31 +81,40 @@ public class MultiplayerTests
     public void WithoutANetworkTheLobbyShowsTheErrorTryAgainRetriesAndHomeLeaves()
     {
         GameRun game = new GameRun();
-        try
-        {
-            Environment.SetEnvironmentVariable("PHOTON_OFFLINE", "1");
-            game.Do(ToLobby);
-            string error = game.Screen();
-            Assert.Contains("networkErrorPopup/label: NETWORK ERROR", error);
-            Assert.DoesNotContain("SEARCHING...", error);
+        game.Do("network false");
+        game.Do(ToLobby);
+        string error = game.Screen();
+        Assert.Contains("networkErrorPopup/label: NETWORK ERROR", error);
+        Assert.DoesNotContain("SEARCHING...", error);
 
-            Assert.Contains("NETWORK ERROR", game.Do("tap UImatchmaking.OnTryAgainButton", "wait 1", "screen"));
+        Assert.Contains("NETWORK ERROR", game.Do("tap UImatchmaking.OnTryAgainButton", "wait 1", "screen"));
 
-            Environment.SetEnvironmentVariable("PHOTON_OFFLINE", null);
-            string lobby = game.Do("tap UImatchmaking.OnTryAgainButton", "wait 1", "screen");
-            Assert.DoesNotContain("NETWORK ERROR", lobby);
-            Assert.Contains("playerItems[1]/nameLabel: SEARCHING...", lobby);
-            Assert.Contains("RACE STARTS IN", lobby);
+        game.Do("network true");
+        string lobby = game.Do("tap UImatchmaking.OnTryAgainButton", "wait 1", "screen");
+        Assert.DoesNotContain("NETWORK ERROR", lobby);
+        Assert.Contains("playerItems[1]/nameLabel: SEARCHING...", lobby);
+        Assert.Contains("RACE STARTS IN", lobby);
 
-            string menu = game.Do("tap UImatchmaking.OnHomeButton", "wait 1", "screen");
-            Assert.Contains("detailHeadingLabel: MULTIPLAYER", menu);
-            Assert.DoesNotContain("matchmakingUI", menu);
-            Assert.DoesNotContain("NETWORK ERROR", menu);
-            Assert.Contains("debug/label: DISCONNECTED", menu);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PHOTON_OFFLINE", null);
-        }
+        string menu = game.Do("tap UImatchmaking.OnHomeButton", "wait 1", "screen");
+        Assert.Contains("detailHeadingLabel: MULTIPLAYER", menu);
+        Assert.DoesNotContain("matchmakingUI", menu);
+        Assert.DoesNotContain("NETWORK ERROR", menu);
+        Assert.Contains("debug/label: DISCONNECTED", menu);
+    }
+
+    [Fact]
+    public void ALostConnectionInARaceOpensTheGameClosedPopupWhoseExitPaysNothing()
+    {
+        GameRun game = new GameRun();
+        game.Do(ToLobby);
+        game.Do("wait 28");
+        game.Do(Laps("\"player vehicle\"", 1));
+        game.Do("network false", "wait 1");
+        Assert.True(GameManager.Instance.gameClosedPopup.gameObject.activeInHierarchy);
+
+        string menu = game.Do("tap UIGameClosed.onExitButton", "wait 5", "screen");
+        Assert.Contains("detailHeadingLabel: MULTIPLAYER", menu);
+        Assert.Contains("debug/label: DISCONNECTED", menu);
+        Assert.Contains("header/credits: $0", menu);
     }
 }

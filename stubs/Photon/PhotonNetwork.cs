@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN's PhotonNetwork (classic 1.x, global namespace), written for this project: the game's server is not rebuilt: one local client with an in-process room list; every answer arrives on a later frame as PUN's callbacks, sent by name to every live MonoBehaviour; the setting PHOTON_OFFLINE=1 makes every connection fail.
+// Stand-in for Photon PUN's PhotonNetwork (classic 1.x, global namespace), written for this project: the game's server is not rebuilt: one local client with an in-process room list; every answer arrives on a later frame as PUN's callbacks, sent by name to every live MonoBehaviour; while the device's network is down (the example's `network` command), connecting fails and a live connection drops.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -16,6 +16,7 @@ public static class PhotonNetwork
 	static List<Room> rooms;
 	// Counts disconnections: answers still on their way from an earlier connection are dropped.
 	static int session;
+	static bool networkDown;
 
 	public static PeerState connectionStateDetailed
 	{
@@ -111,7 +112,7 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>Connects and enters the lobby on a later frame (OnConnectedToPhoton, then
-	/// OnJoinedLobby); with PHOTON_OFFLINE=1, OnFailedToConnectToPhoton then OnDisconnectedFromPhoton.</summary>
+	/// OnJoinedLobby); while the network is down, OnFailedToConnectToPhoton then OnDisconnectedFromPhoton.</summary>
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
 		if (state != PeerState.Uninitialized && state != PeerState.Disconnected)
@@ -121,10 +122,10 @@ public static class PhotonNetwork
 		}
 		state = PeerState.ConnectingToMasterserver;
 		Later(delegate {
-			if (Environment.GetEnvironmentVariable("PHOTON_OFFLINE") == "1")
+			if (networkDown)
 			{
 				state = PeerState.Disconnected;
-				Debug.Log("PhotonNetwork: no network (PHOTON_OFFLINE=1), connection failed");
+				Debug.Log("PhotonNetwork: no network, connection failed");
 				Send("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
 				Send("OnDisconnectedFromPhoton", null);
 				return;
@@ -155,6 +156,19 @@ public static class PhotonNetwork
 		state = PeerState.Disconnected;
 		session++;
 		SendLater("OnDisconnectedFromPhoton", null);
+	}
+
+	/// <summary>The device's network goes down or comes back. Going down drops a live connection as a
+	/// lost one drops: OnConnectionFail, then OnDisconnectedFromPhoton.</summary>
+	internal static void SetNetwork(bool up)
+	{
+		networkDown = !up;
+		if (networkDown && connected)
+		{
+			Debug.Log("PhotonNetwork: network lost, connection dropped");
+			Send("OnConnectionFail", DisconnectCause.DisconnectByClientTimeout);
+			Disconnect();
+		}
 	}
 
 	/// <summary>Joins an open, visible, not full room whose properties include the expected ones;

@@ -36,5 +36,6 @@ public enum ConnectionState
 
 public enum DisconnectCause
 {
-	ExceptionOnConnect = 1023
+	ExceptionOnConnect = 1023,
+	DisconnectByClientTimeout = 1040
 }

@@ -1,4 +1,4 @@
-// Stand-in for the player's input side (touches, keys, physics contacts, focus): the example's commands, read by Engine.Run. Written for this project.
+// Stand-in for the player's input side (touches, keys, physics contacts, focus, the network): the example's commands, read by Engine.Run. Written for this project.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,8 +40,9 @@ namespace UnityEngine
                     case "trigger": Trigger(words); return;
                     case "collide": Collide(words); return;
                     case "focus": Focus(words); return;
+                    case "network": Network(words); return;
                 }
-                CommandError("unknown command '" + words[0] + "' (tap, key, wait, screen, trigger, collide, focus)");
+                CommandError("unknown command '" + words[0] + "' (tap, key, wait, screen, trigger, collide, focus, network)");
             }
             catch (CommandException e) { CommandError(e.Message); }
         }
@@ -253,12 +254,25 @@ namespace UnityEngine
             Frame();
         }
 
+        static bool OnOff(string[] words, string usage)
+        {
+            Need(words, 2, usage);
+            bool value;
+            if (!bool.TryParse(words[1], out value)) throw new CommandException("usage: " + usage);
+            return value;
+        }
+
         static void Focus(string[] words)
         {
-            Need(words, 2, "focus true|false");
-            bool focus;
-            if (!bool.TryParse(words[1], out focus)) throw new CommandException("usage: focus true|false");
+            bool focus = OnOff(words, "focus true|false");
             foreach (GameObject go in LiveObjects()) SendAll(go, "OnApplicationFocus", focus);
+            Frame();
+        }
+
+        // network false|true: the device's network goes down or comes back (the Photon stand-in's connection).
+        static void Network(string[] words)
+        {
+            PhotonNetwork.SetNetwork(OnOff(words, "network true|false"));
             Frame();
         }
 
