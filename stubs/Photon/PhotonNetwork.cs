@@ -7,7 +7,6 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public static class PhotonNetwork
 {
-	const short ErrorGameIdAlreadyExists = 32766;
 	const short ErrorNoRandomMatchFound = 32760;
 
 	static PeerState state;
@@ -113,13 +112,8 @@ public static class PhotonNetwork
 
 	/// <summary>Connects and enters the lobby on a later frame (OnConnectedToPhoton, then
 	/// OnJoinedLobby); while the network is down, OnFailedToConnectToPhoton then OnDisconnectedFromPhoton.</summary>
-	public static bool ConnectUsingSettings(string gameVersion)
+	public static void ConnectUsingSettings(string gameVersion)
 	{
-		if (state != PeerState.Uninitialized && state != PeerState.Disconnected)
-		{
-			Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while in state 'Disconnected'. Current state: " + state);
-			return false;
-		}
 		state = PeerState.ConnectingToMasterserver;
 		Later(delegate {
 			if (networkDown)
@@ -135,7 +129,6 @@ public static class PhotonNetwork
 			state = PeerState.JoinedLobby;
 			Send("OnJoinedLobby", null);
 		});
-		return true;
 	}
 
 	/// <summary>Disconnects at once (leaving any room); OnDisconnectedFromPhoton follows on a later frame.</summary>
@@ -173,10 +166,9 @@ public static class PhotonNetwork
 
 	/// <summary>Joins an open, visible, not full room whose properties include the expected ones;
 	/// with none, OnPhotonRandomJoinFailed(object[] { code, message }).</summary>
-	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
+	public static void JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
 	{
-		if (!ReadyForRoom("JoinRandomRoom"))
-			return false;
+		state = PeerState.Joining;
 		Later(delegate {
 			foreach (Room r in Rooms)
 			{
@@ -191,48 +183,25 @@ public static class PhotonNetwork
 			state = PeerState.JoinedLobby;
 			Send("OnPhotonRandomJoinFailed", new object[] { ErrorNoRandomMatchFound, "No match found" });
 		});
-		return true;
 	}
 
 	/// <summary>Creates the room (a null name gets a unique one) and joins it as its master client:
 	/// OnCreatedRoom, then OnJoinedRoom.</summary>
-	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
+	public static void CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
-		if (!ReadyForRoom("CreateRoom"))
-			return false;
+		state = PeerState.Joining;
 		Later(delegate {
 			string newName = string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString() : roomName;
-			foreach (Room r in Rooms)
-			{
-				if (r.name == newName)
-				{
-					state = PeerState.JoinedLobby;
-					Send("OnPhotonCreateRoomFailed", new object[] { ErrorGameIdAlreadyExists, "A game with the specified id already exist." });
-					return;
-				}
-			}
 			Room created = new Room(newName, roomOptions != null ? roomOptions : new RoomOptions());
 			Rooms.Add(created);
 			Enter(created, true);
 		});
-		return true;
 	}
 
 	/// <summary>Loads the scene (one client: nothing to synchronise).</summary>
 	public static void LoadLevel(string levelName)
 	{
 		Application.LoadLevel(levelName);
-	}
-
-	static bool ReadyForRoom(string operation)
-	{
-		if (state != PeerState.JoinedLobby)
-		{
-			Debug.LogError(operation + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
-			return false;
-		}
-		state = PeerState.Joining;
-		return true;
 	}
 
 	static bool HasAll(Hashtable properties, Hashtable expected)

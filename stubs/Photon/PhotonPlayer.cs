@@ -30,9 +30,4 @@ public class PhotonPlayer
 		if (PhotonNetwork.room != null && PhotonNetwork.room.players.Contains(this))
 			PhotonNetwork.SendLater("OnPhotonPlayerPropertiesChanged", new object[] { this, changes });
 	}
-
-	public override string ToString()
-	{
-		return "#" + ID.ToString("00") + " '" + name + "'";
-	}
 }

@@ -36,9 +36,4 @@ public class Room
 	{
 		get { return properties; }
 	}
-
-	public override string ToString()
-	{
-		return "Room: '" + name + "' " + (visible ? "visible" : "hidden") + "," + (open ? "open" : "closed") + " " + maxPlayers + " max, " + playerCount + " players";
-	}
 }
