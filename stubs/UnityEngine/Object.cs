@@ -18,7 +18,6 @@ namespace UnityEngine
             set { Component c = this as Component; if (c != null) { if (c.engGo != null) c.engGo.engName = value; } else engName = value; }
         }
 
-        public int GetInstanceID() { return engId; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return engId; }

@@ -15,7 +15,6 @@ namespace UnityEngine
         static Dictionary<Type, FieldInfo[]> serialized = new Dictionary<Type, FieldInfo[]>();
         static Dictionary<Type, FieldInfo[]> copied = new Dictionary<Type, FieldInfo[]>();
         static Dictionary<string, string> dataFiles = new Dictionary<string, string>();
-        static readonly JsonDocumentOptions Options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
         const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static bool IsStub(Type t) { return t.Assembly == typeof(Serial).Assembly; }
@@ -119,20 +118,13 @@ namespace UnityEngine
                 dataFiles[name] = text = File.Exists(path) ? File.ReadAllText(path) : null;
             }
             if (text == null) return;
-            try
-            {
-                Overwrite(text, c);
-                using (JsonDocument doc = JsonDocument.Parse(text, Options))
-                    foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-                        if (Array.Find(SerializedFields(c.GetType()), f => f.Name == p.Name) == null)
-                            Debug.LogWarning("Data file " + name + ".json: '" + p.Name + "' is not a serialized field of " + name);
-            }
+            try { Overwrite(text, c); }
             catch (Exception e) { Debug.LogError("Data file " + name + ".json could not be applied: " + e.Message); }
         }
 
         internal static void Overwrite(string json, object target)
         {
-            using (JsonDocument doc = JsonDocument.Parse(json, Options))
+            using (JsonDocument doc = JsonDocument.Parse(json))
                 Overwrite(doc.RootElement, target);
         }
 
@@ -185,51 +177,11 @@ namespace UnityEngine
                 result = list;
                 return true;
             }
-            if (typeof(Object).IsAssignableFrom(t)) return false;
-            if (k != JsonValueKind.Object)
-            {
-                MethodInfo op = Implicit(t, k);
-                if (op == null) return false;
-                object arg = k == JsonValueKind.String ? el.GetString() : k == JsonValueKind.Number ? (object)el.GetDouble() : k == JsonValueKind.True;
-                result = op.Invoke(null, new[] { Convert.ChangeType(arg, op.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
-                return true;
-            }
+            if (typeof(Object).IsAssignableFrom(t) || k != JsonValueKind.Object) return false;
             object target = existing ?? Create(t);
             Overwrite(el, target);
             result = target;
             return true;
-        }
-
-        // An implicit conversion into t from a JSON scalar (e.g. a protected int type).
-        static MethodInfo Implicit(Type t, JsonValueKind k)
-        {
-            Type[] from = k == JsonValueKind.String ? new[] { typeof(string) } : k == JsonValueKind.Number ? new[] { typeof(int), typeof(float), typeof(double), typeof(long) } : new[] { typeof(bool) };
-            foreach (Type f in from)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Static))
-                    if (m.Name == "op_Implicit" && m.ReturnType == t && m.GetParameters()[0].ParameterType == f) return m;
-            return null;
-        }
-
-        internal static void Write(Utf8JsonWriter w, object v)
-        {
-            if (v == null) { w.WriteNullValue(); return; }
-            Type t = v.GetType();
-            if (v is string) w.WriteStringValue((string)v);
-            else if (v is bool) w.WriteBooleanValue((bool)v);
-            else if (t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
-            else if (t.IsPrimitive || v is decimal) w.WriteNumberValue(Convert.ToDouble(v, CultureInfo.InvariantCulture));
-            else if (v is Object) { w.WriteStartObject(); w.WriteNumber("instanceID", ((Object)v).GetInstanceID()); w.WriteEndObject(); }
-            else if (v is IList) { w.WriteStartArray(); foreach (object item in (IList)v) Write(w, item); w.WriteEndArray(); }
-            else
-            {
-                w.WriteStartObject();
-                foreach (FieldInfo f in t.IsValueType ? t.GetFields(BindingFlags.Instance | BindingFlags.Public) : SerializedFields(t))
-                {
-                    w.WritePropertyName(f.Name);
-                    Write(w, f.GetValue(v));
-                }
-                w.WriteEndObject();
-            }
         }
 
         // ---------------------------------------------------------------- blank placeholders
