@@ -23,7 +23,6 @@ namespace UnityEngine
         static List<Coroutine> coroutines;
         static List<InvokeEntry> invokes;
         static List<Object> destroyQueue;
-        static List<KeyValuePair<double, Object>> timedDestroys;
         static List<Batch> batches;
         static List<string> sceneNames;
         static Dictionary<string, Action> scenes;
@@ -48,7 +47,6 @@ namespace UnityEngine
             coroutines = new List<Coroutine>();
             invokes = new List<InvokeEntry>();
             destroyQueue = new List<Object>();
-            timedDestroys = new List<KeyValuePair<double, Object>>();
             batches = new List<Batch>();
             sceneNames = new List<string>();
             scenes = new Dictionary<string, Action>();
@@ -143,8 +141,6 @@ namespace UnityEngine
                 if (Running(mb) && mb.engStarted) Send(mb, "LateUpdate", null);
 
             Input.engDown.Clear();
-            foreach (KeyValuePair<double, Object> t in timedDestroys.ToArray())
-                if (t.Key <= Time.engTime + 1e-6) { timedDestroys.Remove(t); destroyQueue.Add(t.Value); }
             ProcessDestroys();
             if (pendingLoad != null) { string name = pendingLoad; pendingLoad = null; LoadNow(name, true); }
         }
@@ -227,10 +223,6 @@ namespace UnityEngine
                 return null;
             }
             if (type == typeof(Transform)) return go.transform;
-            if (!raw)
-                foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                        if (t != null && go.GetComponent(t) == null) AddComponent(go, t, false);
             Component c;
             GameObject prev = constructingFor;
             constructingFor = go;
@@ -301,19 +293,6 @@ namespace UnityEngine
 
         internal static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                string first = slash < 0 ? path : path.Substring(0, slash);
-                foreach (GameObject root in roots.ToArray())
-                {
-                    if (root.engName != first || !root.activeInHierarchy) continue;
-                    Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.engGo.activeInHierarchy) return t.engGo;
-                }
-                return null;
-            }
             foreach (GameObject go in LiveObjects()) if (go.engName == name) return go;
             return null;
         }
@@ -505,12 +484,11 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- destroy
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.engDestroyed) return;
             if (obj is Transform) { Debug.LogError("Destroying the transform component is not allowed; destroy the GameObject instead."); return; }
-            if (delay > 0f) timedDestroys.Add(new KeyValuePair<double, Object>(Time.engTime + delay, obj));
-            else if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+            if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
         }
 
         static void ProcessDestroys()
@@ -568,17 +546,8 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Transform parent, bool hasPose, Vector3 position, Quaternion rotation)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject;
-            if (ReferenceEquals(src, null) && original is Component) src = ((Component)original).engGo;
+            GameObject src = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            if (ReferenceEquals(src, null))
-            {
-                Object copy = (Object)Serial.Create(original.GetType());
-                map[original] = copy;
-                Serial.CopyFields(original, copy, map);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             Batch b = PushBatch(false, false);
             GameObject root = CloneTree(src, parent, map);
             foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
@@ -586,7 +555,7 @@ namespace UnityEngine
             root.engName = src.engName + "(Clone)";
             if (hasPose) { root.transform.position = position; root.transform.rotation = rotation; }
             PopBatch(b);
-            return ReferenceEquals(original, src) ? root : (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)

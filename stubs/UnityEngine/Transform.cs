@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform (UnityEngine), written for this project: parent/children and position, rotation and scale math.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform engParent;
         internal readonly List<Transform> engChildren = new List<Transform>();
@@ -36,21 +35,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.engParent != null) t = t.engParent; return t; } }
         public int childCount { get { return engChildren.Count; } }
         public Transform GetChild(int index) { return engChildren[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(engChildren).GetEnumerator(); }
-
-        // Finds a child by name, or by a path of names separated by '/'.
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.engChildren) if (c.engGo.engName == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform parent, bool worldPositionStays)
