@@ -17,7 +17,7 @@ namespace UnityEngine
             string line;
             while (!HasQuit && (line = input.ReadLine()) != null)
             {
-                if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+                if (line.Trim().Length == 0) continue;
                 Print("> " + line.Trim());
                 Command(line);
             }
@@ -118,13 +118,6 @@ namespace UnityEngine
                 if (type == typeof(string)) return value;
                 if (type.IsEnum) return Enum.Parse(type, value, true);
                 if (type == typeof(bool)) return value == "1" || value.ToLowerInvariant() == "true";
-                if (typeof(GameObject) == type) return NthNamed(value);
-                if (typeof(Component).IsAssignableFrom(type))
-                {
-                    Component c = NthNamed(value).GetComponent(type);
-                    if (c == null) throw new CommandException("object '" + value + "' has no " + type.Name);
-                    return c;
-                }
                 return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             }
             catch (FormatException) { throw new CommandException("'" + value + "' is not a " + type.Name); }
@@ -207,12 +200,11 @@ namespace UnityEngine
             Type label = FindType("UILabel"), panel = FindType("UIPanel");
             if (label == null) throw new CommandException("no UILabel type");
             PropertyInfo textProp = label.GetProperty("text");
-            FieldInfo textField = textProp == null ? label.GetField("text") : null;
             foreach (GameObject go in LiveObjects())
                 foreach (Component c in go.engComponents.ToArray())
                 {
                     if (!label.IsInstanceOfType(c) || c.engDestroyed || !((Behaviour)c).enabled || Invisible(c, panel)) continue;
-                    string text = (string)(textProp != null ? textProp.GetValue(c) : textField != null ? textField.GetValue(c) : null);
+                    string text = (string)textProp.GetValue(c);
                     if (!string.IsNullOrEmpty(text)) Print(PathOf(go) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
                 }
         }
