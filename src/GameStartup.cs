@@ -413,7 +413,6 @@ public static class GameStartup
         {
             VehicleModel.DamagePanel panel = new VehicleModel.DamagePanel();
             BoxCollider trigger = Child<BoxCollider>(go, "panel trigger " + panelNames[i]);
-            trigger.isTrigger = true;
             trigger.transform.localPosition = panelPositions[i];
             panel.trigger = trigger;
             panel.normalPart = Part(go, "panel " + panelNames[i], panelPositions[i]);
