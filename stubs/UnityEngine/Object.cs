@@ -18,7 +18,6 @@ namespace UnityEngine
             set { Component c = this as Component; if (c != null) { if (c.engGo != null) c.engGo.engName = value; } else engName = value; }
         }
 
-        public int GetInstanceID() { return engId; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return engId; }
@@ -33,7 +32,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
 
