@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>
+	public struct ObscuredInt
 	{
 		int value;
 
@@ -21,21 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator int(ObscuredInt value)
 		{
 			return value.value;
-		}
-
-		public bool Equals(ObscuredInt obj)
-		{
-			return value == obj.value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			return obj is ObscuredInt && Equals((ObscuredInt)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
 		}
 
 		public override string ToString()

@@ -12,12 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static int GetInt(string key)
 		{
-			return GetInt(key, 0);
-		}
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			return PlayerPrefs.GetInt(key, defaultValue);
+			return PlayerPrefs.GetInt(key);
 		}
 
 		public static void SetInt(string key, int value)
@@ -27,12 +22,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static float GetFloat(string key)
 		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return PlayerPrefs.GetFloat(key, defaultValue);
+			return PlayerPrefs.GetFloat(key);
 		}
 
 		public static void SetFloat(string key, float value)
@@ -42,12 +32,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static bool GetBool(string key)
 		{
-			return GetBool(key, false);
-		}
-
-		public static bool GetBool(string key, bool defaultValue)
-		{
-			return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+			return PlayerPrefs.GetInt(key) == 1;
 		}
 
 		public static void SetBool(string key, bool value)

@@ -3,15 +3,10 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float delay;
 	public float duration = 1f;
-	/// <summary>As in NGUI, tweens run on unscaled time unless told otherwise.</summary>
-	public bool ignoreTimeScale = true;
 
 	float mFactor;
 	bool mForward = true;
-	bool mStarted;
-	float mDelayLeft;
 
 	/// <summary>Starts (or resumes) playing towards the end (forward) or the beginning.</summary>
 	public void Play(bool forward)
@@ -21,33 +16,21 @@ public abstract class UITweener : MonoBehaviour
 		Advance(0f);
 	}
 
-	/// <summary>Goes back to the start of the current direction, waiting for the delay again.</summary>
+	/// <summary>Goes back to the start of the current direction.</summary>
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = mForward ? 0f : 1f;
 		OnUpdate(mFactor);
 	}
 
+	/// <summary>As in NGUI's default, tweens run on unscaled time.</summary>
 	void Update()
 	{
-		Advance(ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+		Advance(Time.unscaledDeltaTime);
 	}
 
 	void Advance(float delta)
 	{
-		if (!mStarted)
-		{
-			mStarted = true;
-			mDelayLeft = delay;
-		}
-		if (mDelayLeft > 0f)
-		{
-			mDelayLeft -= delta;
-			if (mDelayLeft > 0f) return;
-			delta = -mDelayLeft;
-			mDelayLeft = 0f;
-		}
 		float step = duration > 0f ? delta / duration : 1f;
 		mFactor = Mathf.Clamp01(mFactor + (mForward ? step : -step));
 		OnUpdate(mFactor);

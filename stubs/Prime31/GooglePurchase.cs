@@ -9,9 +9,4 @@ public class GooglePurchase
 	public string productId;
 	public string orderId;
 	public GooglePurchaseState purchaseState;
-
-	public override string ToString()
-	{
-		return "<GooglePurchase> productId: " + productId + ", orderId: " + orderId + ", state: " + purchaseState;
-	}
 }

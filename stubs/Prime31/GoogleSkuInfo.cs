@@ -2,8 +2,6 @@
 public class GoogleSkuInfo
 {
 	public string productId;
-	public string title;
-	public string description;
 	public string price;
 
 	public override string ToString()

@@ -25,12 +25,9 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { Load(); int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { Load(); float v; return floats.TryGetValue(key, out v) ? v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { Load(); string v; return strings.TryGetValue(key, out v) ? v : defaultValue; }
+        public static int GetInt(string key) { Load(); int v; return ints.TryGetValue(key, out v) ? v : 0; }
+        public static float GetFloat(string key) { Load(); float v; return floats.TryGetValue(key, out v) ? v : 0f; }
+        public static string GetString(string key) { Load(); string v; return strings.TryGetValue(key, out v) ? v : ""; }
         public static void SetInt(string key, int value) { Load(); Remove(key); ints[key] = value; }
         public static void SetFloat(string key, float value) { Load(); Remove(key); floats[key] = value; }
         public static void SetString(string key, string value) { Load(); Remove(key); strings[key] = value ?? ""; }

@@ -5,7 +5,6 @@ namespace Prime31.ZestKit
 {
 	public enum EaseType
 	{
-		QuadIn,
 		QuadOut,
 		QuartIn,
 		ExpoOut
@@ -18,7 +17,6 @@ namespace Prime31.ZestKit
 		{
 			switch (type)
 			{
-				case EaseType.QuadIn: return t * t;
 				case EaseType.QuadOut: return t * (2f - t);
 				case EaseType.QuartIn: return t * t * t * t;
 				case EaseType.ExpoOut: return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);

@@ -8,26 +8,13 @@ namespace Prime31.ZestKit
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		/// <summary>Tweens the float property (or field) named propertyName of self, e.g. a panel's "alpha", from from to to.</summary>
+		/// <summary>Tweens the float property named propertyName of self, e.g. a panel's "alpha", from from to to.</summary>
 		public static ITween<float> floatPropertyTo(this object self, string propertyName, float from, float to, float duration)
 		{
-			Func<float> getter;
-			Action<float> setter;
 			PropertyInfo prop = self.GetType().GetProperty(propertyName, Flags);
-			if (prop != null && prop.PropertyType == typeof(float))
-			{
-				getter = () => (float)prop.GetValue(self, null);
-				setter = v => prop.SetValue(self, v, null);
-			}
-			else
-			{
-				FieldInfo field = self.GetType().GetField(propertyName, Flags);
-				if (field == null || field.FieldType != typeof(float))
-					throw new ArgumentException("no float property " + propertyName + " on " + self.GetType().Name);
-				getter = () => (float)field.GetValue(self);
-				setter = v => field.SetValue(self, v);
-			}
-			return new Tween<float>(self, getter, setter, LerpFloat, from, to, duration);
+			if (prop == null || prop.PropertyType != typeof(float))
+				throw new ArgumentException("no float property " + propertyName + " on " + self.GetType().Name);
+			return new Tween<float>(self, () => (float)prop.GetValue(self, null), v => prop.SetValue(self, v, null), LerpFloat, from, to, duration);
 		}
 
 		internal static float LerpFloat(float a, float b, float t)
