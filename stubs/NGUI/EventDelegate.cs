@@ -20,7 +20,6 @@ public class EventDelegate
 	/// <summary>Runs every delegate of the list, in order.</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
-		if (list == null) return;
 		// A callback may add or remove entries while the list runs.
 		foreach (EventDelegate del in list.ToArray())
 			if (del != null) del.Execute();
@@ -29,7 +28,6 @@ public class EventDelegate
 	/// <summary>Adds the callback unless the list already has it.</summary>
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
-		if (list == null) return null;
 		foreach (EventDelegate del in list)
 			if (del != null && del.mCallback == callback) return del;
 		EventDelegate added = new EventDelegate(callback);
@@ -39,7 +37,6 @@ public class EventDelegate
 
 	public static bool Remove(List<EventDelegate> list, Callback callback)
 	{
-		if (list == null) return false;
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (list[i] != null && list[i].mCallback == callback)

@@ -17,8 +17,6 @@ public static class GooglePlayDownloader
 	/// <summary>The main expansion file (main.*.obb) in that folder, or null when there is none.</summary>
 	public static string GetMainOBBPath(string expansionFilePath)
 	{
-		if (expansionFilePath == null || !Directory.Exists(expansionFilePath))
-			return null;
 		string[] files = Directory.GetFiles(expansionFilePath, "main.*.obb");
 		if (files.Length == 0)
 			return null;

@@ -11,10 +11,8 @@ public static class GoogleIAB
 	}
 
 	const int ResponseUserCanceled = 1;
-	const int ResponseBillingUnavailable = 3;
 	const int ResponseItemNotOwned = 8;
 
-	static bool initialized;
 	static Dictionary<string, GooglePurchase> owned;
 
 	/// <summary>Purchases paid and not yet consumed, by product id.</summary>
@@ -31,7 +29,6 @@ public static class GoogleIAB
 	public static void init(string publicKey)
 	{
 		Debug.Log("GoogleIAB: init");
-		initialized = true;
 		PluginCallbacks.AfterFrames(1, GoogleIABManager.OnBillingSupported);
 	}
 
@@ -39,11 +36,6 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		Debug.Log("GoogleIAB: query inventory " + string.Join(", ", skus));
-		if (!initialized)
-		{
-			PluginCallbacks.AfterFrames(1, () => GoogleIABManager.OnQueryInventoryFailed("Billing service unavailable: call init first"));
-			return;
-		}
 		Dictionary<string, GoogleSkuInfo> catalogue = LoadCatalogue();
 		List<GooglePurchase> purchases = new List<GooglePurchase>();
 		List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
@@ -60,12 +52,6 @@ public static class GoogleIAB
 	/// <summary>Succeeds only for a product a test marked paid; every other payment is cancelled.</summary>
 	public static void purchaseProduct(string sku)
 	{
-		if (!initialized)
-		{
-			Debug.Log("GoogleIAB: purchase " + sku + ": billing unavailable");
-			PluginCallbacks.AfterFrames(1, () => GoogleIABManager.OnPurchaseFailed("Billing service unavailable: call init first", ResponseBillingUnavailable));
-			return;
-		}
 		if (Owned.ContainsKey(sku))
 		{
 			GooglePurchase purchase = Owned[sku];
@@ -95,18 +81,10 @@ public static class GoogleIAB
 	{
 		Dictionary<string, GoogleSkuInfo> result = new Dictionary<string, GoogleSkuInfo>();
 		TextAsset data = Resources.Load("GoogleSkuCatalogue") as TextAsset;
-		if (data == null)
-		{
-			Debug.LogWarning("GoogleIAB: no catalogue (Resources/GoogleSkuCatalogue.json)");
-			return result;
-		}
 		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
 		Catalogue catalogue = JsonSerializer.Deserialize<Catalogue>(data.text, options);
-		if (catalogue != null && catalogue.items != null)
-		{
-			foreach (GoogleSkuInfo item in catalogue.items)
-				result[item.productId] = item;
-		}
+		foreach (GoogleSkuInfo item in catalogue.items)
+			result[item.productId] = item;
 		return result;
 	}
 }

@@ -25,12 +25,6 @@ public static class GoogleIABManager
 			queryInventorySucceededEvent(purchases, skus);
 	}
 
-	internal static void OnQueryInventoryFailed(string error)
-	{
-		if (queryInventoryFailedEvent != null)
-			queryInventoryFailedEvent(error);
-	}
-
 	internal static void OnPurchaseSucceeded(GooglePurchase purchase)
 	{
 		if (purchaseSucceededEvent != null)

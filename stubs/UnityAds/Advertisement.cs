@@ -17,8 +17,6 @@ namespace UnityEngine.Advertisements
 
 		public static void Initialize(string gameId, bool testMode = false)
 		{
-			if (initialized)
-				return;
 			initialized = true;
 			Debug.Log("Advertisement: initialize " + gameId + (testMode ? " (test mode)" : ""));
 			PluginCallbacks.AfterSeconds(ReadyDelay, () => { loaded = true; });
@@ -29,15 +27,9 @@ namespace UnityEngine.Advertisements
 			return initialized && loaded && !showing;
 		}
 
-		/// <summary>Shows a video if one is ready (else reports Failed on a later frame).</summary>
+		/// <summary>Shows a video (the caller has checked IsReady).</summary>
 		public static void Show(ShowOptions showOptions)
 		{
-			if (!IsReady())
-			{
-				Debug.Log("Advertisement: no video ready");
-				PluginCallbacks.AfterFrames(1, () => Report(showOptions, ShowResult.Failed));
-				return;
-			}
 			showing = true;
 			Debug.Log("Advertisement: showing video");
 			PluginCallbacks.AfterSeconds(VideoLength, () => {

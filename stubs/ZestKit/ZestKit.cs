@@ -48,15 +48,7 @@ namespace Prime31.ZestKit
 			foreach (IRunningTween tween in running)
 			{
 				bool done = true;
-				try
-				{
-					if (!enableBabysitter || !tween.targetIsGone()) done = tween.tick();
-				}
-				catch (System.Exception e)
-				{
-					// A failing tween is logged once and dropped, so it does not stop the others.
-					Debug.LogException(e);
-				}
+				if (!enableBabysitter || !tween.targetIsGone()) done = tween.tick();
 				if (done) _activeTweens.Remove(tween);
 			}
 		}
