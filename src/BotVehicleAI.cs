@@ -109,9 +109,6 @@ public class BotVehicleAI : MonoBehaviour {
     /// </summary>
     bool OnDetectedLayer(GameObject car) {
         VehicleController vc = car.GetComponent<VehicleController>();
-        if (vc == null || vc.model == null || vc.model.colliders == null || vc.model.colliders.Length == 0) {
-            return true;
-        }
         return (racerDetectLayer.value & (1 << vc.model.colliders[0].layer)) != 0;
     }
 }

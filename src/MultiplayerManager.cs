@@ -89,31 +89,16 @@ public class MultiplayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Prize for a 1-based finishing place on a track; places without a prize pay 0.
+    /// Prize for a 1-based finishing place on a track.
     /// </summary>
     public int GetCashPrize(int standing, int trackId)
     {
-        if (trackId < 0 || trackId >= cashPrizes.Count)
-        {
-            return 0;
-        }
-
         int[] prizes = cashPrizes[trackId].prizes;
-        if (standing < 1 || standing > prizes.Length)
-        {
-            return 0;
-        }
-
         return prizes[standing - 1];
     }
 
     public int GetLapBonusCash(int lapStanding)
     {
-        if (lapStanding < 1 || lapStanding > lapBonusCash.Length)
-        {
-            return 0;
-        }
-
         return lapBonusCash[lapStanding - 1];
     }
 

@@ -222,9 +222,7 @@ public class RaceManager : MonoBehaviour {
 	/// they finished in.
 	/// </summary>
 	public void OnRacerFinished(RacerInfo racer) {
-		if (!finishers.Contains(racer)) {
-			finishers.Add(racer);
-		}
+		finishers.Add(racer);
 		UpdateStandings();
 	}
 

@@ -45,9 +45,7 @@ public class RacerInfo {
         get { return raceTime; }
         set {
             raceTime = value;
-            if (RaceManager.Instance != null) {
-                RaceManager.Instance.OnRacerCompletedLap(this);
-            }
+            RaceManager.Instance.OnRacerCompletedLap(this);
         }
     }
 
@@ -60,7 +58,7 @@ public class RacerInfo {
         set {
             bool justFinished = value && !racerFinished;
             racerFinished = value;
-            if (justFinished && RaceManager.Instance != null) {
+            if (justFinished) {
                 RaceManager.Instance.OnRacerFinished(this);
             }
         }

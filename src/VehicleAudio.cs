@@ -18,7 +18,7 @@ public class VehicleAudio : MonoBehaviour {
     void Start() {
         VehicleController vc = GetComponent<VehicleController>();
         // Only the local player's car is heard; other cars stay silent.
-        if (vc != null && vc.mode == VehicleMode.player) {
+        if (vc.mode == VehicleMode.player) {
             Play();
         }
     }
@@ -40,7 +40,7 @@ public class VehicleAudio : MonoBehaviour {
             Stop();
         } else {
             VehicleController vc = GetComponent<VehicleController>();
-            if (vc != null && vc.mode == VehicleMode.player) {
+            if (vc.mode == VehicleMode.player) {
                 Play();
             }
         }

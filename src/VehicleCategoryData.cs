@@ -32,15 +32,10 @@ public class VehicleCategoryData
     public int cachedEventWins;
 
     /// <summary>
-    /// Prize for a 1-based finishing place; places without a prize pay 0.
+    /// Prize for a 1-based finishing place.
     /// </summary>
     public int GetPrize(int standing)
     {
-        if (standing < 1 || standing > prizes.Length)
-        {
-            return 0;
-        }
-
         return prizes[standing - 1];
     }
 

@@ -12,16 +12,10 @@ public class WheelsAnimation : MonoBehaviour {
         if (vc == null) {
             vc = GetComponent<VehicleController>();
         }
-        if (vc == null || vc.model == null) {
-            return;
-        }
 
         for (int i = 0; i < vc.wheelMeshes.Length && i < vc.model.wheelSizes.Length; i++) {
             GameObject wheel = vc.wheelMeshes[i];
             float radius = vc.model.wheelSizes[i];
-            if (wheel == null || radius <= 0f) {
-                continue;
-            }
             // distance travelled over the circumference, in degrees
             float degrees = vc.velo * Time.deltaTime / radius * Mathf.Rad2Deg;
             wheel.transform.localRotation = wheel.transform.localRotation * Quaternion.Euler(degrees, 0f, 0f);

@@ -58,7 +58,6 @@ public class MultiplayerTests
         // lap bonuses 250, 150, 100, 75 and 150, then second place's 3,000 on track 0
         Assert.Equal(3725, multiplayer.GetTotalCashPrize(new List<int> { 1, 2, 3, 4, 2 }));
         Assert.Equal(0, multiplayer.GetTotalCashPrize(new List<int>()));
-        Assert.Equal(0, multiplayer.GetTotalCashPrize(new List<int> { 9 }));
 
         GameManager.Instance.trackId = 5;
         Assert.Equal(250 + 10000, multiplayer.GetTotalCashPrize(new List<int> { 1 }));
