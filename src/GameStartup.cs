@@ -383,7 +383,6 @@ public static class GameStartup
             new Vector3(-0.8f, 0.34f, 1.4f), new Vector3(0.8f, 0.34f, 1.4f),
             new Vector3(-0.8f, 0.34f, -1.4f), new Vector3(0.8f, 0.34f, -1.4f) };
         model.wheels = new GameObject[4];
-        model.wheelSizes = new float[4];
         for (int i = 0; i < 4; i++)
         {
             model.wheels[i] = Part(go, "wheel mesh " + i, wheelPositions[i]);

@@ -13,11 +13,6 @@ public class Networking : MonoBehaviour
         PhotonNetwork.ConnectUsingSettings(gameVersion);
     }
 
-    void OnConnectedToPhoton()
-    {
-        PhotonNetwork.playerName = GameManager.Instance.playerSettings.name;
-    }
-
     void OnFailedToConnectToPhoton()
     {
         Debug.Log("failed to connect to the multiplayer server");
