@@ -1,11 +1,7 @@
 /// <summary>
-/// A track's tyre grip profile for the physics wheels (one for the player, one for bots); null
-/// leaves the wheels as they are.
+/// A track's surface for the physics wheels (one for the player, one for bots). Wheel physics is
+/// not simulated here, so it holds no settings.
 /// </summary>
 [System.Serializable]
 public class Surface {
-
-    public float forwardGripFactor = 1f;
-    public float sidewaysGripFactor = 1f;
-    public float rollingFrictionFactor = 1f;
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One physics wheel (the game's copy of UnityCar's Wheel): its radius and steering lock. Wheel
-/// physics is not simulated here, so the track's grip profile (Setup) changes nothing.
+/// physics is not simulated here, so the track's surface (Setup) changes nothing.
 /// </summary>
 public class Wheel : MonoBehaviour {
 
