@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives a car along the track's racing line: steers towards a data point a little ahead of the
-/// nearest one, and, while racer detection is on, steers away from a racer in front of it.
+/// Drives a car along the track's racing line: steers towards the data point lookAheadPoints ahead
+/// of the nearest one, and, while racer detection is on, steers away from a racer in front of it.
 /// BotVehicleInput feeds the result to the car.
 /// </summary>
 public class BotVehicleAI : MonoBehaviour {

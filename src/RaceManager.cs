@@ -132,8 +132,8 @@ public class RaceManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts the trigger objects on the racing line: finish at the start line, the others at a
-	/// third and at half of the lap.
+	/// Puts the trigger objects on the racing line: finish at the start line, the others at the
+	/// last points at or before a third and half of the lap.
 	/// </summary>
 	void PlaceTriggers() {
 		PlaceAt(FinishPoint, DPs[0]);
