@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives a car along the track's racing line: steers towards a data point a little ahead of the
-/// nearest one, and, while racer detection is on, steers away from a racer in front of it.
+/// Drives a car along the track's racing line: steers towards the data point lookAheadPoints ahead
+/// of the nearest one, and, while racer detection is on, steers away from a racer in front of it.
 /// BotVehicleInput feeds the result to the car.
 /// </summary>
 public class BotVehicleAI : MonoBehaviour {
@@ -109,9 +109,6 @@ public class BotVehicleAI : MonoBehaviour {
     /// </summary>
     bool OnDetectedLayer(GameObject car) {
         VehicleController vc = car.GetComponent<VehicleController>();
-        if (vc == null || vc.model == null || vc.model.colliders == null || vc.model.colliders.Length == 0) {
-            return true;
-        }
         return (racerDetectLayer.value & (1 << vc.model.colliders[0].layer)) != 0;
     }
 }
