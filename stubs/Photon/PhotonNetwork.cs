@@ -59,12 +59,6 @@ public static class PhotonNetwork
 		}
 	}
 
-	public static string playerName
-	{
-		get { return player.name; }
-		set { player.name = value; }
-	}
-
 	public static bool isMasterClient
 	{
 		get { return room != null && room.master == player; }

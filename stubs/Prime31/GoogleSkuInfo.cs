@@ -3,9 +3,4 @@ public class GoogleSkuInfo
 {
 	public string productId;
 	public string price;
-
-	public override string ToString()
-	{
-		return "<GoogleSkuInfo> productId: " + productId + ", price: " + price;
-	}
 }
