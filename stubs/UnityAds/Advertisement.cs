@@ -24,7 +24,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string placementId = null)
 		{
-			return initialized && loaded && !showing;
+			return loaded && !showing;
 		}
 
 		/// <summary>Shows a video (the caller has checked IsReady).</summary>
