@@ -158,8 +158,7 @@ public class RaceCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Same steps as onLocalPlayerSpawned for an arena car. The controller stays in a local
-    /// variable, so vc is not assigned here.
+    /// Same steps as onLocalPlayerSpawned for an arena car.
     /// </summary>
     void OnArenaCarSpawned(Transform car)
     {
@@ -169,6 +168,7 @@ public class RaceCamera : MonoBehaviour
         GameManager.Instance.HUD.cam = this;
         Car = car;
         VehicleController tmpController = car.GetComponent<VehicleController>(); ;
+        vc = tmpController;
 
         lookAt_thirdperson = tmpController.camLookAts[0];
         lookAt_bonnet = tmpController.camLookAts[1];

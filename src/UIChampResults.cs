@@ -288,17 +288,17 @@ public class UIChampResults : MonoBehaviour {
 
                 if (racer.DQ)
                 {
-                    slot.FillSlot(racer.driver, count);
+                    slot.FillSlot(racer.driver, slotID);
                     slot.SetToDQ();
                 }
                 else if (racer.DNF)
                 {
-                    slot.FillSlot(racer.driver, count);
+                    slot.FillSlot(racer.driver, slotID);
                     slot.SetToDNF();
                 }
                 else if (racer.RacerFinished)
                 {
-                    slot.FillSlot(racer.driver, count);
+                    slot.FillSlot(racer.driver, slotID);
                     int cash = 0;
 
                     int points = Prizes.GetPoints(racer.lapStandings);

@@ -98,6 +98,7 @@ public class UIPaintshopStickers : MonoBehaviour
     public void JumpToSelection()
     {
         int Id = GameManager.Instance.paintshop.paintshopCosmetics.hoodStickerId;
+        this.selectionId = Id;
         
         // Moving the scroll view and shifting clipOffset by the opposite amount keeps the clipped
         // area on the same content without a tween.

@@ -71,6 +71,7 @@ public class UIPaintshopSwatches : MonoBehaviour
 
     public void ScrollToId(int Id, bool animated)
     {
+        selectionId = Id;
         if (animated)
         {
             float scrollValue = -items[Id].transform.localPosition.x;

@@ -68,12 +68,11 @@ public class UISettingsMenu : UIbaseclass {
 	}
 
 	public void OnQualitySliderChange(float value) {
-		// Slider values from 0.4 to 0.6 and from 0.70 up all give level 3. Only the band between
-		// 0.6 and 0.70 gives level 2.
+		// Values from 0.4 up to 0.9 give level 2, which holds the 0.75 the medium level snaps to.
 		int qualityLevel = 0;
 		if (value < 0.1f) qualityLevel = 0;
 		else if (value < 0.4f) qualityLevel = 1;
-		else if (value > 0.6f && value < 0.70f) qualityLevel = 2;
+		else if (value < 0.9f) qualityLevel = 2;
 		else qualityLevel = 3;
 
 		// Only acts on a real change. RefreshQualityLevelDisplayed then snaps the slider to 0,

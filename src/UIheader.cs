@@ -347,8 +347,8 @@ public class UIheader : UIbaseclass
     }
 
     /// <summary>
-    /// An opponent's lap only refreshes the row that opponent now holds, and only if that row is at
-    /// or above the player's standing, matching the rows the player's own lap left visible.
+    /// An opponent's lap only refreshes the row that opponent now holds, and only if that row is
+    /// above the player's standing, matching the rows the player's own lap left visible.
     /// </summary>
     public void OnOpponentCompletedLap(RacerInfo racer)
     {
@@ -364,38 +364,38 @@ public class UIheader : UIbaseclass
             playerStanding = RaceManager.Instance.cachedPlayerInfo.standing;
         }
 
-        if (racer.standing == 2 && playerStanding == 1)
+        if (racer.standing == 2 && playerStanding > 2)
         {
             standings[1].Refresh();
             standings[2].Refresh();
         }
 
-        if (racer.standing == 3 && playerStanding < 4)
+        if (racer.standing == 3 && playerStanding > 3)
         {
             standings[3].Refresh();
         }
 
-        if (racer.standing == 4 && playerStanding < 5)
+        if (racer.standing == 4 && playerStanding > 4)
         {
             standings[4].Refresh();
         }
 
-        if (racer.standing == 5 && playerStanding < 6)
+        if (racer.standing == 5 && playerStanding > 5)
         {
             standings[5].Refresh();
         }
 
-        if (racer.standing == 6 && playerStanding < 7)
+        if (racer.standing == 6 && playerStanding > 6)
         {
             standings[6].Refresh();
         }
 
-        if (racer.standing == 7 && playerStanding < 8)
+        if (racer.standing == 7 && playerStanding > 7)
         {
             standings[7].Refresh();
         }
 
-        if (racer.standing == 8 && playerStanding < 9)
+        if (racer.standing == 8 && playerStanding > 8)
         {
             standings[8].Refresh();
         }

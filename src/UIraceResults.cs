@@ -245,7 +245,7 @@ public class UIraceResults : MonoBehaviour {
                 var slot = slots[globalSlotID];
 
                 if (currentDriver.DQ) {
-                    slot.FillSlot(currentDriver.driver, playerSlotID);
+                    slot.FillSlot(currentDriver.driver, globalSlotID);
                     slot.SetToDQ();
                     continue;
                 }

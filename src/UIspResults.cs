@@ -67,11 +67,9 @@ public class UIspResults : MonoBehaviour {
             // Winner
             StartCoroutine("doAudioSequence",true);
             GameManager.Instance.confetti.OpenAsWinner();
-            // Both branches set the same prize, winner and loser alphas; only the audio, confetti
-            // and banner differ.
             prizeLabel.alpha = 0f;
-            winnerSprite.alpha = 0;
-            loserSprite.alpha = 1;
+            winnerSprite.alpha = 1;
+            loserSprite.alpha = 0;
             bannerLabel.text = bannerWinnerText;
             bannerSprite.alpha = 1;
         }
@@ -258,8 +256,7 @@ public class UIspResults : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rebuilds slots by standing. Unlike the multiplayer screen, every branch passes the list
-    /// index rather than the slot index to FillSlot.
+    /// Rebuilds slots by standing, passing each racer's slot index to FillSlot.
     /// </summary>
     public void Refresh() {
 
@@ -279,17 +276,17 @@ public class UIspResults : MonoBehaviour {
                 var slot = slots[globalSlotID];
 
                 if (currentDriver.DQ) {
-                    slot.FillSlot(currentDriver.driver, playerSlotID);
+                    slot.FillSlot(currentDriver.driver, globalSlotID);
                     slot.SetToDQ();
                     continue;
                 }
                 if (currentDriver.DNF) {
-                    slot.FillSlot(currentDriver.driver, playerSlotID);
+                    slot.FillSlot(currentDriver.driver, globalSlotID);
                     slot.SetToDNF();
                     continue;
                 }
                 if (currentDriver.RacerFinished) {
-                    slot.FillSlot(currentDriver.driver, playerSlotID);
+                    slot.FillSlot(currentDriver.driver, globalSlotID);
 
                     int cash = GameManager.Instance.singlePlayer.getPrizeMoney(currentStanding, -1);
 

@@ -120,11 +120,11 @@ public class UIspStartMenu : MonoBehaviour {
             GameManager.Instance.singlePlayer.racers[i].gridId=i+1;
         }
 
-        // Slow devices show only racer 0 and racer 7 and clear the rest.
+        // Slow devices show only racer 0 and the player and clear the rest.
         if (Device.IsSlow) {
             // Populate quick-view menu
             playerItems[0].FillSlot(GameManager.Instance.singlePlayer.racers[0], 0);
-            var playerDriver = GameManager.Instance.singlePlayer.racers[7];
+            var playerDriver = GameManager.Instance.singlePlayer.racers[GameManager.Instance.singlePlayer.playerGridPos-1];
             playerItems[1].FillSlot(playerDriver, 1);
             for (int clearPos = 2; clearPos < 8; clearPos++) {
                 playerItems[clearPos].Clear();

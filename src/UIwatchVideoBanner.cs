@@ -17,16 +17,11 @@ public class UIwatchVideoBanner : MonoBehaviour
 
 	void Update()
 	{
-		// The banner shows only while an ad is ready, so it hides again after a video plays.
+		// The banner's content shows only while an ad is ready; the banner itself stays active so
+		// this check keeps running.
 		if(UnityEngine.Advertisements.Advertisement.IsReady())
-		{
-			if(gameObject.activeInHierarchy == false)
-				gameObject.SetActive(true);
-		}
+			NGUITools.SetActiveChildren(gameObject, true);
 		else
-		{
-			if(gameObject.activeInHierarchy == true)
-				gameObject.SetActive(false);
-		}
+			NGUITools.SetActiveChildren(gameObject, false);
 	}
 }

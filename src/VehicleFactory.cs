@@ -130,9 +130,9 @@ public static class VehicleFactory {
 		switch( driver.mode ) {
 		case VehicleMode.bot:
 			GameObject.Destroy(go.GetComponent<CarDamage>());
+			botVehicleInput.steerFactor = 1;
 			if(raceMode == RaceMode.multiplayer)
 			{
-				// This 1.2 is overwritten by steerFactor = 1 further down the same branch.
 				botVehicleInput.steerFactor = 1.2f;
 			}
 			vRigidbody.mass = 600;
@@ -175,7 +175,6 @@ public static class VehicleFactory {
 			vWings[0].downForce = 5;
 
 			botVehicleInput.enabled = true;
-			botVehicleInput.steerFactor = 1;
 			botVehicleAI.enabled = true;
 			botVehicleAI.DedectionFrequency = 0.2f;
 			botVehicleAI.CollisionAvoidAngle = 30;

@@ -85,7 +85,7 @@ public class preferencesManager : MonoBehaviour
 
             } else {
 
-                curCosmetics = curVehicle.defaults.Clone();
+                cosmetics[i] = curVehicle.defaults.Clone();
 
                 for (int a = 0; a < curVehicle.advTuningSlidersValues.Length; a++ )
                 {
@@ -252,10 +252,11 @@ public class preferencesManager : MonoBehaviour
 
         
 		// There are eight championship slots. A stored -1 puts the player in that slot, and any
-		// other value indexes the bot list. SaveToPrefs writes the slots in the same format.
+		// other value indexes the bot list. SaveToPrefs writes the slots in the same format. A
+		// missing slot reads as a first-round field: the player, then bots 0 to 6.
 		for (int i = 0; i < 8; i++)
 		{
-			int botID = PlayerPrefs.GetInt("DADD4" + i);
+			int botID = PlayerPrefs.GetInt("DADD4" + i, i - 1);
 
 			if (botID == -1)
 			{
@@ -640,21 +641,24 @@ public class preferencesManager : MonoBehaviour
 		curVehicle = VehicleDatabase.Instance.vehicles[7];
 		curVehicle.purchased = PlayerPrefsPlus.GetBool("333DA2");
 		curVehicle.unlocked = PlayerPrefsPlus.GetBool("344EE2");
-        cosmeticData.number.aNum = PlayerPrefs.GetInt("EE2A12");
-		cosmeticData.number.bNum = PlayerPrefs.GetInt("C37572");
-        cosmeticData.number.cNum = PlayerPrefs.GetInt("2A1FD2");
-
-
-		cosmeticData.bodyColorId = PlayerPrefs.GetInt("D21B62");
-		cosmeticData.number.fillId = PlayerPrefs.GetInt("C29B52");
-		cosmeticData.number.innerId = PlayerPrefs.GetInt("CCF322");
-		cosmeticData.number.outerId = PlayerPrefs.GetInt("E44DA2");
-		cosmeticData.hoodStickerId = ObscuredPrefs.GetInt("hoodStickerId2");
-
-		for(int i = 0; i < curVehicle.advTuningSlidersValues.Length; i ++)
+		if(curVehicle.purchased)
 		{
-			curVehicle.advTuningSlidersValues[i].x = PlayerPrefs.GetFloat("E72E22" + i);
-			curVehicle.advTuningSlidersValues[i].y = PlayerPrefs.GetFloat("A74C12" + i);
+			cosmeticData.number.aNum = PlayerPrefs.GetInt("EE2A12");
+			cosmeticData.number.bNum = PlayerPrefs.GetInt("C37572");
+            cosmeticData.number.cNum = PlayerPrefs.GetInt("2A1FD2");
+
+
+			cosmeticData.bodyColorId = PlayerPrefs.GetInt("D21B62");
+			cosmeticData.number.fillId = PlayerPrefs.GetInt("C29B52");
+			cosmeticData.number.innerId = PlayerPrefs.GetInt("CCF322");
+			cosmeticData.number.outerId = PlayerPrefs.GetInt("E44DA2");
+			cosmeticData.hoodStickerId = ObscuredPrefs.GetInt("hoodStickerId2");
+
+			for(int i = 0; i < curVehicle.advTuningSlidersValues.Length; i ++)
+			{
+				curVehicle.advTuningSlidersValues[i].x = PlayerPrefs.GetFloat("E72E22" + i);
+				curVehicle.advTuningSlidersValues[i].y = PlayerPrefs.GetFloat("A74C12" + i);
+			}
 		}
 		
 		cosmeticData = playerSettings.cachedCosmetics[8];

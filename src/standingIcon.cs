@@ -51,7 +51,7 @@ public class standingIcon : MonoBehaviour
 			// not all move at once.
 			if(newTime > timeout)
 			{
-				timeout += Random.Range(1f, 2f);
+				timeout = newTime + Random.Range(1f, 2f);
 				int newStanding = racer.racer.standing;
 				if(currentStanding != newStanding)
 				{

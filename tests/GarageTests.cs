@@ -87,19 +87,24 @@ public class GarageTests
         CosmeticData old = gm.playerSettings.cosmeticInfo.Clone();
         int colours = ColorSwatchDatabase.Instance.swatches.Length;
 
-        game.Do("tap UImainMenu.OnPaintshopBtn", "wait 1", "tap UIPaintshop.OnTeamColorBtn", "tap UIPaintshop.onNumAButton",
-            "tap UIPaintshop.onNumFillButton", "tap UIswatchButton#4.OnClick",
+        // the swatch picked for the body colour, then stepped past, picks the number's fill colour too
+        game.Do("tap UImainMenu.OnPaintshopBtn", "wait 1", "tap UIswatchButton#4.OnClick", "tap UIPaintshop.OnTeamColorBtn",
+            "tap UIPaintshop.onNumAButton", "tap UIPaintshop.onNumFillButton", "tap UIswatchButton#4.OnClick",
             "tap UIPaintshop.OnHoodStickersBtn", "tap UIpaintshopStickerItem#3.OnClick", "wait 1", "tap UIPaintshop.onHomeButton", "wait 1");
         string number = gm.playerSettings.cosmeticInfo.number.GetText();
         Assert.Contains("header/carNumber: " + number, game.Screen());
 
         game.Relaunch();
         CosmeticData now = gm.playerSettings.cosmeticInfo;
-        Assert.Equal((old.bodyColorId + 1) % colours, now.bodyColorId);
+        Assert.Equal(4 % colours, now.bodyColorId);
         Assert.Equal((old.number.aNum + 1) % 11, now.number.aNum);
         Assert.Equal(3, now.number.fillId);
         Assert.Equal(2, now.hoodStickerId);
         Assert.Contains("header/carNumber: " + number, game.Screen());
+
+        // the picker opens on the saved sticker, so the first one can be picked again
+        game.Do("tap UImainMenu.OnPaintshopBtn", "wait 1", "tap UIPaintshop.OnHoodStickersBtn", "tap UIpaintshopStickerItem#1.OnClick");
+        Assert.Equal(0, gm.paintshop.paintshopCosmetics.hoodStickerId);
     }
 
     [Fact]

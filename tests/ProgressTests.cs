@@ -1,3 +1,4 @@
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using TABS.Databases.Stickers;
 using UnityEngine;
@@ -67,6 +68,9 @@ public class ProgressTests
         Assert.True(VehicleDatabase.Instance.vehicles[0].purchased);
         Assert.False(VehicleDatabase.Instance.vehicles[1].purchased);
         Assert.Equal(1, GameManager.Instance.tracks[2].ladderLevel);
+        // the championship field holds the player and seven different bots
+        Assert.Equal(8, GameManager.Instance.championship.racers.Distinct().Count());
+        Assert.Same(GameManager.Instance.playerSettings, GameManager.Instance.championship.racers[0]);
         string settings = game.Do("tap UImainMenu.OnSettingsButton", "screen");
         Assert.Contains("gasPedalLabel: ON", settings);
         Assert.Contains("soundLabel: ON", settings);

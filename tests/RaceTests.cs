@@ -152,6 +152,26 @@ public class RaceTests
     }
 
     [Fact]
+    public void StandingsRowsListOnlyTheRacersAheadOfThePlayer()
+    {
+        GameRun game = new GameRun();
+        game.Do("tap UImainMenu.OnRaceBtn", "tap UIModeMenu.OnRaceBtn", "wait 1", "tap UIspStartMenu.OnRaceButton", "wait 12");
+        var racers = RaceManager.Instance.RegisteredRacers;
+        string botLap = Lap.Replace("\"player vehicle\"", "\"bot vehicle\"#");
+        // two bots lap and pass the player, now third: the rows above it show them
+        Drive(game, Lap, botLap.Replace("#", "#1"), botLap.Replace("#", "#2"), "wait 1");
+        Assert.Equal(3, RaceManager.Instance.cachedPlayerInfo.standing);
+        string number = racers[1].driver.cosmeticInfo.number.GetText();
+        Assert.Contains("racing/standings[2]/fillLabel: " + number, game.Screen());
+
+        // the player leads by a lap: a bot's lap behind it fills no row
+        string screen = Drive(game, Lap, botLap.Replace("#", "#3"), "wait 1", "screen");
+        Assert.Equal(1, RaceManager.Instance.cachedPlayerInfo.standing);
+        Assert.DoesNotContain("racing/standings[4]", screen);
+        Assert.DoesNotContain("racing/standings[2]", screen);
+    }
+
+    [Fact]
     public void ALapCountsOnlyAfterTheOneThirdAndMidpointTriggers()
     {
         GameRun game = new GameRun();

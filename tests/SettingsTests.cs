@@ -52,8 +52,9 @@ public class SettingsTests
         GameRun game = new GameRun();
         game.Do("tap UImainMenu.OnSettingsButton");
         Assert.Contains("Setting: MEDIUM", game.Screen());
-        string[] values = { "0.05", "0.3", "0.65", "0.45", "0.75" };
-        string[] labels = { "BASIC", "LOW", "MEDIUM", "HIGH", "HIGH" };
+        // medium snaps the slider to 0.75, which stays medium
+        string[] values = { "0.05", "0.3", "0.45", "0.75", "1" };
+        string[] labels = { "BASIC", "LOW", "MEDIUM", "MEDIUM", "HIGH" };
         for (int i = 0; i < values.Length; i++)
         {
             string log = game.Do("tap UISettingsMenu.OnQualitySliderChange " + values[i]);

@@ -44,6 +44,8 @@ public class SinglePlayerTests
         Assert.Contains("spResults/standingLabel: 1st", results);
         Assert.Contains("spResults/prizeLabel: $2,000", results);
         Assert.Contains("spResults/bannerLabel: WINNER LEVEL 1", results);
+        Assert.Equal(1f, GameManager.Instance.spResults.winnerSprite.alpha);
+        Assert.Equal(0f, GameManager.Instance.spResults.loserSprite.alpha);
         Assert.Contains("slots[7]/winsLabel: $200", results);
 
         game.Do("tap UIspResults.OnRaceResultsButton", "wait 3");

@@ -61,6 +61,11 @@ public class StoreTests
         int before = GameManager.credits;
         Assert.Contains("WATCH A VIDEO FOR $100", game.Screen());
 
+        // while the ad service has no video ready the banner hides, and it shows again once one is
+        UnityEngine.Advertisements.Advertisement.Show(null);
+        Assert.DoesNotContain("WATCH A VIDEO FOR $100", game.Do("wait 1", "screen"));
+        Assert.Contains("WATCH A VIDEO FOR $100", game.Do("wait 3", "screen"));
+
         game.Do("tap UIwatchVideoBanner.OnBtnClicked", "wait 4");
         Assert.Equal(before + 100, (int)GameManager.credits);
         Assert.DoesNotContain("WATCH A VIDEO FOR $100", game.Screen());

@@ -25,7 +25,8 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) { Load(); int v; return ints.TryGetValue(key, out v) ? v : 0; }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { Load(); int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
         public static float GetFloat(string key) { Load(); float v; return floats.TryGetValue(key, out v) ? v : 0f; }
         public static string GetString(string key) { Load(); string v; return strings.TryGetValue(key, out v) ? v : ""; }
         public static void SetInt(string key, int value) { Load(); Remove(key); ints[key] = value; }
