@@ -59,6 +59,7 @@ public class UIPaintshopStickers : MonoBehaviour
 	
 	public void ScrollToItem( int ID, float strength )
 	{
+        this.selectionId = ID;
         // Items sit at x = i * 285, so item 3 scrolls the panel to x = -855 to bring it to the
         // centre.
         Vector3 ScrollToPosition = new Vector3(-items[ID].transform.localPosition.x, this.transform.localPosition.y, this.transform.localPosition.z);

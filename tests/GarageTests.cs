@@ -120,8 +120,10 @@ public class GarageTests
         Assert.Equal(sticker, gm.playerSettings.cosmeticInfo.hoodStickerId);
         Assert.Equal(0, (int)GameManager.credits);
 
+        // stepping to it with the tab button selects it for buying too
         GameManager.credits = 1000;
-        game.Do(previewEagle);
+        game.Do("tap UImainMenu.OnPaintshopBtn", "wait 1");
+        for (int i = 0; i <= 21 - sticker; i++) game.Do("tap UIPaintshop.OnHoodStickersBtn");
         game.Do("tap UIPaintshopStickers.OnBuyHoodStickerBtn", "wait 1", "tap UIpopup.onYesButtonClicked", "tap UIPaintshop.onHomeButton", "wait 1");
         Assert.Equal(750, (int)GameManager.credits);
         Assert.Equal(21, gm.playerSettings.cosmeticInfo.hoodStickerId);
