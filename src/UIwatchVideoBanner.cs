@@ -19,9 +19,6 @@ public class UIwatchVideoBanner : MonoBehaviour
 	{
 		// The banner's content shows only while an ad is ready; the banner itself stays active so
 		// this check keeps running.
-		if(UnityEngine.Advertisements.Advertisement.IsReady())
-			NGUITools.SetActiveChildren(gameObject, true);
-		else
-			NGUITools.SetActiveChildren(gameObject, false);
+		NGUITools.SetActiveChildren(gameObject, UnityEngine.Advertisements.Advertisement.IsReady());
 	}
 }

@@ -85,7 +85,6 @@ public class GarageTests
     {
         GameRun game = new GameRun();
         CosmeticData old = gm.playerSettings.cosmeticInfo.Clone();
-        int colours = ColorSwatchDatabase.Instance.swatches.Length;
 
         // the swatch picked for the body colour, then stepped past, picks the number's fill colour too
         game.Do("tap UImainMenu.OnPaintshopBtn", "wait 1", "tap UIswatchButton#4.OnClick", "tap UIPaintshop.OnTeamColorBtn",
@@ -96,7 +95,7 @@ public class GarageTests
 
         game.Relaunch();
         CosmeticData now = gm.playerSettings.cosmeticInfo;
-        Assert.Equal(4 % colours, now.bodyColorId);
+        Assert.Equal(4, now.bodyColorId);
         Assert.Equal((old.number.aNum + 1) % 11, now.number.aNum);
         Assert.Equal(3, now.number.fillId);
         Assert.Equal(2, now.hoodStickerId);
