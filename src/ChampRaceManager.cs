@@ -113,7 +113,7 @@ public class ChampRaceManager : MonoBehaviour {
 		}
 		
 		// get access to raceManager
-		GameObject rm = GameObject.FindWithTag("raceManager") as GameObject;
+		GameObject rm = GameObject.FindWithTag("raceManager");
 		raceManager = rm.GetComponent(typeof(RaceManager)) as RaceManager;
 		
 		// set laps count

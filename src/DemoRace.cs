@@ -109,7 +109,7 @@ public static class DemoRace {
 		// Init may run again on a reload; earlier listener and camera objects are destroyed first
 		// so duplicates do not pile up.
 		if (cam != null) Object.Destroy(cam);
-		cam = Object.Instantiate(icam) as GameObject;
+		cam = Object.Instantiate(icam);
 		cam.GetComponent<DemoCamera>().Init(vgos);
 		
 		// disable the camera in case the menu is open

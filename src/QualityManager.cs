@@ -9,7 +9,7 @@ public static class QualityManager {
 	{
 		// The first run falls back to the device default, and every run writes the level back to
 		// PlayerPrefs.
-		int level = UnityEngine.PlayerPrefs.HasKey(SAVE_KEY) ? (int)UnityEngine.PlayerPrefs.GetInt(SAVE_KEY) : GetDeviceGraphicsLevel();
+		int level = UnityEngine.PlayerPrefs.HasKey(SAVE_KEY) ? UnityEngine.PlayerPrefs.GetInt(SAVE_KEY) : GetDeviceGraphicsLevel();
 
 		SetQualityLevel(level);
 	}

@@ -80,7 +80,7 @@ public class UICarsMenu : UIbaseclass
 
         for (int i = 0; i < vehicles.Count; i++)
         {
-            GameObject itemObj = (GameObject)GameObject.Instantiate(itemPrefab);
+            GameObject itemObj = GameObject.Instantiate(itemPrefab);
             itemObj.name = i.ToString("00") + " - " + vehicles[i].name;
             itemObj.transform.parent = list;
             itemObj.transform.localScale = Vector3.one;

@@ -112,7 +112,7 @@ public class UIModeMenuTracksList : MonoBehaviour {
 
     UIModeMenuTrackItem CreateItem(int itemId, trackClass track)
     {
-        GameObject itemObj = (GameObject)GameObject.Instantiate(itemPrefab);
+        GameObject itemObj = GameObject.Instantiate(itemPrefab);
         itemObj.name = itemId + " - " + track.name;
         itemObj.transform.parent = transform;
         itemObj.transform.localScale = Vector3.one;

@@ -80,7 +80,7 @@ public class UIPaintshopStickers : MonoBehaviour
 		
 		for( int i = 0; i < StickerDatabase.Instance.hoods.Count; i++ )
 		{
-			GameObject swatch = (GameObject)Instantiate(this.swatchPrefab);
+			GameObject swatch = Instantiate(this.swatchPrefab);
 			swatch.transform.parent = this.transform;
 			// Spacing of 285 must match the swatch strip and the negated offsets used when
 			// scrolling.

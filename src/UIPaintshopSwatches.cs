@@ -105,7 +105,7 @@ public class UIPaintshopSwatches : MonoBehaviour
 		
 		for( int i = 0; i < ColorSwatchDatabase.Instance.swatches.Length; i++ )
 		{
-			GameObject swatch = (GameObject)Instantiate(this.swatchPrefab);
+			GameObject swatch = Instantiate(this.swatchPrefab);
 			// Swatches go under the centerOnChild transform so it can centre them and report
 			// OnCentered.
 			swatch.transform.parent = this.centerOnChild.transform;

@@ -66,8 +66,8 @@ public class UIRepairShop : MonoBehaviour {
 			var panelDamage = damageSettings[i].cachedHealth;
 			// Health as a fraction of max, e.g. 30 of 120 gives 0.25. That is exactly the
 			// threshold, so the bar stays green; anything below it turns red.
-			var displayVal = Mathf.InverseLerp(0f, panelMax, (float)panelDamage);
-			var dispCol = (UISprite)items[i].damageSlider.foregroundWidget.GetComponent<UISprite>();
+			var displayVal = Mathf.InverseLerp(0f, panelMax, panelDamage);
+			var dispCol = items[i].damageSlider.foregroundWidget.GetComponent<UISprite>();
 			dispCol.color = displayVal < 0.25f ? redColor : greenColor;
 			items[i].damageSlider.value = displayVal;
 
@@ -148,7 +148,7 @@ public class UIRepairShop : MonoBehaviour {
 		VehicleData.DamageInfo panel = getPanel(item);
 		// Cost is the missing share of maxCost, cut down to a whole number, e.g. 40 missing of 100
 		// with maxCost 500 gives 200.
-		float repairRatio = (float)(panel.maxHealth - panel.cachedHealth)/ (float)panel.maxHealth;
+		float repairRatio = (panel.maxHealth - panel.cachedHealth)/ panel.maxHealth;
 		float cost = Mathf.Lerp(0f, (float)panel.maxCost, repairRatio);
 		return (int)cost;
 	}
@@ -195,7 +195,7 @@ public class UIRepairShop : MonoBehaviour {
 			// The cost is worked out again when the player confirms, from whatever is selected at
 			// that moment.
 			var cost = getCost(selectedItem);
-			GameManager.credits -= (int)cost;
+			GameManager.credits -= cost;
 			// With nothing selected every panel is reset. Otherwise only the selected one is.
 			if (selectedItem == null)
 				foreach (var item in damageSettings) {

@@ -12,7 +12,7 @@ public class UIStandingsWidget : MonoBehaviour {
 	/// Each icon takes two depths, box then number, so later cars draw above earlier ones.
 	/// </summary>
 	public void registerCar(VehicleController racer) {		
-		GameObject clone = GameObject.Instantiate(iconPrefab) as GameObject;
+		GameObject clone = GameObject.Instantiate(iconPrefab);
 		clone.transform.parent = gameObject.transform;
 		clone.transform.localScale = Vector3.one * 0.9f;
 		clone.name = "icon car "+racer.racer.driver.cosmeticInfo.number.GetText();

@@ -11,7 +11,7 @@ public class UIWidget_arenaStandings : MonoBehaviour {
 	int lastDepth;
 
 	public void registerCar(ArenaCarController car, DriverInfo driver) {
-		GameObject go = Instantiate(iconPrefab) as GameObject;
+		GameObject go = Instantiate(iconPrefab);
 		go.transform.parent = transform;
 		go.transform.localScale = Vector3.one * .9f;
 		go.name = "icon car " + driver.cosmeticInfo.number.GetText();

@@ -74,7 +74,7 @@ public class UIheader : UIbaseclass
         {
             Texture2D newFacePhoto = player.profilePhoto;
             // A null profile photo falls back to the default face.
-            photoSprite.mainTexture = (Texture)newFacePhoto ?? defaultFace;
+            photoSprite.mainTexture = newFacePhoto ?? defaultFace;
             Resources.UnloadUnusedAssets();
         }
     }
@@ -139,8 +139,7 @@ public class UIheader : UIbaseclass
         {
             // The photo is always the default face here, on either branch; a real photo only
             // arrives through OnPlayerDataLoaded.
-            Texture2D dummyTex = null;
-            photoSprite.mainTexture = (Texture)dummyTex ?? defaultFace;
+            photoSprite.mainTexture = defaultFace;
             Resources.UnloadUnusedAssets();
         }
         else

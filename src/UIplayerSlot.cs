@@ -244,7 +244,7 @@ public class UIplayerSlot : MonoBehaviour
 
         if (TimeValue > 0f)
         {
-            System.TimeSpan timeSpan = System.TimeSpan.FromSeconds((double)TimeValue);
+            System.TimeSpan timeSpan = System.TimeSpan.FromSeconds(TimeValue);
 
             float minutes;
             float seconds;

@@ -115,7 +115,7 @@ public class UIspStartMenu : MonoBehaviour {
         }
 
         // Replaces one bot with the player. playerGridPos is 1-based and must lie within 1 to 8.
-        fieldOfDrivers[GameManager.Instance.singlePlayer.playerGridPos-1]=(DriverInfo)GameManager.Instance.playerSettings;
+        fieldOfDrivers[GameManager.Instance.singlePlayer.playerGridPos-1]=GameManager.Instance.playerSettings;
         for (int i=0; i<8; i++) {
             GameManager.Instance.singlePlayer.racers[i].gridId=i+1;
         }

@@ -143,7 +143,7 @@ public class VehicleData
     {
         if (cachedModel == null) cachedModel = Resources.Load<GameObject>(modelPath);
 
-        GameObject go = (GameObject)Object.Instantiate(cachedModel);
+        GameObject go = Object.Instantiate(cachedModel);
         go.name = name + " model";
         go.transform.parent = parent.transform;
         go.transform.localPosition = Vector3.zero;

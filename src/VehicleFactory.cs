@@ -20,7 +20,7 @@ public static class VehicleFactory {
 
 		GameObject prefab;
 		prefab = Resources.Load<GameObject>( "Vehicle Factory/vehicle base" );
-		GameObject go = (GameObject)GameObject.Instantiate( prefab );
+		GameObject go = GameObject.Instantiate( prefab );
 		VehicleController vc = go.GetComponent<VehicleController>();
 
 		// Init runs before the driver is stored, so racer must exist once Init returns.

@@ -285,9 +285,9 @@ public class preferencesManager : MonoBehaviour
 
 
         //if they bought everything in the 1.x version, give it to them again
-        if ((bool)GameManager.Instance.unlockEverythingPurchased)
+        if (GameManager.Instance.unlockEverythingPurchased)
         {
-            (GameManager.Instance).UnlockEverything();
+            GameManager.Instance.UnlockEverything();
         }
         
 		// The pre-2.0 conversion runs only for an existing save that has not yet been converted.
