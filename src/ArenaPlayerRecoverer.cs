@@ -24,13 +24,7 @@ public class ArenaPlayerRecoverer : MonoBehaviour {
 	}
 	
 	bool isFalling() {
-		bool v = false;
-		
-		if (transform.position.y < -23) {
-			v = true;
-		}
-		
-		return v;
+		return transform.position.y < -23;
 	}
 	
 	/// <summary>

@@ -113,8 +113,7 @@ public class ChampRaceManager : MonoBehaviour {
 		}
 		
 		// get access to raceManager
-		GameObject rm = GameObject.FindWithTag("raceManager");
-		raceManager = rm.GetComponent(typeof(RaceManager)) as RaceManager;
+		raceManager = GameObject.FindWithTag("raceManager").GetComponent(typeof(RaceManager)) as RaceManager;
 		
 		// set laps count
 		raceManager.laps = laps;

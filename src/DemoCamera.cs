@@ -23,8 +23,7 @@ public class DemoCamera : MonoBehaviour {
 	}
 	
 	void SelectRandomTarget() {
-		int i = Random.Range (0, targets.Count);
-		SetTargetByIndex (i);
+		SetTargetByIndex (Random.Range (0, targets.Count));
 	}
 
 	void SetTargetByIndex(int index) {

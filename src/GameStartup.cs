@@ -19,8 +19,7 @@ public static class GameStartup
         string[] trackScenes = { "track0", "track1", "track2", "track3", "track4", "track5", "arena" };
         foreach (string sceneName in trackScenes)
         {
-            string trackScene = sceneName;
-            Engine.RegisterScene(trackScene, () => BuildTrackScene(trackScene));
+            Engine.RegisterScene(sceneName, () => BuildTrackScene(sceneName));
         }
 
         Engine.RegisterPrefab("Vehicle Factory/vehicle base", BuildVehicleBase);

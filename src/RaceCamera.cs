@@ -167,13 +167,12 @@ public class RaceCamera : MonoBehaviour
 
         GameManager.Instance.HUD.cam = this;
         Car = car;
-        VehicleController tmpController = car.GetComponent<VehicleController>(); ;
-        vc = tmpController;
+        vc = car.GetComponent<VehicleController>();
 
-        lookAt_thirdperson = tmpController.camLookAts[0];
-        lookAt_bonnet = tmpController.camLookAts[1];
-        lookAt_roof = tmpController.camLookAts[2];
-        lookAt_driver = tmpController.camLookAts[3];
+        lookAt_thirdperson = vc.camLookAts[0];
+        lookAt_bonnet = vc.camLookAts[1];
+        lookAt_roof = vc.camLookAts[2];
+        lookAt_driver = vc.camLookAts[3];
 
         //thirdperson
         thirdperson_base_pos = lookAt_thirdperson.localPosition;

@@ -55,9 +55,7 @@ public class UIMenuCar : MonoBehaviour
 	public void ReloadCosmetics()
 	{
 
-		CosmeticData currCosmetic = GameManager.Instance.playerSettings.cosmeticInfo;
-
-		controller.ApplyCosmetics(currCosmetic);
+		controller.ApplyCosmetics(GameManager.Instance.playerSettings.cosmeticInfo);
 	}
 
 	public void LoadVehicle(VehicleData vehicle, CosmeticData cosmetic)

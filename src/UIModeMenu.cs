@@ -285,8 +285,7 @@ public class UIModeMenu : MonoBehaviour
                         var diff = spTrackSettings.regulation.Difficulty;
                         // The difficulty enum is cast to an index into perDifficultySettings, so
                         // that array must follow the enum's order.
-                        int damageSetting = spTrackSettings.regulation.perDifficultySettings[(int)diff].damageMeterSetting;
-                        SetDamageMeter(damageSetting);
+                        SetDamageMeter(spTrackSettings.regulation.perDifficultySettings[(int)diff].damageMeterSetting);
 
                         prize = spTrackSettings.regulation.perDifficultySettings[(int)diff].getPrizeForStanding(1);
                         SetPrizeText("$" + prize.ToString("N0"));

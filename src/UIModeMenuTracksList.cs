@@ -48,8 +48,7 @@ public class UIModeMenuTracksList : MonoBehaviour {
             List<trackClass> tracks = GameManager.Instance.tracks;
             for (int i = 1; i != tracks.Count+1; ++i)
             {
-                trackClass track = tracks[i-1];
-                items.Add(CreateItem(i, track));
+                items.Add(CreateItem(i, tracks[i-1]));
             }
             items.Add(CreateItem(tracks.Count+1, championshipDummyTrack));
 

@@ -72,8 +72,8 @@ public class UIPaintshop : MonoBehaviour
         {
             // With the buy cash dialog open, ESC is left to that dialog instead of closing the
             // paint shop behind it.
-            bool doNothing = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
-            if (!doNothing)
+            bool buyCashIsActive = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
+            if (!buyCashIsActive)
             {
                 onHomeButton();
             }

@@ -35,8 +35,7 @@ public class UIPaintshopStickers : MonoBehaviour
 
     private void OnCentered(GameObject centeredObject)
     {
-        int newId = centeredObject.GetComponent<UIpaintshopStickerItem>().Id;
-        ItemCallback(newId);
+        ItemCallback(centeredObject.GetComponent<UIpaintshopStickerItem>().Id);
     }
 
     public void OnItemClicked(int Id)

@@ -40,8 +40,8 @@ public class UIRepairShop : MonoBehaviour {
 		// Escape acts as Home only when the buy-cash screen is not showing, so the back key closes
 		// that screen first.
 		if (Input.GetKeyDown(KeyCode.Escape)) {
-			bool a = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
-			if (a == false) OnHomeButton();
+			bool buyCashIsActive = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
+			if (buyCashIsActive == false) OnHomeButton();
 		}
 	}
 
@@ -67,8 +67,7 @@ public class UIRepairShop : MonoBehaviour {
 			// Health as a fraction of max, e.g. 30 of 120 gives 0.25. That is exactly the
 			// threshold, so the bar stays green; anything below it turns red.
 			var displayVal = Mathf.InverseLerp(0f, panelMax, panelDamage);
-			var dispCol = items[i].damageSlider.foregroundWidget.GetComponent<UISprite>();
-			dispCol.color = displayVal < 0.25f ? redColor : greenColor;
+			items[i].damageSlider.foregroundWidget.GetComponent<UISprite>().color = displayVal < 0.25f ? redColor : greenColor;
 			items[i].damageSlider.value = displayVal;
 
 			// Updates every panel on the meter, so it runs items.Length times per refresh; the

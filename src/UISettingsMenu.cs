@@ -48,13 +48,11 @@ public class UISettingsMenu : UIbaseclass {
 
 	public float GetTiltSteeringSetting() {
 		// Maps the 0..1 slider onto the range between tiltSteeringLimits.x and .y.
-		var output = Mathf.Lerp(tiltSteeringLimits.x, tiltSteeringLimits.y, tiltSteeringSlider.value);
-		return output;
+		return Mathf.Lerp(tiltSteeringLimits.x, tiltSteeringLimits.y, tiltSteeringSlider.value);
 	}
 
 	public float GetTouchSteeringSetting() {
-		var output = Mathf.Lerp(touchSteeringLimits.x, touchSteeringLimits.y, touchSteeringSlider.value);
-		return output;
+		return Mathf.Lerp(touchSteeringLimits.x, touchSteeringLimits.y, touchSteeringSlider.value);
 	}
 
 	/// <summary>
@@ -63,8 +61,7 @@ public class UISettingsMenu : UIbaseclass {
 	/// </summary>
 	public float GetMigratedTiltSensitivitySliderValue(float oldSliderValue) {
 		float unmappedValue = Mathf.Lerp(0.75f, 1.25f, oldSliderValue);
-		var newVal = Mathf.InverseLerp(tiltSteeringLimits.x, tiltSteeringLimits.y, unmappedValue);
-		return newVal;
+		return Mathf.InverseLerp(tiltSteeringLimits.x, tiltSteeringLimits.y, unmappedValue);
 	}
 
 	public void OnQualitySliderChange(float value) {
@@ -97,8 +94,8 @@ public class UISettingsMenu : UIbaseclass {
 
 	private void Update() {
 		if ( Input.GetKeyDown(KeyCode.Escape) ) {
-			bool a = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
-			if (a == false) onHomeButton();
+			bool buyCashIsActive = GameManager.Instance.buyCash.gameObject.activeInHierarchy;
+			if (buyCashIsActive == false) onHomeButton();
 		}
 	}
 

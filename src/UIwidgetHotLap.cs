@@ -52,8 +52,7 @@ public class UIwidgetHotLap : MonoBehaviour
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
 		//Track the latest lap time. If cachedBestTime is 0f, set it			
-		int lastIndex = racer.RacerLapTimes.Count; 
-		float currentLap = racer.RacerLapTimes[lastIndex - 1];				
+		float currentLap = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];				
 		if(cachedBestTime == 0f || currentLap < cachedBestTime) {
 			cachedBestTime = currentLap;
 			GameManager.Instance.tracks[GameManager.Instance.trackId].hotLapBestTime = cachedBestTime;

@@ -37,8 +37,7 @@ public class UIwidgetQualifying : MonoBehaviour
 
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
-		int lastIndex = racer.RacerLapTimes.Count; 
-		float ET = racer.RacerLapTimes[lastIndex - 1];					
+		float ET = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];					
 		float gap = qualifyTime - ET;
 
 		// After qualifying, later laps no longer update the labels.

@@ -18,8 +18,7 @@ public static class VehicleFactory {
 		GameManager gameManager = GameManager.Instance;
 		RaceMode raceMode = gameManager.raceMode;
 
-		GameObject prefab;
-		prefab = Resources.Load<GameObject>( "Vehicle Factory/vehicle base" );
+		GameObject prefab = Resources.Load<GameObject>( "Vehicle Factory/vehicle base" );
 		GameObject go = GameObject.Instantiate( prefab );
 		VehicleController vc = go.GetComponent<VehicleController>();
 
@@ -54,8 +53,7 @@ public static class VehicleFactory {
 		}
 
 		VehicleDynamics vDyn = go.GetComponent<VehicleDynamics>();
-            Wing[] vWings;
-            vWings = go.GetComponents<Wing>();
+		Wing[] vWings = go.GetComponents<Wing>();
 		Axles vAxles = go.GetComponent<Axles>();
 		Rubberbanding rubberband = go.GetComponent<Rubberbanding>();
 		Drivetrain mDrivetrain = go.GetComponent<Drivetrain>();
@@ -81,14 +79,11 @@ public static class VehicleFactory {
 
 		// Only camLookAts 1 to 3 get a joint to the body, so the model needs at least four look-at
 		// points and index 0 carries no joint.
-		var lookat0JointSettings = vc.camLookAts[ 1 ].GetComponent<ConfigurableJoint>();
-		lookat0JointSettings.connectedBody = vRigidbody;
+		vc.camLookAts[ 1 ].GetComponent<ConfigurableJoint>().connectedBody = vRigidbody;
 
-		var lookat1JointSettings = vc.camLookAts[ 2 ].GetComponent<ConfigurableJoint>();
-		lookat1JointSettings.connectedBody = vRigidbody;
+		vc.camLookAts[ 2 ].GetComponent<ConfigurableJoint>().connectedBody = vRigidbody;
 
-		var lookat2JointSettings = vc.camLookAts[ 3 ].GetComponent<ConfigurableJoint>();
-		lookat2JointSettings.connectedBody = vRigidbody;
+		vc.camLookAts[ 3 ].GetComponent<ConfigurableJoint>().connectedBody = vRigidbody;
 	
 		#endregion
 		#region -- body texturing

@@ -27,9 +27,7 @@ public class standingIcon : MonoBehaviour
 		gridId = racer.racer.driver.gridId;
 		standings = Standings;
 		
-		string number = racer.racer.driver.cosmeticInfo.number.GetText();
-		
-		numberLabel.text = number;
+		numberLabel.text = racer.racer.driver.cosmeticInfo.number.GetText();
 		numberLabel.color = racer.racer.driver.cosmeticInfo.number.fillColor;
 		numberLabel.effectColor = racer.racer.driver.cosmeticInfo.number.innerColor;
 		boxSprite.color = racer.racer.driver.cosmeticInfo.bodyColor;
