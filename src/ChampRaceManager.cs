@@ -82,11 +82,11 @@ public class ChampRaceManager : MonoBehaviour {
 			// needs at least seven bots or the loop never ends.
 			racers[0] = GameManager.Instance.playerSettings;
 			for (int i = 1; i < 8; i++) {
-				int ri = Random.Range(0, GameManager.Instance.bots.Count);
-				while (racers.Contains(GameManager.Instance.bots[ri])) {
-					ri = Random.Range(0, GameManager.Instance.bots.Count);
+				int botIndex = Random.Range(0, GameManager.Instance.bots.Count);
+				while (racers.Contains(GameManager.Instance.bots[botIndex])) {
+					botIndex = Random.Range(0, GameManager.Instance.bots.Count);
 				}
-				racers[i] = GameManager.Instance.bots[ri];
+				racers[i] = GameManager.Instance.bots[botIndex];
 			}
 			GameManager.Instance.prefs.SaveGame();
 		}
@@ -140,10 +140,10 @@ public class ChampRaceManager : MonoBehaviour {
 			// spawn.
 			if (racers[i] != GameManager.Instance.playerSettings) {
 				DriverInfo driver = racers[i];
-				GameObject spawn = VehicleFactory.CreateVehicle(driver);
+				GameObject botCar = VehicleFactory.CreateVehicle(driver);
 				Transform sp = raceManager.GetSpawnPoint(driver.gridId);
-				spawn.transform.position = sp.position;
-				spawn.transform.rotation = sp.rotation;
+				botCar.transform.position = sp.position;
+				botCar.transform.rotation = sp.rotation;
 				
 				int trackId = GameManager.Instance.trackId;
 				// botSettings is indexed by trackId, which equals round-1, so it needs one entry
@@ -167,7 +167,7 @@ public class ChampRaceManager : MonoBehaviour {
 				drag = drag + (i * dragSpacing);
 				if (drag <= 0.000001F) drag = 0.000001F;
 				
-				VehicleController botController = spawn.GetComponent<VehicleController>();
+				VehicleController botController = botCar.GetComponent<VehicleController>();
 				StartCoroutine(botController.botBeginSequence(startPower, racePower, mass, drag, steerFactor));
 			}
 		}
@@ -215,9 +215,9 @@ public class ChampRaceManager : MonoBehaviour {
 	void OnDriverFinished(RacerInfo racer) {
 		
 		// The last lap standing is the finishing place, 1 being first.
-		int li = racer.lapStandings.Count-1;
-		if (li < 0) Debug.LogWarning("final-lap should not be less than 0");
-		int fp = racer.lapStandings[li];
+		int lastLapIndex = racer.lapStandings.Count-1;
+		if (lastLapIndex < 0) Debug.LogWarning("final-lap should not be less than 0");
+		int finishingPlace = racer.lapStandings[lastLapIndex];
 		
 		
 		// Bots only add to results and points; all round progression below is driven by the
@@ -242,12 +242,12 @@ public class ChampRaceManager : MonoBehaviour {
 			// The cutoff tightens each round: top 5 in round 1, top 4, top 3, top 2, and only a
 			// win in round 5 pays the prize and starts the next season.
 			switch (round) {
-			case 1: if (fp < 6) isFailed = false; break;
-			case 2: if (fp < 5) isFailed = false; break;
-			case 3: if (fp < 4) isFailed = false; break;
-			case 4: if (fp < 3) isFailed = false; break;
+			case 1: if (finishingPlace < 6) isFailed = false; break;
+			case 2: if (finishingPlace < 5) isFailed = false; break;
+			case 3: if (finishingPlace < 4) isFailed = false; break;
+			case 4: if (finishingPlace < 3) isFailed = false; break;
 			case 5: 
-				if (fp == 1) {
+				if (finishingPlace == 1) {
 					GameManager.credits += prize;
 					GameManager.Instance.playerSettings.championshipSeason++;
 					GameManager.Instance.playerSettings.points += pointsBonus;
@@ -258,13 +258,13 @@ public class ChampRaceManager : MonoBehaviour {
 				break;
 			}
 			// A failed round is replayed; clearing round 5 wraps back to round 1.
-			int toRoundIndex = round;
+			int nextRound = round;
 			if (!isFailed) {
-				toRoundIndex++;	
+				nextRound++;	
 			}
-			if (toRoundIndex > 5) toRoundIndex = 1;
-			round = toRoundIndex;
-			GameManager.Instance.championshipResults.Open(fp, isFailed, isWon);
+			if (nextRound > 5) nextRound = 1;
+			round = nextRound;
+			GameManager.Instance.championshipResults.Open(finishingPlace, isFailed, isWon);
 			GameManager.Instance.prefs.SaveGame();
 		}
 		

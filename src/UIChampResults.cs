@@ -183,11 +183,11 @@ public class UIChampResults : MonoBehaviour {
     /// Coroutines can only start on an active object, so racers added while the screen is hidden
     /// are skipped here; Refresh fills them later.
     /// </summary>
-    public void AddIfActive(RacerInfo driver)
+    public void AddIfActive(RacerInfo racer)
     {
         if (this.gameObject.activeInHierarchy)
         {
-            StartCoroutine(Add(driver));
+            StartCoroutine(Add(racer));
         }
     }
 

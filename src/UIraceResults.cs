@@ -185,12 +185,12 @@ public class UIraceResults : MonoBehaviour {
     /// Racers that finish while the screen is closed are not queued; Refresh rebuilds the table
     /// from RaceManager instead.
     /// </summary>
-    public void AddIfActive(RacerInfo driver) {
+    public void AddIfActive(RacerInfo racer) {
         if (!gameObject.activeInHierarchy) {
             return;
         }
 
-        StartCoroutine(Add(driver));
+        StartCoroutine(Add(racer));
     }
 
     /// <summary>
@@ -230,11 +230,11 @@ public class UIraceResults : MonoBehaviour {
         var multiplayerRacers = raceManager.RegisteredRacers;
         var numRacers = multiplayerRacers.Count;
 
-        int playerSlotID = 0;
-        for (playerSlotID = 0; playerSlotID < numRacers; playerSlotID++) {
-            var currentDriver = multiplayerRacers[playerSlotID];
+        int racerIndex = 0;
+        for (racerIndex = 0; racerIndex < numRacers; racerIndex++) {
+            var racer = multiplayerRacers[racerIndex];
 
-            var currentStanding = currentDriver.standing;
+            var currentStanding = racer.standing;
             // A standing of 0 would give -1 here, which passes the length check and indexes out of
             // range.
             var globalSlotID = currentStanding - 1;
@@ -244,22 +244,22 @@ public class UIraceResults : MonoBehaviour {
                 //driver is null for DQ racers sometimes
                 var slot = slots[globalSlotID];
 
-                if (currentDriver.DQ) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
+                if (racer.DQ) {
+                    slot.FillSlot(racer.driver, globalSlotID);
                     slot.SetToDQ();
                     continue;
                 }
-                if (currentDriver.DNF) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
+                if (racer.DNF) {
+                    slot.FillSlot(racer.driver, globalSlotID);
                     slot.SetToDNF();
                     continue;
                 }
 
-                if (currentDriver.RacerFinished) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
-                    int cash=GameManager.Instance.multiplayer.GetTotalCashPrize(currentDriver.lapStandings);
+                if (racer.RacerFinished) {
+                    slot.FillSlot(racer.driver, globalSlotID);
+                    int cash=GameManager.Instance.multiplayer.GetTotalCashPrize(racer.lapStandings);
 
-                    int points = Prizes.GetPoints(currentDriver.lapStandings);
+                    int points = Prizes.GetPoints(racer.lapStandings);
                     slot.setPrize(cash, points);
 
                 }
@@ -273,7 +273,7 @@ public class UIraceResults : MonoBehaviour {
         // Blanks the slots from index numRacers to 7. This assumes slots has at least 8 entries,
         // and it can overwrite slots already filled above for racers whose standing exceeds
         // numRacers.
-        for (int j = playerSlotID; j < 8; j++) {
+        for (int j = racerIndex; j < 8; j++) {
             slots[j].SetEmpty();
         }
     }

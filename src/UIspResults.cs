@@ -202,21 +202,21 @@ public class UIspResults : MonoBehaviour {
             var trackId = GameManager.Instance.trackId;
             var track = GameManager.Instance.tracks[trackId];
 
-            string header = string.Empty;
+            string bannerText = string.Empty;
 
             switch (track.spSelectedMode) {
                 case SinglePlayerManager.Mode.ladder:
-                    header = "WINNER LEVEL " + track.ladderLevel.ToString();
+                    bannerText = "WINNER LEVEL " + track.ladderLevel.ToString();
                 break;
                 case SinglePlayerManager.Mode.endurance:
-                    header = "WINNER LEVEL " + track.enduranceLevel.ToString();
+                    bannerText = "WINNER LEVEL " + track.enduranceLevel.ToString();
                 break;
                 case SinglePlayerManager.Mode.regulation:
-                    header = "WINNER";
+                    bannerText = "WINNER";
                 break;
             }
 
-            return header;
+            return bannerText;
         }
     }
 
@@ -260,14 +260,14 @@ public class UIspResults : MonoBehaviour {
     /// </summary>
     public void Refresh() {
 
-        var multiplayerRacers = RaceManager.Instance.RegisteredRacers;
-        var numRacers = multiplayerRacers.Count;
+        var racers = RaceManager.Instance.RegisteredRacers;
+        var numRacers = racers.Count;
 
-        int playerSlotID = 0;
-        for (playerSlotID = 0; playerSlotID < numRacers; playerSlotID++) {
-            var currentDriver = multiplayerRacers[playerSlotID];
+        int racerIndex = 0;
+        for (racerIndex = 0; racerIndex < numRacers; racerIndex++) {
+            var racer = racers[racerIndex];
 
-            var currentStanding = currentDriver.standing;
+            var currentStanding = racer.standing;
             var globalSlotID = currentStanding - 1;
 
             // Only add first 8 competetors to race-results
@@ -275,22 +275,22 @@ public class UIspResults : MonoBehaviour {
                 //driver is null for DQ racers sometimes
                 var slot = slots[globalSlotID];
 
-                if (currentDriver.DQ) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
+                if (racer.DQ) {
+                    slot.FillSlot(racer.driver, globalSlotID);
                     slot.SetToDQ();
                     continue;
                 }
-                if (currentDriver.DNF) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
+                if (racer.DNF) {
+                    slot.FillSlot(racer.driver, globalSlotID);
                     slot.SetToDNF();
                     continue;
                 }
-                if (currentDriver.RacerFinished) {
-                    slot.FillSlot(currentDriver.driver, globalSlotID);
+                if (racer.RacerFinished) {
+                    slot.FillSlot(racer.driver, globalSlotID);
 
                     int cash = GameManager.Instance.singlePlayer.getPrizeMoney(currentStanding, -1);
 
-                    int points = Prizes.GetPoints(currentDriver.lapStandings);
+                    int points = Prizes.GetPoints(racer.lapStandings);
                     slot.setPrize(cash, points);
                 }
                 else {
@@ -300,7 +300,7 @@ public class UIspResults : MonoBehaviour {
         }
         // Assumes at least 8 slots, and overwrites slots from numRacers upward even if they were
         // filled above.
-        for (int j = playerSlotID; j < 8; j++) {
+        for (int j = racerIndex; j < 8; j++) {
             slots[j].SetEmpty();
         }
     }
