@@ -598,9 +598,9 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Losing focus counts as a pause, and regaining it as a resume.
     /// </summary>
-    void OnApplicationFocus(bool unpaused)
+    void OnApplicationFocus(bool hasFocus)
     {
-        OnPause(!unpaused);
+        OnPause(!hasFocus);
     }
 
     void OnPause(bool paused)

@@ -53,7 +53,7 @@ public class RaceCamera : MonoBehaviour
     }
     public DynamicFoVSettings DynamicFOVSettings;
 
-    private float NewFov;
+    private float fovCurveValue;
     private float FovDif;
     private float ActualFov;
 
@@ -268,9 +268,9 @@ public class RaceCamera : MonoBehaviour
         FovDif = DynamicFOVSettings.MaxFov - DynamicFOVSettings.MinFov;
        if (vc.MPH >= DynamicFOVSettings.StartSpeed)
        {
-            NewFov = DynamicFOVSettings.ActionFovEffectCurve.Evaluate((vc.MPH - DynamicFOVSettings.StartSpeed) / DynamicFOVSettings.MaxSpeed);
+            fovCurveValue = DynamicFOVSettings.ActionFovEffectCurve.Evaluate((vc.MPH - DynamicFOVSettings.StartSpeed) / DynamicFOVSettings.MaxSpeed);
 
-            ActualFov = DynamicFOVSettings.MinFov + (FovDif * NewFov);
+            ActualFov = DynamicFOVSettings.MinFov + (FovDif * fovCurveValue);
             CameraComponent.fieldOfView = ActualFov;
        }
        else

@@ -385,9 +385,9 @@ public class UIModeMenu : MonoBehaviour
 
     private void HideTrackMaps()
     {
-        foreach (UIModeMenuButton i in modeBtns)
+        foreach (UIModeMenuButton btn in modeBtns)
         {
-            i.gameObject.SetActive(false);
+            btn.gameObject.SetActive(false);
         }
 
         foreach (UIModeMenuTrack t in tracks)
@@ -573,16 +573,16 @@ public class UIModeMenu : MonoBehaviour
             TimeSpan ts = TimeSpan.FromSeconds(TimeValue);
             float minutes = ts.Minutes;
             float seconds = ts.Seconds;
-            float miliseconds = (TimeValue * 1000) % 1000;
+            float milliseconds = (TimeValue * 1000) % 1000;
 
             if (minutes > 0)
             {
-                result = String.Format("{0:0}:{1:00}.{2:000}", minutes, seconds, miliseconds);
+                result = String.Format("{0:0}:{1:00}.{2:000}", minutes, seconds, milliseconds);
             }
             else
             {
                 // The minutes argument is passed but not used by this format string.
-                result = String.Format("{1:00}.{2:000}", minutes, seconds, miliseconds) + " SEC";
+                result = String.Format("{1:00}.{2:000}", minutes, seconds, milliseconds) + " SEC";
             }
         }
 

@@ -88,12 +88,12 @@ public class UIheader : UIbaseclass
 
         laptime_current.color = color;
 
-        // Only alpha is forced to 1 here, so "darker" values keep the same RGB as the titles and
+        // Only alpha is forced to 1 here, so these keep the same RGB as the titles and
         // differ only when the track colour is translucent.
-        Color darkerColor = new Color(color.r,color.g,color.b,1f);
-        laptime_previous.color = darkerColor;
-        laptime_best.color = darkerColor;
-        standing.color = darkerColor;
+        Color opaqueColor = new Color(color.r,color.g,color.b,1f);
+        laptime_previous.color = opaqueColor;
+        laptime_best.color = opaqueColor;
+        standing.color = opaqueColor;
     }
 
     /// <summary>

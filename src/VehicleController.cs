@@ -46,7 +46,7 @@ public class VehicleController : MonoBehaviour {
     private PlayerVehicleInput playerInput;
     private BotVehicleAI AI;
     private BotVehicleInput botInput;
-    private Rigidbody r;
+    private Rigidbody rb;
     private VehicleMarker marker;
     [System.NonSerialized] public PlayerVehicleHUD vehicleHUD;
 
@@ -56,7 +56,7 @@ public class VehicleController : MonoBehaviour {
     private int currentDPindex, prevDPindex;
     private bool isWrongWay; 
     private int numDPs;
-    private bool pastMidpoint, pastOnethridpoint, isDQtimerRunning;
+    private bool pastMidpoint, pastOneThirdPoint, isDQtimerRunning;
 
     private float remainingDist;
     
@@ -76,7 +76,7 @@ public class VehicleController : MonoBehaviour {
         AI = GetComponent<BotVehicleAI>();
         botInput = GetComponent<BotVehicleInput>();
 
-        r = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
         marker = GetComponentInChildren<VehicleMarker>();
 
         DPs = RaceManager.Instance.DPs;
@@ -123,7 +123,7 @@ public class VehicleController : MonoBehaviour {
     }
 
     void Update() {
-        velo = r.velocity.magnitude;
+        velo = rb.velocity.magnitude;
         // MPH is velocity times 3.5. Example: 10 units per second gives 35. The wrong-way and
         // disqualification thresholds use this value.
         MPH = velo * 3.5f;
@@ -204,27 +204,26 @@ public class VehicleController : MonoBehaviour {
     }
 
     public RaceManager.DPdata GetClosestDP() {
-        RaceManager.DPdata nextDP;
-        nextDP = new RaceManager.DPdata();
-        float closest = Mathf.Infinity;
+        RaceManager.DPdata closestDP = new RaceManager.DPdata();
+        float closestSqrMagnitude = Mathf.Infinity;
 
         // Compares squared distances to skip the square roots. The loop finds the nearest point,
         // not the next one ahead. With no data points it returns a default DPdata.
         for (int i = 0; i < this.numDPs; i++) {
             float sqrMagnitude = (DPs[i].pos - GamerDistanceChecker.position).sqrMagnitude;
-            if (sqrMagnitude < closest) {
-                nextDP = DPs[i];
-                closest = sqrMagnitude;
+            if (sqrMagnitude < closestSqrMagnitude) {
+                closestDP = DPs[i];
+                closestSqrMagnitude = sqrMagnitude;
             }
         }
-        return nextDP;
+        return closestDP;
     }
 
     void OnTriggerEnter(Collider trigger) {
         // lap must start at the starting line
         // only needed for the first lap
 
-        if (pastOnethridpoint) {
+        if (pastOneThirdPoint) {
             if (pastMidpoint) {
                 if(trigger == RaceManager.Instance.FinishPoint) {
                     CompleteLap();
@@ -234,7 +233,7 @@ public class VehicleController : MonoBehaviour {
             }
             return;
         } else {
-            pastOnethridpoint |= (trigger == RaceManager.Instance.onethridpoint);
+            pastOneThirdPoint |= (trigger == RaceManager.Instance.onethridpoint);
             return;
         }
     }
@@ -247,7 +246,7 @@ public class VehicleController : MonoBehaviour {
 
     void CompleteLap() {
         pastMidpoint = false;
-        pastOnethridpoint = false;
+        pastOneThirdPoint = false;
 
         currentDPindex = 0;
         prevDPindex = 0;
@@ -315,8 +314,8 @@ public class VehicleController : MonoBehaviour {
     }
 
     public IEnumerator botBeginSequence(float startPower, float racePower, float mass, float drag, float steerFactor) {
-        r.mass = mass;
-        r.drag = drag;
+        rb.mass = mass;
+        rb.drag = drag;
         drivetrain.maxPower = startPower;
         botInput.steerFactor = steerFactor;
 

@@ -88,14 +88,14 @@ public static class VehicleFactory {
 		#endregion
 		#region -- body texturing
 
-		var jacketTexture = driver.vehicle.GetBodyTexture( true );
+		var bodyTexture = driver.vehicle.GetBodyTexture( true );
 
 		Texture2D normalmap = driver.vehicle.GetNormalmap( true );
 
 		vc.SetGlossLevel( driver.vehicle.gloss );
 
 
-		vc.ApplyTextures( jacketTexture, normalmap );
+		vc.ApplyTextures( bodyTexture, normalmap );
 		vc.ApplyCosmetics( driver.cosmeticInfo );
 
 		#endregion

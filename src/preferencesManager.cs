@@ -132,7 +132,7 @@ public class preferencesManager : MonoBehaviour
         // The selected vehicle is held here rather than applied straight away. The pre-2.0
         // conversion below may remap it, and it is applied only at the end, after every unlock
         // change.
-        var tmpVehicleID = PlayerPrefs.GetInt("1D2FF");
+        var savedVehicleId = PlayerPrefs.GetInt("1D2FF");
 
         GameManager.Instance.advancedTuningUnlocked = PlayerPrefsPlus.GetBool    ("8D8B8");
 
@@ -296,28 +296,28 @@ public class preferencesManager : MonoBehaviour
 	    if (!firstRun && !initialized)
 	    {
             ObscuredPrefs.SetBool("initialized_v20", true);
-			LoadFromDepreciatedKeys_pre20();
+			LoadFromDeprecatedKeys_pre20();
             
-            int selectedCar = tmpVehicleID;
+            int selectedCar = savedVehicleId;
             // The pre-2.0 selected-vehicle index is mapped to the current list: 0→1, 1→5, 2→7,
-            // 3→8, 4→0. This matches the key suffixes read in LoadFromDepreciatedKeys_pre20, for
+            // 3→8, 4→0. This matches the key suffixes read in LoadFromDeprecatedKeys_pre20, for
             // example suffix 4 for vehicle 0. Any other index is left unchanged.
             switch (selectedCar)
             {
                 case 0:
-                    tmpVehicleID = 1;
+                    savedVehicleId = 1;
                     break;
                 case 1:
-                    tmpVehicleID = 5;
+                    savedVehicleId = 5;
                     break;
                 case 2:
-                    tmpVehicleID = 7;
+                    savedVehicleId = 7;
                     break;
                 case 3:
-                    tmpVehicleID = 8;
+                    savedVehicleId = 8;
                     break;
                 case 4:
-                    tmpVehicleID = 0;
+                    savedVehicleId = 0;
                     break;
             }
 	    }
@@ -424,7 +424,7 @@ public class preferencesManager : MonoBehaviour
         }
         
         // The selected vehicle is applied last, once ownership and unlock flags are final.
-        playerSettings.SetVehicleById(tmpVehicleID);
+        playerSettings.SetVehicleById(savedVehicleId);
 	}
 
 	/// <summary>
@@ -563,7 +563,7 @@ public class preferencesManager : MonoBehaviour
 	/// This reads the key layout used before 2.0 into five vehicles: old slots 4, 0, 1, 2 and 3 map
 	/// to vehicles 0, 1, 5, 7 and 8.
 	/// </summary>
-	void LoadFromDepreciatedKeys_pre20()
+	void LoadFromDeprecatedKeys_pre20()
 	{
 		CosmeticData cosmeticData = playerSettings.cachedCosmetics[0];
 		VehicleData curVehicle = VehicleDatabase.Instance.vehicles[0];
