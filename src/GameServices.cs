@@ -57,11 +57,11 @@ public class GameServices : MonoBehaviour
         SubmitLeaderboards();
     }
 
-    void SubmitAchievement(int Id)
+    void SubmitAchievement(int index)
     {
-        // Id is a position in the achievements list. CheckForAchievements uses fixed positions 0
+        // The index is a position in the achievements list. CheckForAchievements uses fixed positions 0
         // to 10, so the list needs at least 11 entries in that order.
-        string pgId = achievements[Id].playGameServicesId;
+        string pgId = achievements[index].playGameServicesId;
 
         Debug.Log("reporting achievement " + pgId);
         // Unlock requests are sent every time a condition holds, even if the achievement is
@@ -131,28 +131,28 @@ public class GameServices : MonoBehaviour
 
     void CheckForAchievements()
     {
-        int multi = GameManager.Instance.playerSettings.multiplayerWins;
+        int multiplayerWins = GameManager.Instance.playerSettings.multiplayerWins;
 
         List<trackClass> tracks = GameManager.Instance.tracks;
 
         // Thresholds are strict: more than 0, 9, 49 and 99 wins means at least 1, 10, 50 and 100
         // wins.
-        if (multi > 0)
+        if (multiplayerWins > 0)
         {
             SubmitAchievement(0);
         }
 
-        if (multi > 9)
+        if (multiplayerWins > 9)
         {
             SubmitAchievement(1);
         }
 
-        if (multi > 49)
+        if (multiplayerWins > 49)
         {
             SubmitAchievement(2);
         }
 
-        if (multi > 99)
+        if (multiplayerWins > 99)
         {
             SubmitAchievement(3);
         }

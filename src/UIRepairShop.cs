@@ -63,10 +63,10 @@ public class UIRepairShop : MonoBehaviour {
 	private void Refresh() {
 		for (int i=0; i<items.Length; i++ ) {
 			var panelMax = damageSettings[i].maxHealth;
-			var panelDamage = damageSettings[i].cachedHealth;
+			var panelHealth = damageSettings[i].cachedHealth;
 			// Health as a fraction of max, e.g. 30 of 120 gives 0.25. That is exactly the
 			// threshold, so the bar stays green; anything below it turns red.
-			var displayVal = Mathf.InverseLerp(0f, panelMax, panelDamage);
+			var displayVal = Mathf.InverseLerp(0f, panelMax, panelHealth);
 			items[i].damageSlider.foregroundWidget.GetComponent<UISprite>().color = displayVal < 0.25f ? redColor : greenColor;
 			items[i].damageSlider.value = displayVal;
 
@@ -74,11 +74,11 @@ public class UIRepairShop : MonoBehaviour {
 			// result is the same each time.
 			RefreshDamageMeter();
 			
-			items[i].tickSprite.color = panelDamage >= panelMax ? Color.white : Color.clear;
+			items[i].tickSprite.color = panelHealth >= panelMax ? Color.white : Color.clear;
 			
 			float deltaVal = 0f;
 			string labelVal = string.Empty;
-			if (panelDamage < panelMax) {
+			if (panelHealth < panelMax) {
 				// Speed lost grows with missing health, e.g. maxMphLost 20 at 0.25 health rounds
 				// to 15, shown as "-15 MPH".
 				deltaVal = Mathf.RoundToInt(damageSettings[i].maxMphLost * (1f - displayVal));
@@ -182,10 +182,10 @@ public class UIRepairShop : MonoBehaviour {
 		// Clears any earlier subscriber so only this purchase handler reacts to the popup.
 		GameManager.Instance.popup.callback = null;
 		GameManager.Instance.popup.callback += purchaseRepairs;
-		var type = "REPAIR PANEL?";
-		if (selectedItem == null) type = "REPAIR ALL?";
+		var message = "REPAIR PANEL?";
+		if (selectedItem == null) message = "REPAIR ALL?";
 		var cost = getCost(selectedItem);
-		GameManager.Instance.popup.OpenPopup("CONFIRM", type, cost, cost.isAffordable() );
+		GameManager.Instance.popup.OpenPopup("CONFIRM", message, cost, cost.isAffordable() );
 	}
 
 	private void purchaseRepairs(popupBtn button, int callbackID) {

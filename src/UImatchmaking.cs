@@ -121,10 +121,10 @@ public class UImatchmaking : UIbaseclass
     /// </summary>
     public void UpdateList()
     {
-        PhotonPlayer[] sortedPhotonPlayers = PhotonNetwork.playerList;
+        PhotonPlayer[] players = PhotonNetwork.playerList;
 
 
-        if (sortedPhotonPlayers.Length >= GameManager.Instance.getMinDrivers())
+        if (players.Length >= GameManager.Instance.getMinDrivers())
 		{
 			RefreshCountdownDisplay();
 		}
@@ -138,7 +138,7 @@ public class UImatchmaking : UIbaseclass
             roomAvailableToFillWithBots = true;
 
 
-        if (sortedPhotonPlayers.Length > 1 || roomAvailableToFillWithBots)
+        if (players.Length > 1 || roomAvailableToFillWithBots)
         {
             int additionalBots = 0; 
 
@@ -146,7 +146,7 @@ public class UImatchmaking : UIbaseclass
             if (Device.IsSlow)
             {
                 //still fill on-grid with 1 bot if too low otherwise
-                if (sortedPhotonPlayers.Length < 2)
+                if (players.Length < 2)
                     additionalBots = 1;
                 else
                     additionalBots = 0;
@@ -154,19 +154,19 @@ public class UImatchmaking : UIbaseclass
             else
                 additionalBots = GameManager.Instance.track.maxBots;
             
-		    int realCarsLength = sortedPhotonPlayers.Length;
+		    int realCarsLength = players.Length;
 		    // Real players plus bots, capped at 8; for example 3 players and maxBots 6 give 9,
 		    // held at 8.
 		    int gridSize = realCarsLength+ additionalBots;
 
             if (gridSize  > 8) gridSize = 8;
             for (int i = 0; i < playerItems.Length; i++) {
-                bool roomIsPopulated = false;
+                bool slotHasPlayer = false;
 
-                foreach (PhotonPlayer car in sortedPhotonPlayers) {
-                    if (i + 1 == car.LoadGridId()) {
-                        playerItems[i].FillSlot(car.LoadDriverData(),i);
-                        roomIsPopulated = true;
+                foreach (PhotonPlayer player in players) {
+                    if (i + 1 == player.LoadGridId()) {
+                        playerItems[i].FillSlot(player.LoadDriverData(),i);
+                        slotHasPlayer = true;
                     }
                 }
 
@@ -179,12 +179,12 @@ public class UImatchmaking : UIbaseclass
 						DriverInfo botData = GameManager.Instance.multiplayer.bots[i];
 						playerItems[i].FillSlot(botData,i);
 					} 
-					else if (!roomIsPopulated)
+					else if (!slotHasPlayer)
 					{
 						playerItems[i].SetSlotToSearching();
 					}
                 }
-                else if (!roomIsPopulated)
+                else if (!slotHasPlayer)
                 {
                     playerItems[i].SetSlotToSearching();
                 }

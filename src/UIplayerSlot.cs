@@ -248,13 +248,13 @@ public class UIplayerSlot : MonoBehaviour
 
             float minutes;
             float seconds;
-            string milliseconds;
+            string tenths;
 
             minutes = timeSpan.Minutes;
             seconds = timeSpan.Seconds;
-            milliseconds = (timeSpan.Milliseconds / 100).ToString();
+            tenths = (timeSpan.Milliseconds / 100).ToString();
 
-            newLabelText = minutes.ToString("00") + ":" + seconds.ToString("00") + "." + milliseconds;
+            newLabelText = minutes.ToString("00") + ":" + seconds.ToString("00") + "." + tenths;
         }
 
         return newLabelText;
