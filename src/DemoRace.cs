@@ -8,7 +8,7 @@ public static class DemoRace {
 	static GameManager gm {get { return GameManager.Instance;}}
 	
 	// stationary local audio listener used during the demo race
-	static GameObject al;
+	static GameObject audioListener;
 	
 	static GameObject cam;
 	
@@ -19,8 +19,8 @@ public static class DemoRace {
 	/// </summary>
 	static int NUM_RACERS {
 	get {
-			int[] rnum = { 1, 2, 4, 6 };
-			return rnum[QualitySettings.GetQualityLevel()];
+			int[] racersPerQualityLevel = { 1, 2, 4, 6 };
+			return racersPerQualityLevel[QualitySettings.GetQualityLevel()];
 		}
 	}
 	
@@ -38,14 +38,14 @@ public static class DemoRace {
 	public static void Init() {
 		
 		// init local listener
-		if (al != null) Object.Destroy(al);
+		if (audioListener != null) Object.Destroy(audioListener);
 		
 		// An audio listener parked high above the track keeps engine noise out of earshot while an
 		// AudioListener still exists.
-		al = new GameObject();
-		al.name = "Stationary Audio Listener";
-		al.transform.position = Vector3.up*1000;
-		al.AddComponent<AudioListener>();
+		audioListener = new GameObject();
+		audioListener.name = "Stationary Audio Listener";
+		audioListener.transform.position = Vector3.up*1000;
+		audioListener.AddComponent<AudioListener>();
 		
 		// close hud
 		gm.HUD.Close();
@@ -60,23 +60,23 @@ public static class DemoRace {
 		// list of vehicles
 		List<VehicleData> vehicles = new List<VehicleData>();
 		for (int i=0; i<NUM_RACERS; i++) {
-			VehicleData rveh = randomVehicle;
-			while (vehicles.Contains(rveh)) rveh = randomVehicle; // re-choose while already selected
-			vehicles.Add(rveh);
+			VehicleData vehicle = randomVehicle;
+			while (vehicles.Contains(vehicle)) vehicle = randomVehicle; // re-choose while already selected
+			vehicles.Add(vehicle);
 		}
 		
 		// list of racers
 		List<DriverInfo> racers = new List<DriverInfo>();
 		foreach (VehicleData vd in vehicles) {
-			DriverInfo rn = new DriverInfo();
-			rn.mode = VehicleMode.bot;
-			rn.vehicleId = VehicleDatabase.Instance.vehicles.IndexOf(vd);
-			rn.cosmeticInfo = vd.defaults.Clone();
-			racers.Add( rn );
+			DriverInfo driver = new DriverInfo();
+			driver.mode = VehicleMode.bot;
+			driver.vehicleId = VehicleDatabase.Instance.vehicles.IndexOf(vd);
+			driver.cosmeticInfo = vd.defaults.Clone();
+			racers.Add( driver );
 		}		
 		
 		// spawn vehicles
-		List<GameObject> vgos = new List<GameObject>();
+		List<GameObject> cars = new List<GameObject>();
 		for (int i = 0; i < racers.Count; i++) {
 			// create
 			GameObject spawn = VehicleFactory.CreateVehicle(racers[i]);
@@ -101,16 +101,16 @@ public static class DemoRace {
 			spawn.GetComponent<Drivetrain>().maxPower = 725;
 			spawn.GetComponent<BotVehicleInput>().steerFactor = 1.9f;
 			
-			vgos.Add(spawn);
+			cars.Add(spawn);
 		}
 		
 		// set up demo camera
-		GameObject icam = Resources.Load("Cameras/Demo Camera") as GameObject;
+		GameObject cameraPrefab = Resources.Load("Cameras/Demo Camera") as GameObject;
 		// Init may run again on a reload; earlier listener and camera objects are destroyed first
 		// so duplicates do not pile up.
 		if (cam != null) Object.Destroy(cam);
-		cam = Object.Instantiate(icam);
-		cam.GetComponent<DemoCamera>().Init(vgos);
+		cam = Object.Instantiate(cameraPrefab);
+		cam.GetComponent<DemoCamera>().Init(cars);
 		
 		// disable the camera in case the menu is open
 		if (gm.modeMenu.gameObject.activeInHierarchy) {

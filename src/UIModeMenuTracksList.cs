@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System;
 
 /// <summary>
 /// Horizontal list of tracks. Item 0 is class events, items 1 to N are the game's tracks in order,
@@ -68,29 +67,27 @@ public class UIModeMenuTracksList : MonoBehaviour {
 
     public void Refresh()
     {
-        foreach (UIModeMenuTrackItem i in items)
+        foreach (UIModeMenuTrackItem item in items)
         {
-            i.Refresh();
+            item.Refresh();
         }
     }
-
-    static Predicate<UIModeMenuTrackItem> fr;
 
     public void SelectItem(UIModeMenuTrackItem _selectedItem)
     {
         selectedItem = _selectedItem;
 
-        foreach (UIModeMenuTrackItem i in items)
+        foreach (UIModeMenuTrackItem item in items)
         {
-            i.Refresh();
+            item.Refresh();
 
-            if (i == selectedItem)
+            if (item == selectedItem)
             {
-                i.Select();
+                item.Select();
             }
             else
             {
-                i.Deselect();
+                item.Deselect();
             }
         }
 

@@ -102,9 +102,9 @@ public class UIPaintshopStickers : MonoBehaviour
         
         // Moving the scroll view and shifting clipOffset by the opposite amount keeps the clipped
         // area on the same content without a tween.
-        Vector3 selectedPostion = new Vector3(-items[Id].transform.localPosition.x, this.scrollview.transform.localPosition.y, this.scrollview.transform.localPosition.z);
-        scrollview.transform.localPosition = selectedPostion;
-        GetComponent<UIPanel>().clipOffset= new Vector2( -selectedPostion.x,0);
+        Vector3 selectedPosition = new Vector3(-items[Id].transform.localPosition.x, this.scrollview.transform.localPosition.y, this.scrollview.transform.localPosition.z);
+        scrollview.transform.localPosition = selectedPosition;
+        GetComponent<UIPanel>().clipOffset= new Vector2( -selectedPosition.x,0);
     }
 
 	public void OnBuyHoodStickerBtn()

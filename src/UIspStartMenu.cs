@@ -56,11 +56,11 @@ public class UIspStartMenu : MonoBehaviour {
         GameManager.Instance.SwitchManager(RaceMode.singleplayer);
 
         // In class events, bots and player are forced into the track's selected category.
-        bool spCar = GameManager.Instance.track.spSelectedMode == SinglePlayerManager.Mode.classEvents;
+        bool isClassEvent = GameManager.Instance.track.spSelectedMode == SinglePlayerManager.Mode.classEvents;
         var category = GameManager.Instance.track.spSelectedCategory;
         var vehicleIds = VehicleDatabase.Instance.GetAllVehicleIdsInCategory(category);
 
-        if (spCar) {
+        if (isClassEvent) {
 
             //Bot Class Override
             foreach (var bot in GameManager.Instance.bots) {
@@ -75,10 +75,10 @@ public class UIspStartMenu : MonoBehaviour {
             SinglePlayerManager.Instance.playerVehicleIdBeforeClassEventsOverride = GameManager.Instance.playerSettings.vehicleId;
 
             // Saved beforehand so the player's own vehicle can be restored after the class event.
-            var inCorrectClass = GameManager.Instance.playerSettings.vehicle.category!=category;
+            var inWrongClass = GameManager.Instance.playerSettings.vehicle.category!=category;
 
 
-            if (inCorrectClass) {
+            if (inWrongClass) {
 
                 // FindLastIndex returns a list index, or -1 if nothing purchased matches the
                 // category; it is passed on as a vehicle id.
@@ -92,7 +92,7 @@ public class UIspStartMenu : MonoBehaviour {
 
         }
 
-        if (!spCar) {
+        if (!isClassEvent) {
             //Return bots to normal
             foreach (var bot in GameManager.Instance.bots) {
                 bot.vehicleId = bot.defaultVehicleId;
