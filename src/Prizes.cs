@@ -19,7 +19,7 @@ public static class Prizes
 
 	public static void CheckForWinPrizes()
 	{
-		int[] winMileStones = {
+		int[] winMilestones = {
 			1,
 			5,
 			10,
@@ -42,11 +42,11 @@ public static class Prizes
 		};
 	
 		int totalWins = GameManager.Instance.playerSettings.totalWins;
-		foreach( int wm in winMileStones)
+		foreach( int milestone in winMilestones)
 		{
 			// Only an exact match awards, so a prize comes once per milestone, on the win that
 			// reaches it.
-			if( wm == totalWins )
+			if( milestone == totalWins )
 			{
 				//a prize is given!
 				GiftRandomHoodSticker();
@@ -61,29 +61,29 @@ public static class Prizes
 		// Empty standings score zero points.
 		if( lapStandings.Count > 0 )
 		{
-			var currLap = lapStandings[lapStandings.Count - 1];
+			var finishingStanding = lapStandings[lapStandings.Count - 1];
 			var trackId = GameManager.Instance.trackId;
 			// Standings are 1-based positions, so position 1 reads points[0]; position 0 or beyond
 			// the table throws.
-			points = GameManager.Instance.tracks[trackId].points[currLap - 1];
+			points = GameManager.Instance.tracks[trackId].points[finishingStanding - 1];
 		}
 		return points;
 	}
 
 	static void GiftRandomHoodSticker()
 	{
-		var sd = StickerDatabase.Instance.RandomUnpurchasedHoodSticker();
-		if (sd == null) 
+		var sticker = StickerDatabase.Instance.RandomUnpurchasedHoodSticker();
+		if (sticker == null) 
 		{
 			Debug.Log("ignoring request to gift random hood sticker because they are all already purchased");
 			return;
 		}
 
 		// Marks the sticker owned and saves before showing the popup, so the gift persists.
-		sd.purchased = true;
+		sticker.purchased = true;
 		GameManager.Instance.prefs.SaveGame();
-		Debug.Log("Gifting player hood sticker - " + sd.name);
+		Debug.Log("Gifting player hood sticker - " + sticker.name);
 
-		GameManager.Instance.giftPopup.Open(sd);
+		GameManager.Instance.giftPopup.Open(sticker);
 	}
 }

@@ -15,24 +15,24 @@ public class UIChampEventItem : MonoBehaviour {
 	/// </summary>
 	public void Start()
 	{
-		int fs = 100;
+		int fontSize = 100;
 		//slightly smaller font for smaller screens
 		if(Device.screenType == ScreenType.iphoneWide)
 		{
-			fs = 100;
+			fontSize = 100;
 		}
 		else if(Device.screenType == ScreenType.iphone)
 		{
-			fs = 85;
+			fontSize = 85;
 		}
 		else
 		{
-			fs = 75;
+			fontSize = 75;
 		}
-        raceLabel.fontSize = fs;
-		eventNameLabel.fontSize = fs;
-		eventTypeLabel.fontSize = fs;
-		placingLabel.fontSize = fs;
+        raceLabel.fontSize = fontSize;
+		eventNameLabel.fontSize = fontSize;
+		eventTypeLabel.fontSize = fontSize;
+		placingLabel.fontSize = fontSize;
 	}
 
 	/// <summary>

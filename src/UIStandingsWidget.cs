@@ -11,14 +11,14 @@ public class UIStandingsWidget : MonoBehaviour {
 	/// <summary>
 	/// Each icon takes two depths, box then number, so later cars draw above earlier ones.
 	/// </summary>
-	public void registerCar(VehicleController racer) {		
+	public void registerCar(VehicleController vc) {		
 		GameObject clone = GameObject.Instantiate(iconPrefab);
 		clone.transform.parent = gameObject.transform;
 		clone.transform.localScale = Vector3.one * 0.9f;
-		clone.name = "icon car "+racer.racer.driver.cosmeticInfo.number.GetText();
+		clone.name = "icon car "+vc.racer.driver.cosmeticInfo.number.GetText();
 		standingIcon thisIcon = clone.GetComponent<standingIcon>();
 		icons.Add( thisIcon );
-		thisIcon.setup(racer, positions);
+		thisIcon.setup(vc, positions);
 		thisIcon.boxSprite.depth = lastDepth + 1;
 		lastDepth++;
 		thisIcon.numberLabel.depth = lastDepth + 1;

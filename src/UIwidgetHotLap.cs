@@ -52,9 +52,9 @@ public class UIwidgetHotLap : MonoBehaviour
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
 		//Track the latest lap time. If cachedBestTime is 0f, set it			
-		float currentLap = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];				
-		if(cachedBestTime == 0f || currentLap < cachedBestTime) {
-			cachedBestTime = currentLap;
+		float lapTime = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];				
+		if(cachedBestTime == 0f || lapTime < cachedBestTime) {
+			cachedBestTime = lapTime;
 			GameManager.Instance.tracks[GameManager.Instance.trackId].hotLapBestTime = cachedBestTime;
 			bestTimeLabel.text = cachedBestTime.ToString("0.000");
 			bestTimeTitleLabel.text = "Best Lap";
@@ -63,7 +63,7 @@ public class UIwidgetHotLap : MonoBehaviour
 		
 		// A new best sets the best time to this lap, so the gap is zero or positive and only a
 		// slower lap goes negative.
-		float gap = cachedBestTime - currentLap;
+		float gap = cachedBestTime - lapTime;
 		if(gap < 0f)
 			gapLabel.text = gap.ToString("00.0000");	
 		else

@@ -37,8 +37,8 @@ public class UIwidgetQualifying : MonoBehaviour
 
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
-		float ET = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];					
-		float gap = qualifyTime - ET;
+		float lapTime = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];					
+		float gap = qualifyTime - lapTime;
 
 		// After qualifying, later laps no longer update the labels.
 		if(hasQualified == false)
@@ -61,17 +61,17 @@ public class UIwidgetQualifying : MonoBehaviour
 		//Check if qualification is complete
 		if(gap >= 0f && hasQualified == false)
         {
-			OnPlayerQualified(ET);
+			OnPlayerQualified(lapTime);
 		}
 	}
 	
 	
-	void OnPlayerQualified(float ET)
+	void OnPlayerQualified(float lapTime)
 	{
 		VehicleController playerController = GameManager.Instance.soloVehicle.GetComponent<VehicleController>();
 		// AI takes over the car once the player has qualified.
 		playerController.SwitchControlToAI();
-		playerController.vehicleHUD.OnPlayerQualified(ET);
+		playerController.vehicleHUD.OnPlayerQualified(lapTime);
 		GameManager.Instance.soloVehicle.GetComponent<VehicleAudio>().FadeOutAll();
 		AudioController.Play("CHECKEREDOUT_GREATJOB");
 		GameManager.Instance.HUD.FadeOutExceptWidgets();	

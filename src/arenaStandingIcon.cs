@@ -62,11 +62,11 @@ public class arenaStandingIcon : MonoBehaviour {
 		// once.
 		while (enabled) {
 			
-			int vPos = car.standing;
+			int newStanding = car.standing;
 			
-			if (currentStanding != vPos) {
-				moveTo (vPos, true);
-				currentStanding = vPos;
+			if (currentStanding != newStanding) {
+				moveTo (newStanding, true);
+				currentStanding = newStanding;
 			}
 			
 			yield return new WaitForSeconds (Random.Range (4f, 5f));

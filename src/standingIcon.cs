@@ -10,7 +10,7 @@ public class standingIcon : MonoBehaviour
 	public UILabel numberLabel;
 	public UISprite boxSprite;
 	
-	VehicleController racer;
+	VehicleController vc;
 	public int gridId;
 	
 	bool isSetup;
@@ -20,24 +20,24 @@ public class standingIcon : MonoBehaviour
 	
 	List<Transform> standings = new List<Transform>();
 
-	public void setup(VehicleController _racer, List<Transform> Standings)
+	public void setup(VehicleController _vc, List<Transform> Standings)
 	{
 		t = transform;
-		racer = _racer;
-		gridId = racer.racer.driver.gridId;
+		vc = _vc;
+		gridId = vc.racer.driver.gridId;
 		standings = Standings;
 		
-		numberLabel.text = racer.racer.driver.cosmeticInfo.number.GetText();
-		numberLabel.color = racer.racer.driver.cosmeticInfo.number.fillColor;
-		numberLabel.effectColor = racer.racer.driver.cosmeticInfo.number.innerColor;
-		boxSprite.color = racer.racer.driver.cosmeticInfo.bodyColor;
+		numberLabel.text = vc.racer.driver.cosmeticInfo.number.GetText();
+		numberLabel.color = vc.racer.driver.cosmeticInfo.number.fillColor;
+		numberLabel.effectColor = vc.racer.driver.cosmeticInfo.number.innerColor;
+		boxSprite.color = vc.racer.driver.cosmeticInfo.bodyColor;
 		
 		isSetup = true;
 	}
 	
 	void OnEnable()
 	{
-		if(isSetup) moveTo(racer.racer.standing, false);	
+		if(isSetup) moveTo(vc.racer.standing, false);	
 	}
 	
 	void Update()
@@ -50,7 +50,7 @@ public class standingIcon : MonoBehaviour
 			if(newTime > timeout)
 			{
 				timeout = newTime + Random.Range(1f, 2f);
-				int newStanding = racer.racer.standing;
+				int newStanding = vc.racer.standing;
 				if(currentStanding != newStanding)
 				{
 					moveTo(newStanding, true);
