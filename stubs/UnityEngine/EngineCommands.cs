@@ -235,13 +235,13 @@ namespace UnityEngine
             GameObject car = NthNamed(words[1]), other = NthNamed(words[2]);
             float speed;
             if (!float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out speed)) throw new CommandException("'" + words[3] + "' is not a speed");
-            Vector3 a = car.transform.position, b = other.transform.position;
-            Vector3 normal = (a - b).sqrMagnitude > 1e-8f ? (a - b).normalized : Vector3.forward;
+            Vector3 carPosition = car.transform.position, otherPosition = other.transform.position;
+            Vector3 normal = (carPosition - otherPosition).sqrMagnitude > 1e-8f ? (carPosition - otherPosition).normalized : Vector3.forward;
             Collision collision = new Collision();
             collision.engOther = other;
             collision.collider = other.GetComponent<Collider>();
             collision.relativeVelocity = normal * speed;
-            collision.contacts = new[] { new ContactPoint { point = (a + b) * 0.5f } };
+            collision.contacts = new[] { new ContactPoint { point = (carPosition + otherPosition) * 0.5f } };
             SendAll(car, "OnCollisionEnter", collision);
             Frame();
         }

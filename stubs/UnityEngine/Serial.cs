@@ -225,10 +225,9 @@ namespace UnityEngine
                 }
                 else if (t == typeof(string) || typeof(Object).IsAssignableFrom(t) || IsSerializableClass(t))
                 {
-                    bool several = false;
                     int same = 0;
                     foreach (FieldInfo g in fields) if (g.FieldType == t) same++;
-                    several = same > 1;
+                    bool several = same > 1;
                     object filled = FillValue(t, v, owner, built, depth, name, several, target, level);
                     if (!ReferenceEquals(filled, v)) f.SetValue(target, filled);
                 }
