@@ -185,8 +185,7 @@ public static class VehicleFactory {
 			// to prevent colliding racers
 			for(int i = 0; i < vc.model.colliders.Length; i++)
 			{
-				// Puts bot colliders on layer 10, the layer the existing comment uses to keep
-				// racers from colliding.
+				// Puts bot colliders on layer 10, which keeps racers from colliding.
 				vc.model.colliders[i].layer = 10;
 			}
 
