@@ -52,7 +52,7 @@ public class UIwidgetHotLap : MonoBehaviour
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
 		//Track the latest lap time. If cachedBestTime is 0f, set it			
-		float lapTime = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];				
+		float lapTime = racer.GetLastLaptime();				
 		if(cachedBestTime == 0f || lapTime < cachedBestTime) {
 			cachedBestTime = lapTime;
 			GameManager.Instance.tracks[GameManager.Instance.trackId].hotLapBestTime = cachedBestTime;

@@ -37,7 +37,7 @@ public class UIwidgetQualifying : MonoBehaviour
 
 	void OnPlayerCompletedLap(RacerInfo racer)
 	{
-		float lapTime = racer.RacerLapTimes[racer.RacerLapTimes.Count - 1];					
+		float lapTime = racer.GetLastLaptime();					
 		float gap = qualifyTime - lapTime;
 
 		// After qualifying, later laps no longer update the labels.
